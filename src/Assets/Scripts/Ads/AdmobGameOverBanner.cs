@@ -1,0 +1,30 @@
+using Assets.Scripts.Game;
+using UnityEngine;
+
+namespace Assets.Scripts.Ads
+{
+    /// <summary>
+    /// Shows the banner only while this object is enabled, and only on Android.
+    /// </summary>
+    class AdmobGameOverBanner : MonoBehaviour
+    {
+        public void OnEnable()
+        {
+            if (GameHelper.IsOnAndroid())
+            {
+                AdmobBannerManager.Instance.Show();
+            }
+        }
+
+        /// <summary>
+        /// Hides the banner again when this object is disabled.
+        /// </summary>
+        public void OnDisable()
+        {
+            if (GameHelper.IsOnAndroid())
+            {
+                AdmobBannerManager.Instance.Hide();
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Assets.Scripts.Game
+{
+    /// <summary>
+    /// Why a session ended; Retry is listed as a reason alongside Quit and Fail.
+    /// </summary>
+    public enum GameOverReason
+    {
+        Quit,
+        Fail,
+        Retry
+    }
+}

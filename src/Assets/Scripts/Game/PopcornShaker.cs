@@ -1,0 +1,38 @@
+using Assets.Scripts.Common;
+using DG.Tweening;
+using UnityEngine;
+
+namespace Assets.Scripts.Game
+{
+    /// <summary>
+    /// Gives each kernel a random impulse in a random diagonal direction, and shakes the camera
+    /// relative to its current position.
+    /// </summary>
+    class PopcornShaker : MonoBehaviour
+    {
+        public PopcornManager PopcornManager;
+        public ActivePotManager ActivePotManager;
+        public Vector2 ShakeForce = Vector2.one;
+        public Vector2 CameraShake = new Vector2(6E-2f, 3E-2f);
+        public float CameraShakeDuration = 0.16f;
+        private AudioSource _audioSource;
+
+        public void Awake()
+        {
+            _audioSource = GetComponent<AudioSource>();
+        }
+
+        public void Shake()
+        {
+            foreach (var popcorn in PopcornManager.Popcorns)
+            {
+                popcorn.Rigidbody.AddForce(
+                    Vector2.Scale(new Vector2(Random.Range(0, ShakeForce.x), Random.Range(0, ShakeForce.y)),
+                        new Vector2(Random.Range(0, 2) == 0 ? -1 : 1, Random.Range(0, 2) == 0 ? -1 : 1)), ForceMode2D.Impulse);
+            }
+
+            Camera.main.DOShakePosition(CameraShakeDuration, CameraShake, 25, 90f).SetRelative();
+            _audioSource.Play();
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using Assets.Scripts.ArcadeUtils;
+using Assets.Scripts.Common;
+using Assets.Scripts.Data;
+using Assets.Scripts.Game;
+using UnityEngine;
+
+namespace Assets.Scripts.GameOverUtils
+{
+ internal class RateOfferRow : OfferRow
+ {
+  public GameManagerBase GameManager;
+
+  public void Start()
+  {
+   // Shown only on mobile, when the player has not rated yet and internet is available.
+   if (!Helper.IsOnDesktopPlatform() && !GlobalSettings.Rated
+    && Helper.IsInternetAvailable())
+   {
+    ArcadeGameManager arcadeGameManager = FindObjectOfType<ArcadeGameManager>();
+    ArcadeGameResult arcadeGameResult = null;
+    if (arcadeGameManager != null)
+    {
+     arcadeGameResult = arcadeGameManager.GetResult();
+    }
+
+    if (arcadeGameManager != null && arcadeGameResult != null)
+    {
+     // A high score of at least 5 always shows the offer; otherwise it appears with a one-in-three
+     // chance.
+     if (arcadeGameResult.IsHighScore && arcadeGameResult.Score >= 5
+      || UnityEngine.Random.Range(0, 3) == 0)
+     {
+      gameObject.SetActive(true);
+      OfferButton.Button.onClick.AddListener(OnCall);
+     }
+     else
+     {
+      gameObject.SetActive(false);
+     }
+    }
+    else
+     if (UnityEngine.Random.Range(0, 3) == 0)
+    {
+     gameObject.SetActive(true);
+     OfferButton.Button.onClick.AddListener(OnCall);
+    }
+    else
+    {
+     gameObject.SetActive(false);
+    }
+   }
+   else
+   {
+    gameObject.SetActive(false);
+   }
+  }
+
+  private void OnCall()
+  {
+   Click.Instance.Play();
+   if (Helper.IsInternetAvailable())
+   {
+    // Set before launching the rating page so the offer is not shown again.
+    GlobalSettings.Rated = true;
+    GameHelper.LaunchAppRate();
+    gameObject.SetActive(false);
+   }
+   else
+   {
+    MessageBoxLauncher.Instance.Show(
+     GlobalConstants.NoInternetMsg, MessageBoxButtons.OK, null, MessageBoxButtonOrder.NegativePositive);
+   }
+  }
+ }
+}

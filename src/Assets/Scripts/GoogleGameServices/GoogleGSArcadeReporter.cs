@@ -1,0 +1,31 @@
+using Assets.Scripts.ArcadeUtils;
+using Assets.Scripts.Common;
+using Assets.Scripts.Game;
+using UnityEngine;
+
+namespace Assets.Scripts.GoogleGameServices
+{
+ /// <summary>
+ /// Exists only on Android outside the editor; elsewhere it removes itself.
+ /// </summary>
+ internal class GoogleGSArcadeReporter : MonoBehaviour
+ {
+  public ArcadeGameManager ArcadeGameManager;
+
+  public void Awake()
+  {
+   if (Helper.IsOnAndroid() && !Helper.IsOnEditor())
+   {
+    ArcadeGameManager.OnGameOver += OnGameOver;
+   }
+   else
+   {
+    Destroy(gameObject);
+   }
+  }
+
+  private void OnGameOver(object sender, GameOverEventArgs args)
+  {
+  }
+ }
+}
