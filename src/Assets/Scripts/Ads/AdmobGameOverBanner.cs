@@ -10,7 +10,7 @@ namespace Assets.Scripts.Ads
     {
         public void OnEnable()
         {
-            if (GameHelper.IsOnAndroid())
+            if (Common.Helper.IsOnAndroid())
             {
                 AdmobBannerManager.Instance.Show();
             }
@@ -21,7 +21,7 @@ namespace Assets.Scripts.Ads
         /// </summary>
         public void OnDisable()
         {
-            if (GameHelper.IsOnAndroid())
+            if (Common.Helper.IsOnAndroid())
             {
                 AdmobBannerManager.Instance.Hide();
             }

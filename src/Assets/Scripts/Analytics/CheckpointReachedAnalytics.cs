@@ -103,8 +103,8 @@ namespace Assets.Scripts.Analytics
         private void OnGameOver(object sender, GameOverEventArgs eventArgs)
         {
             GameManager.OnGameOver -= OnGameOver;
-            // Cheated rounds and successful rounds don't count as a retry.
-            if (eventArgs.WasCheatingDetected || eventArgs.GameOverReason == GameOverReason.Success)
+            // Cheated rounds and quit rounds don't count as a retry.
+            if (eventArgs.WasCheatingDetected || eventArgs.GameOverReason == GameOverReason.Quit)
             {
                 return;
             }

@@ -11,7 +11,7 @@ namespace Assets.Scripts.Analytics
 
         public void Awake()
         {
-            if (GameHelper.IsOnDesktopPlatform())
+            if (Common.Helper.IsOnDesktopPlatform())
             {
                 return;
             }
@@ -26,7 +26,7 @@ namespace Assets.Scripts.Analytics
             ShareButton.onClick.RemoveListener(OnShareButtonClicked);
             if (!Debug.isDebugBuild)
             {
-                Analytics.CustomEvent("scoreShared", null);
+                UnityEngine.Analytics.Analytics.CustomEvent("scoreShared", null);
             }
             gameObject.SetActive(false);
         }

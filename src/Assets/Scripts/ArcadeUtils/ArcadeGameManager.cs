@@ -2,6 +2,7 @@ using Assets.Scripts.Common;
 using Assets.Scripts.Data;
 using Assets.Scripts.Game;
 using UnityEngine.SceneManagement;
+using Scene = Assets.Scripts.Game.Scene;
 
 namespace Assets.Scripts.ArcadeUtils
 {
@@ -102,7 +103,7 @@ namespace Assets.Scripts.ArcadeUtils
             {
                 MessageBoxLauncher.Instance.Show("Quit to main?", MessageBoxButtons.YesNo, result =>
                 {
-                    if (result == DialogResult.Yes)
+                    if (result == DialogResult.Positive)
                     {
                         // The game is ended before the scene load so the result is submitted
                         // first.

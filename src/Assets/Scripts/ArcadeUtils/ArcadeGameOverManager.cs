@@ -9,7 +9,7 @@ namespace Assets.Scripts.ArcadeUtils
 {
     /// <summary>
     /// Shows the arcade game-over panel with a loss reason once a round ends in anything but
-    /// success.
+    /// a quit.
     /// </summary>
     internal class ArcadeGameOverManager : MonoBehaviour
     {
@@ -34,8 +34,8 @@ namespace Assets.Scripts.ArcadeUtils
                     return; // if it was left game, it doesn't have a result
                 }
 
-                // Successful rounds show no game-over panel here.
-                if (args.GameOverReason != GameOverReason.Success)
+                // Quit rounds show no game-over panel here.
+                if (args.GameOverReason != GameOverReason.Quit)
                 {
                     GameCanvas.gameObject.SetActive(true);
 

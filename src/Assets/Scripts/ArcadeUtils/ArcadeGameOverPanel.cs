@@ -10,7 +10,7 @@ namespace Assets.Scripts.ArcadeUtils
     /// <summary>
     /// Arcade end-of-round panel: rating header, loss reason, fade-in and sound.
     /// </summary>
-    internal class ArcadeGameOverPanel : MonoBehaviour
+    internal class ArcadeGameOverPanel : ScoreGameOverPanel
     {
         public Image Background;
         public Text Header;
@@ -37,6 +37,11 @@ namespace Assets.Scripts.ArcadeUtils
                     Click.Instance.Play();
                     UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
                 });
+        }
+
+        public override void Appear(int score, bool isHighScore, FillEvaluationResultEventArgs lastFill)
+        {
+            Appear(new ArcadeGameResult { Score = score, IsHighScore = isHighScore }, GetLossDescription(lastFill, "Too much waste"));
         }
 
         public void Appear(ArcadeGameResult gameResult, string lossDescription = "")

@@ -8,6 +8,7 @@ namespace Assets.Scripts.CheckpointUtils {
     internal class CheckpointDirectory : MonoBehaviour {
         private static CheckpointDirectory _instance;
         public CheckpointSequence CheckpointSequence;
+        public CheckpointPacks CheckpointPacks;
 
         public static CheckpointDirectory Instance => _instance;
 

@@ -126,7 +126,7 @@ namespace Assets.Scripts.CheckpointUtils
             {
                 MessageBoxLauncher.Instance.Show("Quit to main?", MessageBoxButtons.YesNo, result =>
                 {
-                    if (result == DialogResult.Yes)
+                    if (result == DialogResult.Positive)
                     {
                         // Ending the game first submits the score before the scene is replaced.
                         EndGame(GameOverReason.Quit);
@@ -266,7 +266,7 @@ namespace Assets.Scripts.CheckpointUtils
             private void ReviveScreenOnOnClosed(object sender, ReviveAdEventArgs reviveAdEventArgs)
             {
                 // Only a fully watched ad revives; skipped or failed ads end the run as a fail.
-                if (reviveAdEventArgs.VideoWatchResult == ShowResult.Finished)
+                if (reviveAdEventArgs.VideoWatchResult == VideoWatchResult.Finished)
                 {
                     _gameManager.RevivedActivated = true;
                     // Remembers the checkpoint where the revive was used.

@@ -7,7 +7,7 @@ namespace Assets.Scripts.CheckpointUtils
 {
     /// <summary>
     /// Shows the checkpoint game-over panel with a loss reason once a round ends in anything but
-    /// success.
+    /// a quit.
     /// </summary>
     internal class CheckpointGameOverManager : MonoBehaviour
     {
@@ -32,8 +32,8 @@ namespace Assets.Scripts.CheckpointUtils
                     return; // if it was left game, it doesn't have a result
                 }
 
-                // Successful rounds show no game-over panel here.
-                if (args.GameOverReason != GameOverReason.Success)
+                // Quit rounds show no game-over panel here.
+                if (args.GameOverReason != GameOverReason.Quit)
                 {
                     GameCanvas.gameObject.SetActive(true);
 

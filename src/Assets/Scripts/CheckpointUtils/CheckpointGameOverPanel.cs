@@ -10,7 +10,7 @@ namespace Assets.Scripts.CheckpointUtils
     /// <summary>
     /// Checkpoint end-of-round panel; ratings use the score gained this round, not the total.
     /// </summary>
-    internal class CheckpointGameOverPanel : MonoBehaviour
+    internal class CheckpointGameOverPanel : ScoreGameOverPanel
     {
         public Image Background;
         public Text Header;
@@ -65,6 +65,14 @@ namespace Assets.Scripts.CheckpointUtils
             }
         }
         #endregion
+        /// <summary>
+        /// The score is the points gained this round, so the result starts from 0.
+        /// </summary>
+        public override void Appear(int score, bool isHighScore, FillEvaluationResultEventArgs lastFill)
+        {
+            Appear(new CheckpointGameResult { Score = score, IsHighScore = isHighScore }, GetLossDescription(lastFill, "Overfill"));
+        }
+
         public void Appear(CheckpointGameResult gameResult, string lossDescription = "")
         {
             GameUI.SetActive(false);

@@ -16,7 +16,7 @@ namespace Assets.Scripts.Game
         private void OnGameOver(object sender, GameOverEventArgs eventArgs)
         {
             // Every skin sound but the ambience player stops; the ambience player then plays the
-            // game-over sound, or goes silent on a win.
+            // game-over sound, or goes silent on a quit.
             var ambiencePlayer = SkinAssetsManager.ActiveInstantiator.AmbiencePlayer.GetComponent<AudioSource>();
             foreach (var source in SkinAssetsManager.ActiveInstantiator.GetComponentsInChildren<AudioSource>())
             {
@@ -26,7 +26,7 @@ namespace Assets.Scripts.Game
                 }
             }
 
-            if (eventArgs.GameOverReason != GameOverReason.Win)
+            if (eventArgs.GameOverReason != GameOverReason.Quit)
             {
                 SkinAssetsManager.ActiveInstantiator.AmbiencePlayer.PlayGameOver();
             }

@@ -84,7 +84,7 @@ namespace Assets.Scripts.Game
       }
     }
 
-    protected void EndGame(GameOverReason gameOverReason, FillEvaluationResultEventArgs lastFillEventArgs)
+    protected void EndGame(GameOverReason gameOverReason, FillEvaluationResultEventArgs lastFillEventArgs = null)
     {
       // Guard makes EndGame idempotent: the back button, application quit and subclasses may all
       // call it, but statistics are submitted and OnGameOver raised at most once per game.

@@ -33,21 +33,21 @@ namespace Assets.Scripts.Game
         {
           _currentPerfectStreakCounter++;
           GameStatistics.LongestPerfectionStreak = Math.Max(GameStatistics.LongestPerfectionStreak, _currentPerfectStreakCounter);
-          AddPotFillResult(args.PotID, PotFillResult.Perfected);
+          AddPotFillResult(args.PotID, Data.PotFillResult.Perfected);
         }
         else
         {
           _currentPerfectStreakCounter = 0;
-          AddPotFillResult(args.PotID, PotFillResult.Filled);
+          AddPotFillResult(args.PotID, Data.PotFillResult.Filled);
         }
       }
       else
       {
-        AddPotFillResult(args.PotID, PotFillResult.Failed);
+        AddPotFillResult(args.PotID, Data.PotFillResult.Failed);
       }
     }
 
-    private void AddPotFillResult(string potID, PotFillResult potFillResult)
+    private void AddPotFillResult(string potID, Data.PotFillResult potFillResult)
     {
       // Pot IDs match case-insensitively, so "PotA" and "pota" share one entry; the first result
       // for an ID creates that entry.

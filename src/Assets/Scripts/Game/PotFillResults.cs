@@ -8,7 +8,7 @@ namespace Assets.Scripts.Game
   public class PotFillResults
   {
     public string PotID;
-    public List<PotFillResult> FillResults = new List<PotFillResult>(10);
+    public List<Data.PotFillResult> FillResults = new List<Data.PotFillResult>(10);
 
     public PotFillResults(string potID)
     {

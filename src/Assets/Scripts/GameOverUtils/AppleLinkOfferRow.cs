@@ -1,5 +1,6 @@
 using Assets.Scripts.Common;
 using Assets.Scripts.Data;
+using Assets.Scripts.GameOverRowUtils;
 using DG.Tweening;
 using GooglePlayGames;
 using UnityEngine;

@@ -1,4 +1,5 @@
 using Assets.Scripts.CheckpointUtils;
+using Assets.Scripts.GameOverRowUtils;
 using GooglePlayGames;
 using UnityEngine;
 

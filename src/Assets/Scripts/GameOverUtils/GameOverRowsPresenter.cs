@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Assets.Scripts.GameOverRowUtils;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

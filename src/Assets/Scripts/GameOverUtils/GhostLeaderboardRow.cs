@@ -1,4 +1,5 @@
 using Assets.Scripts.ArcadeUtils;
+using Assets.Scripts.GameOverRowUtils;
 using DG.Tweening;
 using GooglePlayGames;
 using UnityEngine;

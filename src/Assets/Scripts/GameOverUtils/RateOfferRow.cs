@@ -2,6 +2,7 @@ using Assets.Scripts.ArcadeUtils;
 using Assets.Scripts.Common;
 using Assets.Scripts.Data;
 using Assets.Scripts.Game;
+using Assets.Scripts.GameOverRowUtils;
 using UnityEngine;
 
 namespace Assets.Scripts.GameOverUtils

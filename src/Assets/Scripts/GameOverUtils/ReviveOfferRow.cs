@@ -1,4 +1,4 @@
-using Assets.Scripts.Ads.Helpers;
+using Assets.Scripts.GameOverRowUtils;
 using Assets.Scripts.AmbiencePlayerUtils;
 using Assets.Scripts.Common;
 using Assets.Scripts.CheckpointReviveUtils;

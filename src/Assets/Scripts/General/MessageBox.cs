@@ -17,7 +17,7 @@ namespace Assets.Scripts.General
         /// <summary>
         /// Kept in a field because the Escape handler in Update runs outside Initialize's closures.
         /// </summary>
-        private MessageBoxCallBack _callBack;
+        private Common.MessageBoxCallBack _callBack;
 
         public void OnEnable()
         {
@@ -33,22 +33,31 @@ namespace Assets.Scripts.General
         /// Call once per instance; listeners are added, not replaced, so a second call would fire
         /// the callback twice.
         /// </summary>
-        public void Initialize(string msg, MessageBoxButtons buttons, MessageBoxCallBack callBack)
+        public void Initialize(string msg, Common.MessageBoxButtons buttons, Common.MessageBoxCallBack callBack,
+            MessageBoxButtonOrder buttonOrder = MessageBoxButtonOrder.NegativePositive)
         {
+            // PositiveNegative swaps the two buttons, so the positive answer sits on the left.
+            if (buttonOrder == MessageBoxButtonOrder.PositiveNegative)
+            {
+                var positiveButton = rightButton;
+                rightButton = leftButton;
+                leftButton = positiveButton;
+            }
+
             _callBack = callBack;
             text.text = msg;
             switch (buttons)
             {
-                case MessageBoxButtons.OK:
+                case Common.MessageBoxButtons.OK:
                     // With a single button, the right button carries the positive answer.
                     leftButton.gameObject.SetActive(false);
                     rightButton.GetComponentInChildren<Text>().text = "Ok";
                     break;
-                case MessageBoxButtons.OKCancel:
+                case Common.MessageBoxButtons.OKCancel:
                     leftButton.GetComponentInChildren<Text>().text = "Cancel";
                     rightButton.GetComponentInChildren<Text>().text = "Ok";
                     break;
-                case MessageBoxButtons.YesNo:
+                case Common.MessageBoxButtons.YesNo:
                     leftButton.GetComponentInChildren<Text>().text = "No";
                     rightButton.GetComponentInChildren<Text>().text = "Yes";
                     break;
@@ -62,7 +71,7 @@ namespace Assets.Scripts.General
                 Click.Instance.Play();
                 if (callBack != null)
                 {
-                    callBack(DialogResult.Negative);
+                    callBack(Common.DialogResult.Negative);
                 }
 
                 Destroy(gameObject);
@@ -73,7 +82,7 @@ namespace Assets.Scripts.General
                 Click.Instance.Play();
                 if (callBack != null)
                 {
-                    callBack(DialogResult.Positive);
+                    callBack(Common.DialogResult.Positive);
                 }
 
                 Destroy(gameObject);
@@ -89,7 +98,7 @@ namespace Assets.Scripts.General
                 Click.Instance.Play();
                 if (_callBack != null)
                 {
-                    _callBack(DialogResult.Negative);
+                    _callBack(Common.DialogResult.Negative);
                 }
 
                 Destroy(gameObject);

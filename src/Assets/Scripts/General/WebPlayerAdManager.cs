@@ -18,7 +18,7 @@ namespace Assets.Scripts.General
         public void Awake()
         {
             // The editor is treated as non-desktop here so the panel never appears while testing.
-            if (!GameHelper.IsOnDesktopPlatform() || GameHelper.IsOnEditor())
+            if (!Common.Helper.IsOnDesktopPlatform() || Common.Helper.IsOnEditor())
             {
                 DesktopStoreLinkPanel.gameObject.SetActive(false);
                 AndroidLinkButton.gameObject.SetActive(false);

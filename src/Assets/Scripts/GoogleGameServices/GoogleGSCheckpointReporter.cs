@@ -3,6 +3,7 @@ using Assets.Scripts.Common;
 using Assets.Scripts.Game;
 using Assets.Scripts.GameOverUtils;
 using UnityEngine;
+using GameOverEventArgs = Assets.Scripts.Game.GameOverEventArgs;
 
 namespace Assets.Scripts.GoogleGameServices
 {

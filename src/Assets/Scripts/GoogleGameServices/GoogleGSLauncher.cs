@@ -7,6 +7,7 @@ using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
+using MessageBoxButtons = Assets.Scripts.Common.MessageBoxButtons;
 
 namespace Assets.Scripts.GoogleGameServices
 {
@@ -47,7 +48,7 @@ namespace Assets.Scripts.GoogleGameServices
                 PlayerPrefs.DeleteKey("GoogleGSDismissed");
             }
 
-            if (GameHelper.IsInternetAvailable())
+            if (Helper.IsInternetAvailable())
             {
                 if (PlayGamesPlatform.Instance.IsAuthenticated())
                 {
@@ -85,7 +86,7 @@ namespace Assets.Scripts.GoogleGameServices
                 PlayerPrefs.DeleteKey("GoogleGSDismissed");
             }
 
-            if (GameHelper.IsInternetAvailable())
+            if (Helper.IsInternetAvailable())
             {
                 if (PlayGamesPlatform.Instance.IsAuthenticated())
                 {
@@ -121,7 +122,7 @@ namespace Assets.Scripts.GoogleGameServices
             PlayGamesPlatform.Activate();
             // Automatic sign-in is skipped after the player dismissed or signed out, or before the
             // tutorial has been viewed.
-            if (GameHelper.IsInternetAvailable() && !PlayGamesPlatform.Instance.IsAuthenticated()
+            if (Helper.IsInternetAvailable() && !PlayGamesPlatform.Instance.IsAuthenticated()
                 && !PlayerPrefs.HasKey("GoogleGSDismissed") && GlobalSettings.ViewedTutorial)
             {
                 PlayGamesPlatform.Instance.Authenticate(success =>

@@ -78,7 +78,7 @@ namespace Assets.Scripts.ScreenManagers
           MessageBoxLauncher.Instance.Show("Quit?", MessageBoxButtons.YesNo, result =>
           {
             _isQuitDialogOpen = false;
-            if (result == DialogResult.Yes)
+            if (result == DialogResult.Positive)
               Application.Quit();
           }, MessageBoxButtonOrder.NegativePositive);
         }

@@ -9,7 +9,7 @@ namespace Assets.Scripts.SkinUtils
     /// Root of the serialized skin list. Each entry is written as a Skin element inside Skins.
     /// </summary>
     [XmlRoot("AllSkinData")]
-    public class AllSkinData
+    internal class AllSkinData
     {
         [XmlArray("Skins")]
         [XmlArrayItem("Skin")]

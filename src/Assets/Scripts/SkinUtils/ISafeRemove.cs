@@ -1,10 +1,8 @@
 #region
 
 using System;
-using Assets.Scripts.Behaviours;
 using Assets.Scripts.Common;
 using Assets.Scripts.Data;
-using Assets.Scripts.Game.SpecialCircles;
 
 using UnityEngine;
 using UnityEngine.Events;

@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
+using Scene = Assets.Scripts.Game.Scene;
 
 namespace Assets.Scripts.Tutorial
 {

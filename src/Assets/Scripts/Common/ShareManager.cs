@@ -2,45 +2,45 @@ using System.Collections;
 using Assets.Scripts.Data;
 using UnityEngine;
 
-namespace Assets.Scripts.CheckpointUtils
+namespace Assets.Scripts.Common
 {
-    internal class CheckpointShareManager : MonoBehaviour
+    internal class ShareManager : MonoBehaviour
     {
-        public CheckpointGameOverPanel GameOverPanel;
+        public ScoreGameOverPanel GameOverPanel;
+        public GameObject GameUI;
         public Game.GameCamera GameCamera;
         public NativeShare NativeShare;
 
-        private CheckpointGameResult _gameResult;
+        private string _textToPost;
 
         // Public methods
         // ---------------------------------------------------------------------
         #region Sharing
-        public void BeginShare(CheckpointGameResult gameResult)
+        public void BeginShare(string textToPost)
         {
-            // A null result means there is nothing to share.
-            if (gameResult == null)
+            // A null text means there is nothing to share.
+            if (textToPost == null)
             {
                 return;
             }
 
-            _gameResult = gameResult;
+            _textToPost = textToPost;
             // Started by name, so renaming Share breaks this call without a compile error.
             StartCoroutine("Share");
         }
 
         private IEnumerator Share()
         {
-            string textToPost = string.Format("{0} on #popcornchef. https://www.facebook.com/soldaza", _gameResult.Score);
             // The panel and effects are hidden so the screenshot shows the plain game screen.
             GameCamera.DisableEffects();
             GameOverPanel.gameObject.SetActive(false);
-            GameOverPanel.GameUI.SetActive(true);
+            GameUI.SetActive(true);
             // Waits until the frame has rendered without the panel before capturing.
             yield return new WaitForEndOfFrame();
-            NativeShare.ShareScreenshotWithText(textToPost);
+            NativeShare.ShareScreenshotWithText(_textToPost);
             GameCamera.EnableEffects();
             GameOverPanel.gameObject.SetActive(true);
-            GameOverPanel.GameUI.SetActive(false);
+            GameUI.SetActive(false);
         }
         #endregion
     }

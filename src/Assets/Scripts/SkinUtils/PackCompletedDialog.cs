@@ -12,7 +12,7 @@ using UnityEngine.UI;
 
 namespace Assets.Scripts.SkinUtils
 {
-  internal class SkinUnlockedDialog : MonoBehaviour
+  internal class PackCompletedDialog : MonoBehaviour
   {
     public Text CheckpointText;
     public Text SkinNameText;
@@ -91,11 +91,17 @@ namespace Assets.Scripts.SkinUtils
     {
       _unlockedSkin = unlockedSkin;
 
-      SkinImage.sprite = unlockedSkin.Preview;
-      if (isNewSkin)
-        SkinNameText.text = unlockedSkin.Name + " unlocked";
-      else
-        SkinNameText.text = unlockedSkin.Name;
+      // A pack without a skin shows only the checkpoint score.
+      SkinImage.gameObject.SetActive(unlockedSkin != null);
+      SkinNameText.gameObject.SetActive(unlockedSkin != null);
+      if (unlockedSkin != null)
+      {
+        SkinImage.sprite = unlockedSkin.Preview;
+        if (isNewSkin)
+          SkinNameText.text = unlockedSkin.Name + " unlocked";
+        else
+          SkinNameText.text = unlockedSkin.Name;
+      }
 
       CheckpointText.text = checkpointScore.ToString(CultureInfo.InvariantCulture);
 

@@ -1,0 +1,63 @@
+// Stand-in for UnityEngine.Bounds: an axis-aligned box given by its centre and size.
+namespace UnityEngine
+{
+    public struct Bounds
+    {
+        private Vector3 _center;
+        private Vector3 _extents;
+
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            _center = center;
+            _extents = size * 0.5f;
+        }
+
+        public Vector3 center
+        {
+            get { return _center; }
+            set { _center = value; }
+        }
+
+        public Vector3 size
+        {
+            get { return _extents * 2f; }
+            set { _extents = value * 0.5f; }
+        }
+
+        public Vector3 extents
+        {
+            get { return _extents; }
+        }
+
+        public Vector3 min
+        {
+            get { return _center - _extents; }
+        }
+
+        public Vector3 max
+        {
+            get { return _center + _extents; }
+        }
+
+        public bool Contains(Vector3 point)
+        {
+            Vector3 lo = min;
+            Vector3 hi = max;
+            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
+        }
+
+        public bool Intersects(Bounds other)
+        {
+            Vector3 lo = min;
+            Vector3 hi = max;
+            Vector3 otherLo = other.min;
+            Vector3 otherHi = other.max;
+            return lo.x <= otherHi.x && hi.x >= otherLo.x && lo.y <= otherHi.y && hi.y >= otherLo.y && lo.z <= otherHi.z && hi.z >= otherLo.z;
+        }
+
+        public override string ToString()
+        {
+            return "Center: " + _center + ", Extents: " + _extents;
+        }
+    }
+}
