@@ -196,7 +196,7 @@ namespace Example.Scenes
         /// <summary>
         /// Three crosses for the spilled objects, over the multiplier counter.
         /// </summary>
-        private static CrossPanel CrossPanel(Transform parent, FillEvaluationManager fillEvaluationManager)
+        internal static CrossPanel CrossPanel(Transform parent, FillEvaluationManager fillEvaluationManager)
         {
             var root = GameplayPrefabs.Ui("CrossPanel", parent, new Vector2(-380f, 720f), Vector2.zero);
             var crossPanel = root.AddComponent<CrossPanel>();
@@ -216,7 +216,7 @@ namespace Example.Scenes
         /// <summary>
         /// The stability clock under the score: a bar that fills while the fill holds.
         /// </summary>
-        private static LevelProgressMeter LevelProgressMeter(Transform parent, FillEvaluationManager fillEvaluationManager,
+        internal static LevelProgressMeter LevelProgressMeter(Transform parent, FillEvaluationManager fillEvaluationManager,
             SkinAssetsManager skinAssetsManager)
         {
             var root = GameplayPrefabs.Ui("LevelProgressMeter", parent, new Vector2(0f, 640f), Vector2.zero);

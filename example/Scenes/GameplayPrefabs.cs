@@ -33,8 +33,15 @@ namespace Example.Scenes
     internal static class GameplayPrefabs
     {
         /// <summary>Edge of a kernel's collider; popping doubles it to GlobalConstants.PopcornSize.</summary>
-        internal const float KernelSize = 0.25f;
-        internal static float KernelWidth = 0.17f;
+        internal static float KernelSize = 0.25f;
+        internal static float KernelWidth = 0.2f;
+        internal static float MinScaleOverride = -1f;
+        internal static float DetectorBandGap = 0.08f;
+        internal static float VerificationOverride = 1f;
+        internal static float FillOverride = -1f;
+        internal static float BandOverride = -1f;
+        internal static float SpawnPointFrac = 0.9f;
+        internal static float WallThickness = 0.08f;
 
         internal const float CameraY = 4f;
 
@@ -154,18 +161,23 @@ namespace Example.Scenes
 
         // ---- pots --------------------------------------------------------------------------------
 
-        internal static PopcornDetector PopcornDetector()
+        /// <summary>
+        /// A detector whose area is the given height (local units of the pot); the generator sets
+        /// its width.
+        /// </summary>
+        internal static PopcornDetector PopcornDetector(float height)
         {
             var root = EngineHost.CreatePrefab("PopcornDetector");
             var area = root.AddComponent<BoxCollider2D>();
             area.isTrigger = true;
-            area.size = new Vector2(1f, 0.08f);
+            area.size = new Vector2(1f, height);
             var spriteRenderer = root.AddComponent<SpriteRenderer>();
             spriteRenderer.sprite = Sprite.Create("DetectorArea");
             var visualizer = root.AddComponent<PopcornDetectorVisualizer>();
             visualizer.SpriteRenderer = spriteRenderer;
             var detector = root.AddComponent<PopcornDetector>();
             detector.Visualizer = visualizer;
+            detector.VerificationDuration = VerificationOverride;
             return detector;
         }
 
@@ -177,9 +189,9 @@ namespace Example.Scenes
         /// for a ResizablePot the row stays at the same depth under the rim).
         /// </summary>
         internal static Pot Pot(string id, float width, float height, float fillLevel, int covers, int detectors,
-            bool resizable = false, float spawnLow = 0.06f, float minScaleMultiplier = 0.9f, bool isGiantPopcornAllowed = true)
+            bool resizable = false, float spawnLow = 0.06f, float minScaleMultiplier = 0.7f, bool isGiantPopcornAllowed = true)
         {
-            const float wall = 0.06f;
+            var wall = WallThickness;
             const float coverThickness = 0.05f;
             var inner = width - 2 * wall;
 
@@ -234,12 +246,18 @@ namespace Example.Scenes
             spawnArea.size = new Vector2(inner - 0.04f, spawnDepth);
 
             var spawnPoint = EngineHost.CreatePrefab("SpawnPoint", top.transform);
-            spawnPoint.transform.localPosition = new Vector3(0f, -height * 0.88f, 0f);
+            spawnPoint.transform.localPosition = new Vector3(0f, -height * (1f - SpawnPointFrac), 0f);
 
             var generatorObject = EngineHost.CreatePrefab("Detectors", top.transform);
-            generatorObject.transform.localPosition = new Vector3(0f, -height * (1f - fillLevel), 0f);
+            // The detectors are a band from fillLevel of the height up to just under the rim: the pot
+            // is full once popcorn stays in every part of the band, and popcorn pushed out over the
+            // rim leaves the band through its top, so it counts as spilled when it lands on the table.
+            // The spawn point is under the band, so pouring corn does not fall through it.
+            var bandTop = BandOverride > 0 ? BandOverride : 0.92f;
+            var bandHeight = bandTop - fillLevel;
+            generatorObject.transform.localPosition = new Vector3(0f, -height * (1f - (fillLevel + bandTop) / 2), 0f);
             var generator = generatorObject.AddComponent<PopcornDetectorGenerator>();
-            generator.DetectorPrefab = PopcornDetector();
+            generator.DetectorPrefab = PopcornDetector(height * bandHeight);
             generator.Count = detectors;
             generator.Width = inner * 0.9f;
 
@@ -257,7 +275,7 @@ namespace Example.Scenes
             }
             pot.ID = id;
             pot.SpawnPoint = spawnPoint.transform;
-            pot.MinScaleMultiplier = minScaleMultiplier;
+            pot.MinScaleMultiplier = MinScaleOverride >= 0 ? MinScaleOverride : minScaleMultiplier;
             pot.IsGiantPopcornAllowed = isGiantPopcornAllowed;
             pot.PopcornDetectorGenerators = new List<PopcornDetectorGenerator> { generator };
 
@@ -272,8 +290,8 @@ namespace Example.Scenes
         {
             return new List<Pot>
             {
-                Pot("Pot", 1f, 1f, 0.45f, 2, 3),
-                Pot("Pan", 1f, 0.75f, 0.55f, 1, 3)
+                Pot("Pot", 1f, 1f, FillOverride > 0 ? FillOverride : 0.45f, 2, 3),
+                Pot("Pan", 1f, 0.75f, FillOverride > 0 ? FillOverride : 0.55f, 1, 3)
             };
         }
 
@@ -284,9 +302,9 @@ namespace Example.Scenes
         {
             return new List<Pot>
             {
-                Pot("TallPot", 0.3f, 1f, 0.7f, 1, 2, true, 0.2f),
+                Pot("TallPot", 0.3f, 1f, 0.7f, 1, 2, true, 0.02f, 0.9f),
                 Pot("Cauldron", 1f, 0.9f, 0.5f, 3, 4),
-                Pot("Saucepan", 1f, 0.8f, 0.5f, 2, 2, false, 0.3f, 0.9f, false)
+                Pot("Saucepan", 1f, 0.8f, 0.5f, 2, 2, false, 0.06f, 0.7f, false)
             };
         }
 

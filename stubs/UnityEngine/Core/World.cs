@@ -332,6 +332,9 @@ namespace UnityEngine
                 }
             }
 
+            // Only the scripts that are running when the Update pass begins get Update this frame; one
+            // switched on during the pass waits for the next frame, as in Unity.
+            var running = new List<MonoBehaviour>();
             foreach (var go in Objects.ToArray())
             {
                 if (go._destroyed)
@@ -339,8 +342,13 @@ namespace UnityEngine
                 foreach (var script in Scripts(go))
                 {
                     if (script._started && script._enableCalled && go.activeInHierarchy)
-                        Messages.Send(script, "Update", null, false);
+                        running.Add(script);
                 }
+            }
+            foreach (var script in running)
+            {
+                if (script._started && script._enableCalled && !script.gameObject._destroyed && script.gameObject.activeInHierarchy)
+                    Messages.Send(script, "Update", null, false);
             }
 
             UnityEngine.Coroutines.RunUpdatePhase();

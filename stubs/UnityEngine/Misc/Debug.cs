@@ -5,9 +5,12 @@ namespace UnityEngine
 {
     public static class Debug
     {
+        /// <summary>
+        /// As in Unity: true in the editor; the players the example runs are release builds.
+        /// </summary>
         public static bool isDebugBuild
         {
-            get { return true; }
+            get { return Application.isEditor; }
         }
 
         public static void Log(object message)

@@ -15,6 +15,7 @@ namespace Assets.Scripts.CheckpointUtils
         public Image Background;
         public Text Header;
         public Text Footer;
+        public Text ScoreText;
         public GameObject GameUI;
         public AudioClip HighScoreAudioClip;
         public AudioSource AudioSource;
@@ -66,10 +67,11 @@ namespace Assets.Scripts.CheckpointUtils
         }
         #endregion
         /// <summary>
-        /// The score is the points gained this round, so the result starts from 0.
+        /// The score is the points gained this round; ScoreText shows it, and the result starts from 0.
         /// </summary>
         public override void Appear(int score, bool isHighScore, FillEvaluationResultEventArgs lastFill)
         {
+            ScoreText.text = score.ToString();
             Appear(new CheckpointGameResult { Score = score, IsHighScore = isHighScore }, GetLossDescription(lastFill, "Overfill"));
         }
 

@@ -5,8 +5,8 @@ using UnityEngine.UI;
 namespace Assets.Scripts.Tutorial
 {
     /// <summary>
-    /// A tutorial tip the player dismisses with its button. It only reports Closed; the tutorial
-    /// manager decides what to hide and what comes next.
+    /// A tutorial tip the player dismisses with its button: it hides itself and reports Closed;
+    /// the tutorial manager decides what comes next.
     /// </summary>
     class TutorialDialog : TutorialTip
     {
@@ -20,6 +20,7 @@ namespace Assets.Scripts.Tutorial
             CloseButton.onClick.AddListener(() =>
             {
                 Click.Instance.Play();
+                gameObject.SetActive(false);
                 if (Closed != null)
                 {
                     Closed(this, EventArgs.Empty);

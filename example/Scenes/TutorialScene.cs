@@ -1,0 +1,209 @@
+using Assets.Scripts.Analytics;
+using Assets.Scripts.Game;
+using Assets.Scripts.SkinUtils;
+using Assets.Scripts.Tutorial;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example.Scenes
+{
+    /// <summary>
+    /// The Tutorial scene (build index 3): one pot on one stove, rebuilt after every failed fill.
+    /// The TutorialGameManager leads through its dialogs (examples, success, outro) and tips (add
+    /// kernels, stop adding, checking the fill). The pot and the kernels come from GameplayPrefabs;
+    /// a touch on the stove pours the kernels, so the tips stay clear of the lower screen.
+    /// </summary>
+    internal static class TutorialScene
+    {
+        internal static void Build()
+        {
+            var cameraObject = new GameObject("Main Camera");
+            cameraObject.tag = "MainCamera";
+            cameraObject.transform.position = new Vector3(0f, GameplayPrefabs.CameraY, -10f);
+            var camera = cameraObject.AddComponent<Camera>();
+            camera.orthographic = true;
+            camera.orthographicSize = 80f / 9f;
+            GameplayPrefabs.EventSystem();
+            GameplayPrefabs.Table();
+
+            // ---- game logic ----
+            var game = new GameObject("Game");
+            var skinAssetsManager = Child<SkinAssetsManager>(game, "SkinAssetsManager");
+            skinAssetsManager.DefaultInstantiator = GameplayPrefabs.SkinInstantiator("Default");
+
+            var activePotManager = Child<ActivePotManager>(game, "ActivePotManager");
+            var scoreManager = Child<ScoreManager>(game, "ScoreManager");
+
+            var touchDetector = Child<TouchDetector>(game, "TouchDetector");
+            touchDetector.ActivePotManager = activePotManager;
+
+            // No burnt kernels in the tutorial: every kernel poured pops.
+            var popcornManager = Child<PopcornManager>(game, "PopcornManager");
+            popcornManager.SkinAssetsManager = skinAssetsManager;
+            popcornManager.TouchDetector = touchDetector;
+            popcornManager.ActivePotManager = activePotManager;
+            popcornManager.BurntKernelsProbability = 0f;
+            popcornManager.GiantMutatorProbability = 0f;
+            popcornManager.KernelFlowAudioSource = popcornManager.gameObject.AddComponent<AudioSource>();
+            popcornManager.KernelFlowAudioSource.clip = GameplayPrefabs.Clip("KernelFlow", 2f);
+            popcornManager.KernelFlowAudioSource.loop = true;
+            popcornManager.KernelFlowAudioSource.volume = 0.8f;
+            popcornManager.PlopAudioSource = popcornManager.gameObject.AddComponent<AudioSource>();
+            popcornManager.PlopAudioSource.clip = GameplayPrefabs.Clip("Plop", 0.3f);
+
+            var popcornPopper = Child<PopcornPopper>(game, "PopcornPopper");
+            var stovePopcornLinker = Child<StovePopcornLinker>(game, "StovePopcornLinker");
+            stovePopcornLinker.PopcornManager = popcornManager;
+            stovePopcornLinker.PopcornPopper = popcornPopper;
+
+            var potCoverPosTracker = Child<PotCoverPosTracker>(game, "PotCoverPosTracker");
+            potCoverPosTracker.ActivePotManager = activePotManager;
+
+            var fillEvaluationManager = Child<FillEvaluationManager>(game, "FillEvaluationManager");
+            fillEvaluationManager.PotCoverPosTracker = potCoverPosTracker;
+            fillEvaluationManager.PopcornManager = popcornManager;
+
+            var stoveManager = Child<StoveManager>(game, "StoveManager");
+            stoveManager.StovePrefab = GameplayPrefabs.Stove();
+
+            var backgroundManager = Child<BackgroundManager>(game, "BackgroundManager");
+            backgroundManager.SkinAssetsManager = skinAssetsManager;
+
+            var potSpawner = Child<TutorialPotSpawner>(game, "TutorialPotSpawner");
+            potSpawner.TutorialPot = TutorialPot();
+
+            var pointingHand = new GameObject("GamePointingHand");
+            var hand = new GameObject("PointingHand");
+            hand.transform.SetParent(pointingHand.transform);
+            hand.AddComponent<SpriteRenderer>().sprite = Sprite.Create("PointingHand");
+            var handScript = hand.AddComponent<PointingHand>();
+            hand.SetActive(false);
+            var gamePointingHand = pointingHand.AddComponent<GamePointingHand>();
+            gamePointingHand.PointingHand = handScript;
+            gamePointingHand.PopcornManager = popcornManager;
+            gamePointingHand.ActivePotManager = activePotManager;
+
+            // ---- UI ----
+            var canvas = GameplayPrefabs.Canvas("TutorialCanvas");
+            var backButton = GameplayPrefabs.Button("Back", canvas.transform, "Back", new Vector2(-420f, 860f), new Vector2(200f, 120f));
+
+            var scoreText = GameplayPrefabs.Label("Score", canvas.transform, "0", new Vector2(0f, 860f), new Vector2(300f, 140f));
+            var scoreCounter = scoreText.gameObject.AddComponent<ScoreCounter>();
+            scoreCounter.ScoreManager = scoreManager;
+            scoreCounter.Text = scoreText;
+
+            var addKernels = Tip<AddKernelsTutorial>(canvas.transform, "AddKernelsTip", "");
+            addKernels.Text = addKernels.GetComponent<Text>();
+            var checkingFill = GameplayPrefabs.Label("CheckingFillTip", canvas.transform, "Let's see if the pot is filled well...",
+                new Vector2(0f, 700f), new Vector2(900f, 120f)).gameObject;
+            checkingFill.SetActive(false);
+            var stopAdding = GameplayPrefabs.Label("StopAddingTip", canvas.transform, "Enough? Release to stop adding kernels",
+                new Vector2(0f, 560f), new Vector2(900f, 120f)).gameObject;
+            stopAdding.SetActive(false);
+
+            var examples = Dialog(canvas.transform, "Examples", "ExamplesOkBtn", "Got it",
+                "Fill the pot with popcorn up to the marks, without spilling it over the top",
+                "ExampleUnderfill", "Too little", "ExampleGoodFill", "Just right", "ExampleOverfill", "Too much");
+            var successfulFill = Dialog(canvas.transform, "SuccessfulFill", "SuccessOkBtn", "Next",
+                "Well done! The pot is filled just right");
+            var outro = Dialog(canvas.transform, "Outro", "OutroOkBtn", "Done",
+                "Now fill as many pots as you can in a row. Good luck!");
+
+            // ---- the tutorial manager and its analytics ----
+            var manager = new GameObject("TutorialGameManager").AddComponent<TutorialGameManager>();
+            manager.AddKernels = addKernels;
+            manager.CheckingFill = checkingFill;
+            manager.StopAdding = stopAdding;
+            manager.SuccessfulFill = successfulFill;
+            manager.Examples = examples;
+            manager.Outro = outro;
+            manager.TouchDetector = touchDetector;
+            manager.BackBtn = backButton;
+            manager.StovePopcornLinker = stovePopcornLinker;
+            manager.ScoreCounter = scoreCounter;
+            manager.ScoreManager = scoreManager;
+            manager.PotSpawner = potSpawner;
+            manager.FillEvaluationManager = fillEvaluationManager;
+            manager.BackgroundManager = backgroundManager;
+            manager.StoveManager = stoveManager;
+            manager.PopcornPopper = popcornPopper;
+            manager.ActivePotManager = activePotManager;
+            manager.PopcornManager = popcornManager;
+
+            new GameObject("TutorialAnalytics").AddComponent<TutorialAnalytics>().TutorialGameManager = manager;
+        }
+
+        /// <summary>
+        /// The tutorial pot: a resizable pot with one cover, 1 x 1 local units. The spawner scales it
+        /// by about 2.36 and makes it PotHeight (5) units tall, and the rim's parts keep their depth
+        /// under the rim. The kernels pour in 2.15 units under the rim (y 2.85), and the detectors
+        /// are a band from 0.3 to 2 units under the rim (y 3 to 4.7), over the pouring point, so
+        /// only popcorn that piles up reaches them: about 40 kernels (a 1.3 s press) fill the pot.
+        /// </summary>
+        private static Pot TutorialPot()
+        {
+            const float spawnDepth = 0.91f;
+            const float bandTop = 0.127f;
+            const float bandBottom = 0.845f;
+            var pot = GameplayPrefabs.Pot("TutorialPot", 1f, 1f, 0.5f, 1, 3, true);
+            pot.SpawnPoint.localPosition = new Vector3(0f, -spawnDepth, 0f);
+            var generator = pot.PopcornDetectorGenerators[0];
+            generator.transform.localPosition = new Vector3(0f, -(bandTop + bandBottom) / 2, 0f);
+            var area = generator.DetectorPrefab.GetComponent<BoxCollider2D>();
+            area.size = new Vector2(area.size.x, bandBottom - bandTop);
+            return pot;
+        }
+
+        private static T Child<T>(GameObject parent, string name) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform);
+            return go.AddComponent<T>();
+        }
+
+        /// <summary>
+        /// An inactive tip of kind T high on the screen: its text, a CanvasGroup to fade in and the
+        /// sound it starts with.
+        /// </summary>
+        private static T Tip<T>(Transform canvas, string name, string content) where T : TutorialTip
+        {
+            var text = GameplayPrefabs.Label(name, canvas, content, new Vector2(0f, 700f), new Vector2(900f, 120f));
+            var go = text.gameObject;
+            go.SetActive(false);
+            var tip = go.AddComponent<T>();
+            tip.CanvasGroup = go.AddComponent<CanvasGroup>();
+            tip.AudioSource = go.AddComponent<AudioSource>();
+            tip.StartupAudioClip = GameplayPrefabs.Clip(name + "Sound", 0.5f);
+            return tip;
+        }
+
+        /// <summary>
+        /// An inactive full-screen dialog: a shade, a message, pictures with captions (name, caption
+        /// pairs, side by side) and the button that closes it.
+        /// </summary>
+        private static TutorialDialog Dialog(Transform canvas, string name, string buttonName, string buttonLabel,
+            string message, params string[] pictures)
+        {
+            var root = GameplayPrefabs.Ui(name, canvas, Vector2.zero, new Vector2(1080f, 1920f));
+            root.SetActive(false);
+            GameplayPrefabs.Picture(name + "Shade", root.transform, Vector2.zero, new Vector2(1080f, 1920f)).color =
+                new Color(0f, 0f, 0f, 0.7f);
+            GameplayPrefabs.Label(name + "Message", root.transform, message, new Vector2(0f, 500f), new Vector2(900f, 200f));
+            for (var i = 0; i < pictures.Length / 2; i++)
+            {
+                var x = (i - (pictures.Length / 2 - 1) / 2f) * 320f;
+                GameplayPrefabs.Picture(pictures[2 * i], root.transform, new Vector2(x, 100f), new Vector2(280f, 400f));
+                GameplayPrefabs.Label(pictures[2 * i] + "Caption", root.transform, pictures[2 * i + 1], new Vector2(x, -160f),
+                    new Vector2(280f, 80f));
+            }
+
+            var dialog = root.AddComponent<TutorialDialog>();
+            dialog.CanvasGroup = root.AddComponent<CanvasGroup>();
+            dialog.AudioSource = root.AddComponent<AudioSource>();
+            dialog.StartupAudioClip = GameplayPrefabs.Clip(name + "Sound", 0.5f);
+            dialog.CloseButton = GameplayPrefabs.Button(buttonName, root.transform, buttonLabel, new Vector2(0f, -500f),
+                new Vector2(400f, 160f));
+            return dialog;
+        }
+    }
+}
