@@ -48,11 +48,11 @@ namespace Tests
             var player = NewPlayerManager();
             player.AddCoins(100);
             player.UnlockSkin("Cat");
-            player.SetActiveSkin("Cat");
             player.UnlockGhostMode();
             var game = new GameStatistics { PopcornsPopped = 30, PotsFilled = 2, LongestPerfectionStreak = 1 };
             game.PotsStatistics.Add(new PotStatistics("Small") { FillResults = new List<PotFillResult> { PotFillResult.Perfected } });
             player.SubmitGameStatistics(game);
+            player.SetActiveSkin("Cat");
 
             EngineHost.Reset();
             var data = NewPlayerManager().CachedPlayerDataCopy;

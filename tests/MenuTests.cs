@@ -104,18 +104,33 @@ namespace Tests
             Click("TutorialBtn");
             Assert.Equal("Tutorial", SceneName);
 
-            // The press that opens the dialog does not also close it.
+            // The dialog on top takes the next press; once it is gone the game beneath has it again.
             Escape();
             Assert.Equal("Quit to main?", TextOf("Message"));
-            EngineHost.Step();
-            Assert.NotNull(Find("Message"));
-
-            // The dialog on top takes the next press; once it is gone the game beneath has it again.
             Escape();
             Assert.Null(Find("Message"));
             Escape();
             Click("RightButton");
             Assert.Equal("Main", SceneName);
+        }
+
+        [Fact]
+        public void ADialogSetInTheFrameOfAPressTakesTheBackButtonFromTheNextFrame()
+        {
+            var game = new GameObject("Game");
+            var dialog = new GameObject("Dialog");
+            BackButtonReceiver.SetActiveReceiver(game, false);
+            BackButtonReceiver.SetActiveReceiver(dialog);
+            var inThatFrame = BackButtonReceiver.ActiveReceiver;
+            EngineHost.Step();
+            var nextFrame = BackButtonReceiver.ActiveReceiver;
+            BackButtonReceiver.ReleaseReceiver(dialog);
+            var afterRelease = BackButtonReceiver.ActiveReceiver;
+            BackButtonReceiver.ReleaseReceiver(game);
+
+            Assert.Null(inThatFrame);
+            Assert.Same(dialog, nextFrame);
+            Assert.Same(game, afterRelease);
         }
     }
 }

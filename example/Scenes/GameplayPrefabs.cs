@@ -286,7 +286,21 @@ namespace Example.Scenes
         /// <summary>
         /// The pots the arcade starts with: a pot with two covers and a wide pan with one.
         /// </summary>
+        internal static string OnlyPot;
+
         internal static List<Pot> InitialPots()
+        {
+            if (OnlyPot != null)
+            {
+                var all = new List<Pot>();
+                all.AddRange(InitialPotsReal());
+                all.AddRange(UnlockablePots());
+                return all.FindAll(p => p.ID == OnlyPot);
+            }
+            return InitialPotsReal();
+        }
+
+        internal static List<Pot> InitialPotsReal()
         {
             return new List<Pot>
             {
