@@ -6,7 +6,6 @@ using Assets.Scripts.GameOverUtils;
 using Assets.Scripts.SkinUtils;
 using Assets.Scripts.Tutorial;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Example.Scenes
 {
@@ -110,11 +109,10 @@ namespace Example.Scenes
             coinCounter.CoinsText = GameplayPrefabs.Label("CoinsText", coins.transform, "0", new Vector2(40f, 0f), new Vector2(120f, 60f));
             coinCounter.ScoreManager = scoreManager;
 
-            var levelProgressMeter = LevelProgressMeter(gameUI.transform, fillEvaluationManager, skinAssetsManager);
+            LevelProgressMeter(gameUI.transform, fillEvaluationManager, skinAssetsManager);
 
-            // The game messages go under the canvas, beside the game UI, so the game-over panel hides
-            // them with the game UI only when they are part of it.
-            var gameMessageManager = GameplayPrefabs.GameMessageManager(canvas.transform);
+            // The shake hints are part of the game UI, so the game-over panel hides them with it.
+            GameplayPrefabs.GameMessageManager(gameUI.transform);
 
             var pointingHand = new GameObject("GamePointingHand");
             var hand = new GameObject("PointingHand");

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Assets.Scripts.Analytics;
 using Assets.Scripts.ArcadeUtils;
 using Assets.Scripts.CheckpointReviveUtils;
@@ -141,7 +140,7 @@ namespace Example.Scenes
             reviveIcon.ReviveManager = reviveManager;
             GameplayPrefabs.Label("ReviveIconText", reviveIcon.transform, "+1 revive", new Vector2(0f, -70f), new Vector2(200f, 50f));
 
-            var gameMessageManager = GameplayPrefabs.GameMessageManager(canvas.transform);
+            var gameMessageManager = GameplayPrefabs.GameMessageManager(gameUI.transform);
 
             // Dialogs (checkpoint reached, ghost mode unlocked) open one at a time over the game.
             var dialogManagerObject = GameplayPrefabs.Ui("GameDialogManager", canvas.transform, Vector2.zero, Vector2.zero);

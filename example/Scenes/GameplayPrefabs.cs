@@ -8,13 +8,13 @@ using Assets.Scripts.GameMessageUtils;
 using Assets.Scripts.GameOverRowUtils;
 using Assets.Scripts.GameOverUtils;
 using Assets.Scripts.SkinUtils;
-using GameOverRowsPresenter = Assets.Scripts.GameOverUtils.GameOverRowsPresenter;
 using Assets.Scripts.Tutorial;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
+using GameOverRowsPresenter = Assets.Scripts.GameOverUtils.GameOverRowsPresenter;
 
 namespace Example.Scenes
 {
@@ -32,16 +32,20 @@ namespace Example.Scenes
     /// </summary>
     internal static class GameplayPrefabs
     {
-        /// <summary>Edge of a kernel's collider; popping doubles it to GlobalConstants.PopcornSize.</summary>
-        internal static float KernelSize = 0.25f;
-        internal static float KernelWidth = 0.2f;
-        internal static float MinScaleOverride = -1f;
-        internal static float DetectorBandGap = 0.08f;
-        internal static float VerificationOverride = 1f;
-        internal static float FillOverride = -1f;
-        internal static float BandOverride = -1f;
-        internal static float SpawnPointFrac = 0.9f;
-        internal static float WallThickness = 0.08f;
+        /// <summary>
+        /// A kernel's collider: popping doubles it to 0.5 wide (GlobalConstants.PopcornSize) and 0.6
+        /// tall. Kernels a little taller than wide push each other sideways when poured onto the same
+        /// spot, so they spread into a pile.
+        /// </summary>
+        internal const float KernelWidth = 0.25f;
+
+        internal const float KernelHeight = 0.3f;
+
+        /// <summary>
+        /// Seconds a pot's detectors need popcorn without a break: longer than corn takes to fall
+        /// from the spawn point through the detector band.
+        /// </summary>
+        internal const float DetectorVerificationDuration = 1f;
 
         internal const float CameraY = 4f;
 
@@ -116,7 +120,7 @@ namespace Example.Scenes
         // ---- popcorn -----------------------------------------------------------------------------
 
         /// <summary>
-        /// A kernel: tagged Kernel, a Rigidbody2D and a KernelSize box; the kernel and popped looks
+        /// A kernel: tagged Kernel, a Rigidbody2D and a KernelWidth x KernelHeight box; the kernel and popped looks
         /// are children; hit and pop sounds on the root.
         /// </summary>
         internal static Popcorn Popcorn(string skinName)
@@ -125,16 +129,16 @@ namespace Example.Scenes
             root.tag = "Kernel";
             root.AddComponent<Rigidbody2D>();
             var box = root.AddComponent<BoxCollider2D>();
-            box.size = new Vector2(KernelWidth, KernelSize);
+            box.size = new Vector2(KernelWidth, KernelHeight);
             var popcorn = root.AddComponent<Popcorn>();
 
             var kernel = EngineHost.CreatePrefab("Kernel", root.transform);
             var kernelRenderer = kernel.AddComponent<SpriteRenderer>();
-            kernelRenderer.sprite = Sprite.Create(skinName + "Kernel", new Vector2(KernelSize, KernelSize));
+            kernelRenderer.sprite = Sprite.Create(skinName + "Kernel", new Vector2(KernelWidth, KernelHeight));
             var kernelVisual = kernel.AddComponent<KernelVisual>();
             kernelVisual.Popcorn = popcorn;
             kernelVisual.SpriteRenderer = kernelRenderer;
-            kernelVisual.GiantKernel = Sprite.Create(skinName + "GiantKernel", new Vector2(KernelSize, KernelSize));
+            kernelVisual.GiantKernel = Sprite.Create(skinName + "GiantKernel", new Vector2(KernelWidth, KernelHeight));
 
             var popped = EngineHost.CreatePrefab("Popped", root.transform);
             var poppedRenderer = popped.AddComponent<SpriteRenderer>();
@@ -177,21 +181,20 @@ namespace Example.Scenes
             visualizer.SpriteRenderer = spriteRenderer;
             var detector = root.AddComponent<PopcornDetector>();
             detector.Visualizer = visualizer;
-            detector.VerificationDuration = VerificationOverride;
+            detector.VerificationDuration = DetectorVerificationDuration;
             return detector;
         }
 
         /// <summary>
         /// A pot in local units with its bottom centre at the origin: a trigger Bounds box on the root,
         /// a solid floor and two solid walls (tagged PotBody), and a Top on the rim holding the covers
-        /// (tagged PotCover, resting on the walls), the spawn region (tagged SpawnRegion) with the spawn
-        /// point at its centre, and a row of detectors at fillLevel of the height (from the bottom;
-        /// for a ResizablePot the row stays at the same depth under the rim).
+        /// (tagged PotCover, resting on the walls), the spawn region (tagged SpawnRegion), the spawn
+        /// point just under the rim, and a row of detectors from fillLevel of the height up to just
+        /// under the rim (for a ResizablePot the row stays at the same depth under the rim).
         /// </summary>
         internal static Pot Pot(string id, float width, float height, float fillLevel, int covers, int detectors,
-            bool resizable = false, float spawnLow = 0.06f, float minScaleMultiplier = 0.7f, bool isGiantPopcornAllowed = true)
+            bool resizable = false, float spawnLow = 0.06f, float minScaleMultiplier = 0.7f, bool isGiantPopcornAllowed = true, float wall = 0.1f)
         {
-            var wall = WallThickness;
             const float coverThickness = 0.05f;
             var inner = width - 2 * wall;
 
@@ -236,7 +239,7 @@ namespace Example.Scenes
             }
 
             // The spawn region reaches from just under the rim down to spawnLow of the height, so a
-            // press at y 2.5 falls inside it in every pot kind and size.
+            // press at y 2 (above the middle of the stove) falls inside it in every pot kind and size.
             var spawnDepth = height * (1f - spawnLow) - 0.04f;
             var spawnRegion = EngineHost.CreatePrefab("SpawnRegion", top.transform);
             spawnRegion.tag = "SpawnRegion";
@@ -246,14 +249,15 @@ namespace Example.Scenes
             spawnArea.size = new Vector2(inner - 0.04f, spawnDepth);
 
             var spawnPoint = EngineHost.CreatePrefab("SpawnPoint", top.transform);
-            spawnPoint.transform.localPosition = new Vector3(0f, -height * (1f - SpawnPointFrac), 0f);
+            spawnPoint.transform.localPosition = new Vector3(0f, -height * 0.1f, 0f);
 
             var generatorObject = EngineHost.CreatePrefab("Detectors", top.transform);
             // The detectors are a band from fillLevel of the height up to just under the rim: the pot
             // is full once popcorn stays in every part of the band, and popcorn pushed out over the
             // rim leaves the band through its top, so it counts as spilled when it lands on the table.
-            // The spawn point is under the band, so pouring corn does not fall through it.
-            var bandTop = BandOverride > 0 ? BandOverride : 0.92f;
+            // Corn falling from the spawn point through the band leaves it sooner than
+            // DetectorVerificationDuration, so only corn that stays counts.
+            const float bandTop = 0.92f;
             var bandHeight = bandTop - fillLevel;
             generatorObject.transform.localPosition = new Vector3(0f, -height * (1f - (fillLevel + bandTop) / 2), 0f);
             var generator = generatorObject.AddComponent<PopcornDetectorGenerator>();
@@ -275,7 +279,7 @@ namespace Example.Scenes
             }
             pot.ID = id;
             pot.SpawnPoint = spawnPoint.transform;
-            pot.MinScaleMultiplier = MinScaleOverride >= 0 ? MinScaleOverride : minScaleMultiplier;
+            pot.MinScaleMultiplier = minScaleMultiplier;
             pot.IsGiantPopcornAllowed = isGiantPopcornAllowed;
             pot.PopcornDetectorGenerators = new List<PopcornDetectorGenerator> { generator };
 
@@ -286,26 +290,12 @@ namespace Example.Scenes
         /// <summary>
         /// The pots the arcade starts with: a pot with two covers and a wide pan with one.
         /// </summary>
-        internal static string OnlyPot;
-
         internal static List<Pot> InitialPots()
-        {
-            if (OnlyPot != null)
-            {
-                var all = new List<Pot>();
-                all.AddRange(InitialPotsReal());
-                all.AddRange(UnlockablePots());
-                return all.FindAll(p => p.ID == OnlyPot);
-            }
-            return InitialPotsReal();
-        }
-
-        internal static List<Pot> InitialPotsReal()
         {
             return new List<Pot>
             {
-                Pot("Pot", 1f, 1f, FillOverride > 0 ? FillOverride : 0.45f, 2, 3),
-                Pot("Pan", 1f, 0.75f, FillOverride > 0 ? FillOverride : 0.55f, 1, 3)
+                Pot("Pot", 1f, 1f, 0.45f, 2, 3),
+                Pot("Pan", 1f, 0.75f, 0.55f, 1, 3)
             };
         }
 
@@ -316,7 +306,7 @@ namespace Example.Scenes
         {
             return new List<Pot>
             {
-                Pot("TallPot", 0.3f, 1f, 0.7f, 1, 2, true, 0.02f, 0.9f),
+                Pot("TallPot", 0.5f, 1f, 0.7f, 1, 2, true, 0.02f, 0.9f, true, 0.1f),
                 Pot("Cauldron", 1f, 0.9f, 0.5f, 3, 4),
                 Pot("Saucepan", 1f, 0.8f, 0.5f, 2, 2, false, 0.06f, 0.7f, false)
             };
@@ -648,7 +638,7 @@ namespace Example.Scenes
             return shareManager;
         }
 
-        // ---- small UI helpers ----------------------------------------------------------------------
+        // ---- small UI helpers (over UiKit, with the sizes the game UI needs) -----------------------
 
         /// <summary>
         /// The root canvas of a scene's UI (at the origin, scale 1, so UI positions are pixels from the
@@ -656,9 +646,7 @@ namespace Example.Scenes
         /// </summary>
         internal static Canvas Canvas(string name)
         {
-            var root = new GameObject(name);
-            root.AddComponent<RectTransform>().sizeDelta = new Vector2(1080f, 1920f);
-            return root.AddComponent<Canvas>();
+            return UiKit.Canvas(name);
         }
 
         /// <summary>
@@ -666,12 +654,7 @@ namespace Example.Scenes
         /// </summary>
         internal static GameObject Ui(string name, Transform parent, Vector2 position, Vector2 size)
         {
-            var go = new GameObject(name);
-            var rect = go.AddComponent<RectTransform>();
-            rect.SetParent(parent, false);
-            rect.anchoredPosition = position;
-            rect.sizeDelta = size;
-            return go;
+            return UiKit.Ui(name, parent, position, size);
         }
 
         internal static Text Label(string name, Transform parent, string content, Vector2 position, Vector2 size)
@@ -683,17 +666,13 @@ namespace Example.Scenes
 
         internal static Image Picture(string name, Transform parent, Vector2 position, Vector2 size)
         {
-            var image = Ui(name, parent, position, size).AddComponent<Image>();
-            image.sprite = Sprite.Create(name);
-            return image;
+            return UiKit.Image(name, parent, position, size);
         }
 
         internal static Button Button(string name, Transform parent, string label, Vector2 position, Vector2 size)
         {
-            var go = Ui(name, parent, position, size);
-            go.AddComponent<Image>();
-            var button = go.AddComponent<Button>();
-            Label("Text", go.transform, label, Vector2.zero, Vector2.zero);
+            var button = UiKit.Button(name, parent, label, position, null, false, size.x);
+            ((RectTransform)button.transform).sizeDelta = size;
             return button;
         }
     }

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Assets.Scripts.GameOverUtils
 {
- internal class RateOfferRow : OfferRow
+ internal class RateOfferRow : RateOfferRowBase
  {
   public GameManagerBase GameManager;
 
@@ -32,7 +32,7 @@ namespace Assets.Scripts.GameOverUtils
       || UnityEngine.Random.Range(0, 3) == 0)
      {
       gameObject.SetActive(true);
-      OfferButton.Button.onClick.AddListener(OnCall);
+      OfferButton.Button.onClick.AddListener(LaunchRate);
      }
      else
      {
@@ -43,7 +43,7 @@ namespace Assets.Scripts.GameOverUtils
      if (UnityEngine.Random.Range(0, 3) == 0)
     {
      gameObject.SetActive(true);
-     OfferButton.Button.onClick.AddListener(OnCall);
+     OfferButton.Button.onClick.AddListener(LaunchRate);
     }
     else
     {
@@ -53,23 +53,6 @@ namespace Assets.Scripts.GameOverUtils
    else
    {
     gameObject.SetActive(false);
-   }
-  }
-
-  private void OnCall()
-  {
-   Click.Instance.Play();
-   if (Helper.IsInternetAvailable())
-   {
-    // Set before launching the rating page so the offer is not shown again.
-    GlobalSettings.Rated = true;
-    GameHelper.LaunchAppRate();
-    gameObject.SetActive(false);
-   }
-   else
-   {
-    MessageBoxLauncher.Instance.Show(
-     GlobalConstants.NoInternetMsg, MessageBoxButtons.OK, null, MessageBoxButtonOrder.NegativePositive);
    }
   }
  }
