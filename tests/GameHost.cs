@@ -1,6 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using Assets.Scripts.ArcadeUtils;
+using Assets.Scripts.CheckpointReviveUtils;
+using Assets.Scripts.CheckpointUtils;
+using Assets.Scripts.Game;
 using Example.Scenes;
 using GooglePlayGames;
 using UnityEngine;
@@ -112,6 +118,18 @@ namespace Tests
             EngineHost.RunSeconds(seconds);
         }
 
+        /// <summary>
+        /// Presses at a world point, keeps it held for that long, releases and runs a frame.
+        /// </summary>
+        protected static void Hold(float worldX, float worldY, float seconds)
+        {
+            var screenPoint = EngineHost.WorldToScreen(new Vector3(worldX, worldY, 0f));
+            EngineHost.SetMouse(screenPoint, true);
+            EngineHost.RunSeconds(seconds);
+            EngineHost.SetMouse(screenPoint, false);
+            EngineHost.Step();
+        }
+
         public void Dispose()
         {
             var exceptions = EngineHost.LoggedExceptions.ToList();
@@ -130,6 +148,23 @@ namespace Tests
             PlayGamesPlatform.Instance.SignOut();
             UnityEngine.Random.InitState(1);
             Scenes.RegisterAll();
+            ResetGameStatics();
+        }
+
+        /// <summary>
+        /// What the game keeps in statics from one scene to the next (the last pot of each spawner,
+        /// the sound rate limits, the revive history) starts as in a new process, so a test plays
+        /// the same pots and draws, whatever ran before it.
+        /// </summary>
+        private static void ResetGameStatics()
+        {
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
+            typeof(ArcadePotSpawner).GetField("_lastSpawnedPotIndex", flags).SetValue(null, -1);
+            typeof(CheckpointPotSpawner).GetField("_lastSpawnedPotIndex", flags).SetValue(null, -1);
+            typeof(KernelHitAudio).GetField("_lastPlayTime", flags).SetValue(null, 0f);
+            typeof(PopcornPopAudio).GetField("_lastPlayTime", flags).SetValue(null, 0f);
+            ((List<int>)typeof(ReviveManager).GetField("_currentCheckpointHighScores", flags).GetValue(null)).Clear();
+            typeof(ReviveManager).GetField("_currentCheckpointIndex", flags).SetValue(null, 0);
         }
     }
 }

@@ -1,0 +1,210 @@
+using System.Collections.Generic;
+using System.Linq;
+using Assets.Scripts.CheckpointReviveUtils;
+using Assets.Scripts.CheckpointUtils;
+using Assets.Scripts.Data;
+using Assets.Scripts.Game;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The Checkpoint mode as the example builds it: checkpoint i starts at the score 10 + 20 + … + 10·i,
+    /// and its skin unlocks when the score gets there (Cat at 10, Camouflage at 30).
+    /// </summary>
+    public class CheckpointTests : GameHost
+    {
+        private static ScoreManager ScoreManager
+        {
+            get { return Object.FindObjectOfType<ScoreManager>(); }
+        }
+
+        /// <summary>
+        /// Opens a checkpoint run from the menu, gains the points and leaves by the Back button.
+        /// </summary>
+        private static void QuitRunWithGain(int gain)
+        {
+            Click("CheckpointBtn");
+            EngineHost.Step();
+            ScoreManager.Score += gain;
+            Click("Back");
+        }
+
+        /// <summary>
+        /// Pours a few kernels into the pot at x and gives it up with the Retry button, which offers a
+        /// revive where one can be had and otherwise ends the run as a failure. The random draw that
+        /// holds back 15 % of the offers below checkpoint 20 is seeded to let the offer through.
+        /// </summary>
+        private static void GiveUpPot(float x)
+        {
+            Hold(x, 2f, 0.3f);
+            EngineHost.Step();
+            UnityEngine.Random.InitState(1);
+            Click("Retry");
+        }
+
+        [Fact]
+        public void CrossingACheckpointUnlocksItsSkinARevivedRunGoesOnAndTheHighScoreIsKept()
+        {
+            Start();
+            Click("CheckpointBtn");
+            Wait(1f);
+            // Four perfect fills score 2 + 3 + 4 + 5 = 14, past checkpoint 1 at 10.
+            for (var pot = 0; pot < 4; pot++)
+            {
+                Hold(10f * pot, 2f, 1f);
+                Wait(7.5f);
+            }
+            Assert.Equal("14", TextOf("Score"));
+            Assert.Equal("Cat unlocked", TextOf("SkinNameText"));
+            var data = PlayerManager.Instance.GetPlayerDataFromDisk();
+            Assert.Equal(new[] { "Cat" }, data.UnlockedSkins);
+            Assert.Equal("Cat", data.ActiveSkinID);
+            Click("PackPlayBtn");
+
+            // Giving up a pot 20-70 % into the checkpoint offers a revive; with the video watched the
+            // run goes on with the next pot.
+            GiveUpPot(40f);
+            Click("ReviveButton");
+            Wait(1f);
+            Assert.Equal("Revived!", TextOf("ReviveText"));
+            Hold(50f, 2f, 1f);
+            Wait(7.5f);
+            Assert.Equal("16", TextOf("Score"));
+
+            // One revive a run: giving up again ends it.
+            GiveUpPot(60f);
+            Assert.Null(Object.FindObjectOfType<CheckpointReviveScreen>());
+            Assert.Equal("New High Score!", TextOf("Header"));
+            Assert.Equal(16, PlayerManager.Instance.GetPlayerDataFromDisk().CheckpointHighScore);
+
+            // The next run starts at the checkpoint reached.
+            Wait(2f);
+            Click("Play");
+            EngineHost.Step();
+            Assert.Equal("10", TextOf("Score"));
+        }
+
+        [Fact]
+        public void PackStartedIsSentOncePerCheckpointAndCheckpointReachedCountsTheFailedRuns()
+        {
+            Start();
+            Click("CheckpointBtn");
+            Wait(1f);
+            GiveUpPot(0f);
+            Wait(2f);
+            Click("Play");
+            EngineHost.Step();
+            ScoreManager.Score = 10;
+
+            var sent = UnityEngine.Analytics.Analytics.Sent;
+            Assert.Equal(new[] { "packStarted", "checkpointReached", "packStarted" }, sent.Select(e => e.Name));
+            Assert.Equal(0, sent[0].Data["packIndex"]);
+            Assert.Equal(0, sent[1].Data["checkpointIndex"]);
+            Assert.Equal(1, sent[1].Data["retries"]);
+            Assert.Equal(1, sent[2].Data["packIndex"]);
+        }
+
+        [Theory]
+        [InlineData(RuntimePlatform.Android, false, 10, 15, true)]
+        [InlineData(RuntimePlatform.WindowsPlayer, false, 10, 15, false)]
+        [InlineData(RuntimePlatform.Android, true, 10, 15, false)]
+        [InlineData(RuntimePlatform.Android, false, 0, 5, false)]
+        [InlineData(RuntimePlatform.Android, false, 10, 13, false)]
+        [InlineData(RuntimePlatform.Android, false, 10, 25, false)]
+        public void AReviveIsOfferedOnAPhoneWithAVideoFrom20To70PercentIntoACheckpointAfterTheFirst(
+            RuntimePlatform platform, bool noVideo, int highScore, int score, bool offered)
+        {
+            Start(platform);
+            Advertisement.NoFill = noVideo;
+            PlayerManager.Instance.SubmitCheckpointGameResult(highScore);
+            Click("CheckpointBtn");
+            Wait(1f);
+            ScoreManager.Score = score;
+            GiveUpPot(0f);
+            Assert.Equal(offered, Object.FindObjectOfType<CheckpointReviveScreen>() != null);
+            Assert.Equal(!offered, Find("GameOverPanel") != null);
+        }
+
+        [Fact]
+        public void AReviveIsOfferedForLaterAfterThreeModestRunsAtTheSameCheckpoint()
+        {
+            Start();
+            // The gains of runs at checkpoint 1 are counted afresh after one at checkpoint 0.
+            QuitRunWithGain(5);
+            PlayerManager.Instance.SubmitCheckpointGameResult(10);
+            QuitRunWithGain(4);
+            QuitRunWithGain(6);
+            Click("CheckpointBtn");
+            EngineHost.Step();
+            var reviveManager = Object.FindObjectOfType<ReviveManager>();
+            ScoreManager.Score = 11;
+            Assert.False(reviveManager.CanOfferRevive());
+            ScoreManager.Score = 18;
+            Click("Back");
+
+            // Gains 4, 6, 8: a revive is offered from 5 % into the checkpoint, with a video, unless one
+            // is kept already.
+            Click("CheckpointBtn");
+            EngineHost.Step();
+            reviveManager = Object.FindObjectOfType<ReviveManager>();
+            Assert.False(reviveManager.CanOfferRevive());
+            ScoreManager.Score = 11;
+            Assert.True(reviveManager.CanOfferRevive());
+            Advertisement.NoFill = true;
+            Assert.False(reviveManager.CanOfferRevive());
+            Advertisement.NoFill = false;
+            reviveManager.SetReviveAvailableForUse();
+            Assert.False(reviveManager.CanOfferRevive());
+            Assert.True(reviveManager.ActivateRevive());
+            Assert.True(reviveManager.CanOfferRevive());
+            Click("Back");
+
+            // Not for players who gain more than half a checkpoint on average.
+            QuitRunWithGain(19);
+            QuitRunWithGain(19);
+            QuitRunWithGain(19);
+            Click("CheckpointBtn");
+            EngineHost.Step();
+            ScoreManager.Score = 11;
+            Assert.False(Object.FindObjectOfType<ReviveManager>().CanOfferRevive());
+        }
+
+        [Fact]
+        public void CheckpointPotsComeFromTheCheckpointsReachedAndANewCheckpointBeginsWithItsOwnPot()
+        {
+            Start();
+            PlayerManager.Instance.SubmitCheckpointGameResult(10);
+            Click("CheckpointBtn");
+            EngineHost.Step();
+            var spawner = Object.FindObjectOfType<CheckpointPotSpawner>();
+            var spawned = new List<string>();
+            var seen = new List<string[]>();
+            foreach (var score in new[] { 10, 30, 60 })
+            {
+                ScoreManager.Score = score;
+                var ids = new List<string>();
+                for (var i = 0; i < 20; i++)
+                {
+                    var pot = spawner.SpawnNewPot(1000f);
+                    ids.Add(pot.ID);
+                    Object.Destroy(pot.gameObject);
+                }
+                EngineHost.Step();
+                spawned.AddRange(ids);
+                seen.Add(ids.Distinct().OrderBy(id => id).ToArray());
+            }
+
+            Assert.Equal(new[] { "Pan", "Pot", "TallPot" }, seen[0]);
+            Assert.Equal("Cauldron", spawned[20]);
+            Assert.Equal(new[] { "Cauldron", "Pan", "Pot", "TallPot" }, seen[1]);
+            Assert.Equal("Saucepan", spawned[40]);
+            for (var i = 1; i < spawned.Count; i++)
+            {
+                Assert.NotEqual(spawned[i - 1], spawned[i]);
+            }
+        }
+    }
+}
