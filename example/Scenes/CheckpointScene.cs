@@ -2,7 +2,6 @@ using Assets.Scripts.Analytics;
 using Assets.Scripts.ArcadeUtils;
 using Assets.Scripts.CheckpointReviveUtils;
 using Assets.Scripts.CheckpointUtils;
-using Assets.Scripts.CoinUtils;
 using Assets.Scripts.Common;
 using Assets.Scripts.Game;
 using Assets.Scripts.GameMessageUtils;
@@ -25,112 +24,35 @@ namespace Example.Scenes
     {
         internal static void Build()
         {
-            var defaultSkin = GameplayPrefabs.SkinInstantiator("Default");
-            var gameCamera = GameplayPrefabs.GameCamera(defaultSkin);
-            GameplayPrefabs.EventSystem();
-            GameplayPrefabs.Table();
-
             // ---- game logic ----
-            var game = new GameObject("Game");
-            var skinAssetsManager = Child<SkinAssetsManager>(game, "SkinAssetsManager");
-            skinAssetsManager.DefaultInstantiator = defaultSkin;
-
-            var activePotManager = Child<ActivePotManager>(game, "ActivePotManager");
-            var scoreManager = Child<ScoreManager>(game, "ScoreManager");
-            var gameCleaner = Child<GameCleaner>(game, "GameCleaner");
-
-            var touchDetector = Child<TouchDetector>(game, "TouchDetector");
-            touchDetector.ActivePotManager = activePotManager;
-
-            var popcornManager = Child<PopcornManager>(game, "PopcornManager");
-            popcornManager.SkinAssetsManager = skinAssetsManager;
-            popcornManager.TouchDetector = touchDetector;
-            popcornManager.ActivePotManager = activePotManager;
-            popcornManager.KernelFlowAudioSource = popcornManager.gameObject.AddComponent<AudioSource>();
-            popcornManager.KernelFlowAudioSource.clip = GameplayPrefabs.Clip("KernelFlow", 2f);
-            popcornManager.KernelFlowAudioSource.loop = true;
-            popcornManager.KernelFlowAudioSource.volume = 0.8f;
-            popcornManager.PlopAudioSource = popcornManager.gameObject.AddComponent<AudioSource>();
-            popcornManager.PlopAudioSource.clip = GameplayPrefabs.Clip("Plop", 0.3f);
-
-            var popcornPopper = Child<PopcornPopper>(game, "PopcornPopper");
-            var stovePopcornLinker = Child<StovePopcornLinker>(game, "StovePopcornLinker");
-            stovePopcornLinker.PopcornManager = popcornManager;
-            stovePopcornLinker.PopcornPopper = popcornPopper;
-
-            var potCoverPosTracker = Child<PotCoverPosTracker>(game, "PotCoverPosTracker");
-            potCoverPosTracker.ActivePotManager = activePotManager;
-
-            var fillEvaluationManager = Child<FillEvaluationManager>(game, "FillEvaluationManager");
-            fillEvaluationManager.PotCoverPosTracker = potCoverPosTracker;
-            fillEvaluationManager.PopcornManager = popcornManager;
-
-            var gameStatsTracker = Child<GameStatsTracker>(game, "GameStatsTracker");
-            gameStatsTracker.PopcornManager = popcornManager;
-
-            var stoveManager = Child<StoveManager>(game, "StoveManager");
-            stoveManager.StovePrefab = GameplayPrefabs.Stove();
-
-            var backgroundManager = Child<BackgroundManager>(game, "BackgroundManager");
-            backgroundManager.SkinAssetsManager = skinAssetsManager;
-
-            var checkpointManager = Child<CheckpointManager>(game, "CheckpointManager");
+            var core = GameCore.Build(true);
+            var gameCamera = core.GameCamera;
+            var game = core.Game;
+            var scoreManager = core.ScoreManager;
+            var checkpointManager = GameplayPrefabs.Child<CheckpointManager>(game, "CheckpointManager");
             checkpointManager.ScoreManager = scoreManager;
-            checkpointManager.SkinAssetsManager = skinAssetsManager;
+            checkpointManager.SkinAssetsManager = core.SkinAssetsManager;
 
             // The pots come from CheckpointDirectory.CheckpointSequence (Init scene).
-            var potSpawner = Child<CheckpointPotSpawner>(game, "CheckpointPotSpawner");
+            var potSpawner = GameplayPrefabs.Child<CheckpointPotSpawner>(game, "CheckpointPotSpawner");
             potSpawner.CheckpointManager = checkpointManager;
             potSpawner.ScoreManager = scoreManager;
-
-            var popcornShaker = Child<PopcornShaker>(game, "PopcornShaker");
-            popcornShaker.PopcornManager = popcornManager;
-            popcornShaker.ActivePotManager = activePotManager;
-            popcornShaker.gameObject.AddComponent<AudioSource>().clip = GameplayPrefabs.Clip("Shake", 0.5f);
-
-            var introAudioPlayer = Child<GameIntroAudioPlayer>(game, "GameIntroAudioPlayer");
-            introAudioPlayer.AudioSource = introAudioPlayer.gameObject.AddComponent<AudioSource>();
-            introAudioPlayer.SkinAssetsManager = skinAssetsManager;
+            core.AddShakerAndIntro();
 
             // ---- UI ----
-            var canvas = GameplayPrefabs.Canvas("GameCanvas");
-            var gameUI = GameplayPrefabs.Ui("GameUI", canvas.transform, Vector2.zero, Vector2.zero);
+            core.AddGameUI();
+            var canvas = core.Canvas;
+            var gameUI = core.GameUI;
             // GameDialogManager fades the game UI out while a dialog is open.
             var gameUIGroup = gameUI.AddComponent<CanvasGroup>();
-            var backButton = GameplayPrefabs.Button("Back", gameUI.transform, "Back", new Vector2(-420f, 860f), new Vector2(200f, 120f));
-            var retryButton = GameplayPrefabs.Button("Retry", gameUI.transform, "Retry", new Vector2(420f, 860f), new Vector2(200f, 120f));
-
-            var scoreText = GameplayPrefabs.Label("Score", gameUI.transform, "0", new Vector2(0f, 860f), new Vector2(300f, 140f));
-            var scoreCounter = scoreText.gameObject.AddComponent<ScoreCounter>();
-            scoreCounter.ScoreManager = scoreManager;
-            scoreCounter.Text = scoreText;
 
             GameplayPrefabs.Label("NextCheckpointLabel", gameUI.transform, "Next checkpoint", new Vector2(0f, 760f), new Vector2(400f, 60f));
             var nextCheckpointText = GameplayPrefabs.Label("NextCheckpoint", gameUI.transform, "", new Vector2(0f, 700f), new Vector2(300f, 80f))
                 .gameObject.AddComponent<NextCheckpointText>();
             nextCheckpointText.CheckpointManager = checkpointManager;
+            core.AddCounters();
 
-            var gameMessage = GameplayPrefabs.GameMessage(gameUI.transform);
-            var crossPanel = ArcadeScene.CrossPanel(gameUI.transform, fillEvaluationManager);
-            var multiplierCounter = GameplayPrefabs.Ui("MultiplierCounter", gameUI.transform, new Vector2(-380f, 720f), Vector2.zero);
-            GameplayPrefabs.Picture("MultiplierIcon", multiplierCounter.transform, Vector2.zero, new Vector2(80f, 80f));
-            var multiplierManager = GameplayPrefabs.Ui("MultiplierManager", gameUI.transform, Vector2.zero, Vector2.zero).AddComponent<MultiplierManager>();
-            multiplierManager.CrossPanel = crossPanel;
-            multiplierManager.MultiplierCounter = multiplierCounter.AddComponent<CanvasGroup>();
-            multiplierManager.GameMessage = gameMessage;
-            multiplierManager.ScoreManager = scoreManager;
-            multiplierManager.SkinAssetsInstantiator = defaultSkin;
-
-            var coins = GameplayPrefabs.Ui("Coins", gameUI.transform, new Vector2(380f, 720f), Vector2.zero);
-            var coinCounter = coins.AddComponent<GameCoinCounter>();
-            coinCounter.CanvasGroup = coins.AddComponent<CanvasGroup>();
-            coinCounter.CoinImage = GameplayPrefabs.Picture("CoinImage", coins.transform, new Vector2(-60f, 0f), new Vector2(60f, 60f));
-            coinCounter.CoinsText = GameplayPrefabs.Label("CoinsText", coins.transform, "0", new Vector2(40f, 0f), new Vector2(120f, 60f));
-            coinCounter.ScoreManager = scoreManager;
-
-            ArcadeScene.LevelProgressMeter(gameUI.transform, fillEvaluationManager, skinAssetsManager);
-
-            var reviveManager = Child<ReviveManager>(game, "ReviveManager");
+            var reviveManager = GameplayPrefabs.Child<ReviveManager>(game, "ReviveManager");
             reviveManager.CheckpointManager = checkpointManager;
             reviveManager.ScoreManager = scoreManager;
 
@@ -147,17 +69,7 @@ namespace Example.Scenes
             var gameDialogManager = dialogManagerObject.AddComponent<GameDialogManager>();
             gameDialogManager.GameUI = gameUIGroup;
             dialogManagerObject.SetActive(false);
-
-            var pointingHand = new GameObject("GamePointingHand");
-            var hand = new GameObject("PointingHand");
-            hand.transform.SetParent(pointingHand.transform);
-            hand.AddComponent<SpriteRenderer>().sprite = Sprite.Create("PointingHand");
-            var handScript = hand.AddComponent<PointingHand>();
-            hand.SetActive(false);
-            var gamePointingHand = pointingHand.AddComponent<GamePointingHand>();
-            gamePointingHand.PointingHand = handScript;
-            gamePointingHand.PopcornManager = popcornManager;
-            gamePointingHand.ActivePotManager = activePotManager;
+            core.AddPointingHand();
 
             // ---- the game manager and what hangs on it ----
             var managerObject = new GameObject("CheckpointGameManager");
@@ -165,14 +77,14 @@ namespace Example.Scenes
             checkpointManager.GameManager = gameManager;
             reviveManager.GameManager = gameManager;
 
-            var presenter = Child<CheckpointPresenter>(game, "CheckpointPresenter");
+            var presenter = GameplayPrefabs.Child<CheckpointPresenter>(game, "CheckpointPresenter");
             presenter.GameMessageManager = gameMessageManager;
             presenter.CheckpointManager = checkpointManager;
             presenter.PackCompletedDialogPrefab = PackCompletedDialog();
             presenter.CheckpointMessagePrefab = ReachCheckpointMessage();
             presenter.GameDialogManager = gameDialogManager;
 
-            var ghostModeUnlockManager = Child<GhostModeUnlockManager>(game, "GhostModeUnlockManager");
+            var ghostModeUnlockManager = GameplayPrefabs.Child<GhostModeUnlockManager>(game, "GhostModeUnlockManager");
             ghostModeUnlockManager.CheckpointManager = checkpointManager;
             ghostModeUnlockManager.GhostModeUnlockedDialogPrefab = GhostModeUnlockedDialog();
             ghostModeUnlockManager.GameDialogManager = gameDialogManager;
@@ -186,7 +98,7 @@ namespace Example.Scenes
             panel.Panel.AudioSource = panel.AudioSource;
             panel.Panel.PlayButton = panel.PlayButton;
             panel.Panel.BackButton = panel.BackButton;
-            panel.Panel.SkinAssetsManager = skinAssetsManager;
+            panel.Panel.SkinAssetsManager = core.SkinAssetsManager;
             panel.Panel.ScoreText = GainText(panel.Panel);
 
             GameplayPrefabs.OfferRow<CheckpointRateOfferRow>(panel.Rows, "RateRow", "Enjoying the game?", "Rate", 260f).GameManager = gameManager;
@@ -194,19 +106,10 @@ namespace Example.Scenes
             var reviveRow = ReviveOfferRow(panel.Rows, reviveManager, -20f);
             var shareButton = ShareRow(panel.Rows, gameManager, gameCamera, panel.Panel, gameUI, -160f);
 
-            gameManager.BackBtn = backButton;
-            gameManager.RetryBtn = retryButton;
-            gameManager.PotSpawner = potSpawner;
-            gameManager.FillEvaluationManager = fillEvaluationManager;
-            gameManager.BackgroundManager = backgroundManager;
-            gameManager.StoveManager = stoveManager;
-            gameManager.PopcornPopper = popcornPopper;
-            gameManager.PopcornManager = popcornManager;
-            gameManager.ActivePotManager = activePotManager;
-            gameManager.GameCleaner = gameCleaner;
-            gameManager.GameStatsTracker = gameStatsTracker;
-            gameManager.StovePopcornLinker = stovePopcornLinker;
-            gameManager.TouchDetector = touchDetector;
+            core.WireGameManager(gameManager, potSpawner);
+            gameManager.RetryBtn = core.RetryButton;
+            gameManager.StovePopcornLinker = core.StovePopcornLinker;
+            gameManager.TouchDetector = core.TouchDetector;
             gameManager.ScoreManager = scoreManager;
             gameManager.CheckpointManager = checkpointManager;
             gameManager.ReviveActivatedMsgPrefab = ReviveActivatedMessage();
@@ -220,36 +123,20 @@ namespace Example.Scenes
             gameOverManager.GameOverPanel = panel.Panel;
             gameOverManager.GameCamera = gameCamera;
             gameOverManager.GameCanvas = canvas;
-
-            var audioController = managerObject.AddComponent<GameAudioController>();
-            audioController.GameManager = gameManager;
-            audioController.SkinAssetsManager = skinAssetsManager;
-
-            var shakeManager = Child<GameShakeManager>(game, "GameShakeManager");
-            shakeManager.PopcornShaker = popcornShaker;
-            shakeManager.FillEvaluationManager = fillEvaluationManager;
-            shakeManager.TouchDetector = touchDetector;
-            shakeManager.ShakeMsgPrefab = GameplayPrefabs.ShakeMessage();
+            core.AddAudioAndShake(gameManager);
 
             // ---- reporters ----
             var reporters = new GameObject("Reporters");
-            var checkpointReached = Child<CheckpointReachedAnalytics>(reporters, "CheckpointReachedAnalytics");
+            var checkpointReached = GameplayPrefabs.Child<CheckpointReachedAnalytics>(reporters, "CheckpointReachedAnalytics");
             checkpointReached.CheckpointManager = checkpointManager;
             checkpointReached.GameManager = gameManager;
-            Child<PackStartedAnalytics>(reporters, "PackStartedAnalytics").CheckpointManager = checkpointManager;
-            var reviveOfferAnalytics = Child<ReviveOfferRowAnalytics>(reporters, "ReviveOfferRowAnalytics");
+            GameplayPrefabs.Child<PackStartedAnalytics>(reporters, "PackStartedAnalytics").CheckpointManager = checkpointManager;
+            var reviveOfferAnalytics = GameplayPrefabs.Child<ReviveOfferRowAnalytics>(reporters, "ReviveOfferRowAnalytics");
             reviveOfferAnalytics.ReviveOfferRow = reviveRow;
             reviveOfferAnalytics.PlayButton = panel.PlayButton;
             reviveOfferAnalytics.CheckpointManager = checkpointManager;
-            Child<ShareAnalytics>(reporters, "ShareAnalytics").ShareButton = shareButton.GetComponent<Button>();
-            Child<GoogleGSCheckpointReporter>(reporters, "GoogleGSCheckpointReporter").GameManager = gameManager;
-        }
-
-        private static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            return go.AddComponent<T>();
+            GameplayPrefabs.Child<ShareAnalytics>(reporters, "ShareAnalytics").ShareButton = shareButton.GetComponent<Button>();
+            GameplayPrefabs.Child<GoogleGSCheckpointReporter>(reporters, "GoogleGSCheckpointReporter").GameManager = gameManager;
         }
 
         /// <summary>
@@ -277,25 +164,17 @@ namespace Example.Scenes
         /// </summary>
         private static GameObject PrefabUi(string name, Transform parent, Vector2 position, Vector2 size)
         {
-            var go = EngineHost.CreatePrefab(name, parent);
-            var rect = go.AddComponent<RectTransform>();
-            rect.anchoredPosition = position;
-            rect.sizeDelta = size;
-            return go;
+            return GameplayPrefabs.Ui(name, parent, position, size, true);
         }
 
         private static Text PrefabLabel(string name, Transform parent, string content, Vector2 position, Vector2 size)
         {
-            var text = PrefabUi(name, parent, position, size).AddComponent<Text>();
-            text.text = content;
-            return text;
+            return GameplayPrefabs.Label(name, parent, content, position, size, true);
         }
 
         private static Image PrefabPicture(string name, Transform parent, Vector2 position, Vector2 size)
         {
-            var image = PrefabUi(name, parent, position, size).AddComponent<Image>();
-            image.sprite = Sprite.Create(name);
-            return image;
+            return GameplayPrefabs.Picture(name, parent, position, size, true);
         }
 
         private static Button PrefabButton(string name, Transform parent, string label, Vector2 position, Vector2 size)

@@ -458,12 +458,7 @@ namespace Example.Scenes
         /// </summary>
         internal static GameCamera GameCamera(SkinAssetsInstantiator skinAssetsInstantiator)
         {
-            var cameraObject = new GameObject("Main Camera");
-            cameraObject.tag = "MainCamera";
-            cameraObject.transform.position = new Vector3(0f, CameraY, -10f);
-            var camera = cameraObject.AddComponent<Camera>();
-            camera.orthographic = true;
-            camera.orthographicSize = 80f / 9f;
+            var cameraObject = MainCamera();
             var gameCamera = cameraObject.AddComponent<GameCamera>();
             gameCamera.SkinAssetsInstantiator = skinAssetsInstantiator;
             gameCamera.Grayscale = cameraObject.AddComponent<Grayscale>();
@@ -471,6 +466,42 @@ namespace Example.Scenes
             gameCamera.Fisheye = cameraObject.AddComponent<Fisheye>();
             gameCamera.Fisheye.enabled = false;
             return gameCamera;
+        }
+
+        /// <summary>
+        /// The main camera of a game scene: orthographic, 10 units wide, centred at y CameraY.
+        /// </summary>
+        internal static GameObject MainCamera()
+        {
+            var cameraObject = new GameObject("Main Camera");
+            cameraObject.tag = "MainCamera";
+            cameraObject.transform.position = new Vector3(0f, CameraY, -10f);
+            var camera = cameraObject.AddComponent<Camera>();
+            camera.orthographic = true;
+            camera.orthographicSize = 80f / 9f;
+            return cameraObject;
+        }
+
+        /// <summary>
+        /// A scene object with a component of kind T under the parent.
+        /// </summary>
+        internal static T Child<T>(GameObject parent, string name) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform);
+            return go.AddComponent<T>();
+        }
+
+        /// <summary>
+        /// The score at the top of the game UI.
+        /// </summary>
+        internal static ScoreCounter ScoreCounter(Transform parent, ScoreManager scoreManager)
+        {
+            var scoreText = Label("Score", parent, "0", new Vector2(0f, 860f), new Vector2(300f, 140f));
+            var scoreCounter = scoreText.gameObject.AddComponent<ScoreCounter>();
+            scoreCounter.ScoreManager = scoreManager;
+            scoreCounter.Text = scoreText;
+            return scoreCounter;
         }
 
         /// <summary>
@@ -650,23 +681,25 @@ namespace Example.Scenes
         }
 
         /// <summary>
-        /// A UI object (RectTransform) under the parent; a zero size takes no touches.
+        /// A UI object (RectTransform) under the parent; a zero size takes no touches. With
+        /// asset = true it is part of a prefab.
         /// </summary>
-        internal static GameObject Ui(string name, Transform parent, Vector2 position, Vector2 size)
+        internal static GameObject Ui(string name, Transform parent, Vector2 position, Vector2 size, bool asset = false)
         {
-            return UiKit.Ui(name, parent, position, size);
+            return UiKit.Ui(name, parent, position, size, asset);
         }
 
-        internal static Text Label(string name, Transform parent, string content, Vector2 position, Vector2 size)
+        internal static Text Label(string name, Transform parent, string content, Vector2 position, Vector2 size,
+            bool asset = false)
         {
-            var text = Ui(name, parent, position, size).AddComponent<Text>();
+            var text = Ui(name, parent, position, size, asset).AddComponent<Text>();
             text.text = content;
             return text;
         }
 
-        internal static Image Picture(string name, Transform parent, Vector2 position, Vector2 size)
+        internal static Image Picture(string name, Transform parent, Vector2 position, Vector2 size, bool asset = false)
         {
-            return UiKit.Image(name, parent, position, size);
+            return UiKit.Image(name, parent, position, size, asset);
         }
 
         internal static Button Button(string name, Transform parent, string label, Vector2 position, Vector2 size)

@@ -1,6 +1,5 @@
 using Assets.Scripts.Analytics;
 using Assets.Scripts.Game;
-using Assets.Scripts.SkinUtils;
 using Assets.Scripts.Tutorial;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,80 +16,22 @@ namespace Example.Scenes
     {
         internal static void Build()
         {
-            var cameraObject = new GameObject("Main Camera");
-            cameraObject.tag = "MainCamera";
-            cameraObject.transform.position = new Vector3(0f, GameplayPrefabs.CameraY, -10f);
-            var camera = cameraObject.AddComponent<Camera>();
-            camera.orthographic = true;
-            camera.orthographicSize = 80f / 9f;
-            GameplayPrefabs.EventSystem();
-            GameplayPrefabs.Table();
-
             // ---- game logic ----
-            var game = new GameObject("Game");
-            var skinAssetsManager = Child<SkinAssetsManager>(game, "SkinAssetsManager");
-            skinAssetsManager.DefaultInstantiator = GameplayPrefabs.SkinInstantiator("Default");
-
-            var activePotManager = Child<ActivePotManager>(game, "ActivePotManager");
-            var scoreManager = Child<ScoreManager>(game, "ScoreManager");
-
-            var touchDetector = Child<TouchDetector>(game, "TouchDetector");
-            touchDetector.ActivePotManager = activePotManager;
+            var core = GameCore.Build(false);
 
             // No burnt kernels in the tutorial: every kernel poured pops.
-            var popcornManager = Child<PopcornManager>(game, "PopcornManager");
-            popcornManager.SkinAssetsManager = skinAssetsManager;
-            popcornManager.TouchDetector = touchDetector;
-            popcornManager.ActivePotManager = activePotManager;
-            popcornManager.BurntKernelsProbability = 0f;
-            popcornManager.GiantMutatorProbability = 0f;
-            popcornManager.KernelFlowAudioSource = popcornManager.gameObject.AddComponent<AudioSource>();
-            popcornManager.KernelFlowAudioSource.clip = GameplayPrefabs.Clip("KernelFlow", 2f);
-            popcornManager.KernelFlowAudioSource.loop = true;
-            popcornManager.KernelFlowAudioSource.volume = 0.8f;
-            popcornManager.PlopAudioSource = popcornManager.gameObject.AddComponent<AudioSource>();
-            popcornManager.PlopAudioSource.clip = GameplayPrefabs.Clip("Plop", 0.3f);
+            core.PopcornManager.BurntKernelsProbability = 0f;
+            core.PopcornManager.GiantMutatorProbability = 0f;
 
-            var popcornPopper = Child<PopcornPopper>(game, "PopcornPopper");
-            var stovePopcornLinker = Child<StovePopcornLinker>(game, "StovePopcornLinker");
-            stovePopcornLinker.PopcornManager = popcornManager;
-            stovePopcornLinker.PopcornPopper = popcornPopper;
-
-            var potCoverPosTracker = Child<PotCoverPosTracker>(game, "PotCoverPosTracker");
-            potCoverPosTracker.ActivePotManager = activePotManager;
-
-            var fillEvaluationManager = Child<FillEvaluationManager>(game, "FillEvaluationManager");
-            fillEvaluationManager.PotCoverPosTracker = potCoverPosTracker;
-            fillEvaluationManager.PopcornManager = popcornManager;
-
-            var stoveManager = Child<StoveManager>(game, "StoveManager");
-            stoveManager.StovePrefab = GameplayPrefabs.Stove();
-
-            var backgroundManager = Child<BackgroundManager>(game, "BackgroundManager");
-            backgroundManager.SkinAssetsManager = skinAssetsManager;
-
-            var potSpawner = Child<TutorialPotSpawner>(game, "TutorialPotSpawner");
+            var potSpawner = GameplayPrefabs.Child<TutorialPotSpawner>(core.Game, "TutorialPotSpawner");
             potSpawner.TutorialPot = TutorialPot();
-
-            var pointingHand = new GameObject("GamePointingHand");
-            var hand = new GameObject("PointingHand");
-            hand.transform.SetParent(pointingHand.transform);
-            hand.AddComponent<SpriteRenderer>().sprite = Sprite.Create("PointingHand");
-            var handScript = hand.AddComponent<PointingHand>();
-            hand.SetActive(false);
-            var gamePointingHand = pointingHand.AddComponent<GamePointingHand>();
-            gamePointingHand.PointingHand = handScript;
-            gamePointingHand.PopcornManager = popcornManager;
-            gamePointingHand.ActivePotManager = activePotManager;
+            core.AddPointingHand();
 
             // ---- UI ----
             var canvas = GameplayPrefabs.Canvas("TutorialCanvas");
             var backButton = GameplayPrefabs.Button("Back", canvas.transform, "Back", new Vector2(-420f, 860f), new Vector2(200f, 120f));
 
-            var scoreText = GameplayPrefabs.Label("Score", canvas.transform, "0", new Vector2(0f, 860f), new Vector2(300f, 140f));
-            var scoreCounter = scoreText.gameObject.AddComponent<ScoreCounter>();
-            scoreCounter.ScoreManager = scoreManager;
-            scoreCounter.Text = scoreText;
+            var scoreCounter = GameplayPrefabs.ScoreCounter(canvas.transform, core.ScoreManager);
 
             var addKernels = Tip<AddKernelsTutorial>(canvas.transform, "AddKernelsTip", "");
             addKernels.Text = addKernels.GetComponent<Text>();
@@ -117,18 +58,18 @@ namespace Example.Scenes
             manager.SuccessfulFill = successfulFill;
             manager.Examples = examples;
             manager.Outro = outro;
-            manager.TouchDetector = touchDetector;
+            manager.TouchDetector = core.TouchDetector;
             manager.BackBtn = backButton;
-            manager.StovePopcornLinker = stovePopcornLinker;
+            manager.StovePopcornLinker = core.StovePopcornLinker;
             manager.ScoreCounter = scoreCounter;
-            manager.ScoreManager = scoreManager;
+            manager.ScoreManager = core.ScoreManager;
             manager.PotSpawner = potSpawner;
-            manager.FillEvaluationManager = fillEvaluationManager;
-            manager.BackgroundManager = backgroundManager;
-            manager.StoveManager = stoveManager;
-            manager.PopcornPopper = popcornPopper;
-            manager.ActivePotManager = activePotManager;
-            manager.PopcornManager = popcornManager;
+            manager.FillEvaluationManager = core.FillEvaluationManager;
+            manager.BackgroundManager = core.BackgroundManager;
+            manager.StoveManager = core.StoveManager;
+            manager.PopcornPopper = core.PopcornPopper;
+            manager.ActivePotManager = core.ActivePotManager;
+            manager.PopcornManager = core.PopcornManager;
 
             new GameObject("TutorialAnalytics").AddComponent<TutorialAnalytics>().TutorialGameManager = manager;
         }
@@ -152,13 +93,6 @@ namespace Example.Scenes
             var area = generator.DetectorPrefab.GetComponent<BoxCollider2D>();
             area.size = new Vector2(area.size.x, bandBottom - bandTop);
             return pot;
-        }
-
-        private static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            return go.AddComponent<T>();
         }
 
         /// <summary>

@@ -11,11 +11,6 @@ namespace UnityEngine.Advertisements
         /// </summary>
         internal static bool NoFill;
 
-        public static bool isSupported
-        {
-            get { return true; }
-        }
-
         public static bool IsReady()
         {
             return !NoFill;

@@ -22,10 +22,6 @@ namespace GoogleMobileAds.Api
         {
             Debug.Log("[Ads] banner hidden");
         }
-
-        public void Destroy()
-        {
-        }
     }
 
     public class AdSize
@@ -39,7 +35,6 @@ namespace GoogleMobileAds.Api
 
     public enum AdPosition
     {
-        Top,
         Bottom
     }
 
