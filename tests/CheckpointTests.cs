@@ -181,21 +181,7 @@ namespace Tests
             EngineHost.Step();
             var spawner = Object.FindObjectOfType<CheckpointPotSpawner>();
             var spawned = new List<string>();
-            var seen = new List<string[]>();
-            foreach (var score in new[] { 10, 30, 60 })
-            {
-                ScoreManager.Score = score;
-                var ids = new List<string>();
-                for (var i = 0; i < 20; i++)
-                {
-                    var pot = spawner.SpawnNewPot(1000f);
-                    ids.Add(pot.ID);
-                    Object.Destroy(pot.gameObject);
-                }
-                EngineHost.Step();
-                spawned.AddRange(ids);
-                seen.Add(ids.Distinct().OrderBy(id => id).ToArray());
-            }
+            var seen = SpawnPotsAtScores(spawner, new[] { 10, 30, 60 }, spawned);
 
             Assert.Equal(new[] { "Pan", "Pot", "TallPot" }, seen[0]);
             Assert.Equal("Cauldron", spawned[20]);

@@ -130,6 +130,30 @@ namespace Tests
             EngineHost.Step();
         }
 
+        /// <summary>
+        /// Spawns 20 pots at each score in turn (destroying each); returns the distinct pot IDs per
+        /// score and adds every ID, in order, to spawned.
+        /// </summary>
+        private protected static List<string[]> SpawnPotsAtScores(PotSpawnerBase spawner, int[] scores, List<string> spawned)
+        {
+            var seen = new List<string[]>();
+            foreach (var score in scores)
+            {
+                UnityEngine.Object.FindObjectOfType<ScoreManager>().Score = score;
+                var ids = new List<string>();
+                for (var i = 0; i < 20; i++)
+                {
+                    var pot = spawner.SpawnNewPot(1000f);
+                    ids.Add(pot.ID);
+                    UnityEngine.Object.Destroy(pot.gameObject);
+                }
+                EngineHost.Step();
+                spawned.AddRange(ids);
+                seen.Add(ids.Distinct().OrderBy(id => id).ToArray());
+            }
+            return seen;
+        }
+
         public void Dispose()
         {
             var exceptions = EngineHost.LoggedExceptions.ToList();

@@ -155,23 +155,8 @@ namespace Tests
         {
             PlayArcade();
             var spawner = Object.FindObjectOfType<ArcadePotSpawner>();
-            var scoreManager = Object.FindObjectOfType<ScoreManager>();
             var spawned = new List<string>();
-            var seen = new List<string[]>();
-            foreach (var score in new[] { 9, 10, 15, 22 })
-            {
-                scoreManager.Score = score;
-                var ids = new List<string>();
-                for (var i = 0; i < 20; i++)
-                {
-                    var pot = spawner.SpawnNewPot(1000f);
-                    ids.Add(pot.ID);
-                    Object.Destroy(pot.gameObject);
-                }
-                EngineHost.Step();
-                spawned.AddRange(ids);
-                seen.Add(ids.Distinct().OrderBy(id => id).ToArray());
-            }
+            var seen = SpawnPotsAtScores(spawner, new[] { 9, 10, 15, 22 }, spawned);
 
             Assert.Equal(new[] { "Pan", "Pot" }, seen[0]);
             Assert.Equal(new[] { "Pan", "Pot", "TallPot" }, seen[1]);
