@@ -56,5 +56,23 @@ namespace Tests
             Assert.Equal(0, data.GhostHighScore);
             Assert.Equal(0, data.GameStatistics.PotsFilled);
         }
+
+        [Fact]
+        public void RetryShowsThePanelWhosePlayStartsANewRound()
+        {
+            Start();
+            Click("PlayBtn");
+            Wait(1f);
+            Hold(0f, 2f, 1f);
+            Wait(1f);
+            Click("Retry");
+            Wait(1f);
+            Assert.Equal("", TextOf("Footer"));
+
+            Click("Play");
+            Assert.Equal("Arcade", SceneName);
+            Assert.Null(Find("Footer"));
+            Assert.Equal("0", TextOf("Score"));
+        }
     }
 }

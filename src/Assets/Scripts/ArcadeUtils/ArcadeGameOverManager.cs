@@ -34,8 +34,8 @@ namespace Assets.Scripts.ArcadeUtils
                     return; // if it was left game, it doesn't have a result
                 }
 
-                // Quit and retry rounds show no game-over panel here.
-                if (args.GameOverReason != GameOverReason.Quit && args.GameOverReason != GameOverReason.Retry)
+                // Quit rounds show no game-over panel here.
+                if (args.GameOverReason != GameOverReason.Quit)
                 {
                     GameCanvas.gameObject.SetActive(true);
 
