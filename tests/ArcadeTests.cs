@@ -1,6 +1,7 @@
 using Assets.Scripts.ArcadeUtils;
 using Assets.Scripts.Data;
 using Assets.Scripts.Game;
+using Assets.Scripts.GoogleGameServices;
 using UnityEngine;
 using Xunit;
 
@@ -30,6 +31,7 @@ namespace Tests
             Wait(5f);
             Assert.Equal("Too much waste", TextOf("Footer"));
             Assert.Equal("New High Score!", TextOf("Header"));
+            Assert.Contains("ReportScore 2 to " + GPGSIds.leaderboard_ghost_high_scores, Output);
 
             // Quitting the app afterwards ends nothing more.
             EngineHost.Quit();
@@ -55,6 +57,7 @@ namespace Tests
             var data = PlayerManager.Instance.GetPlayerDataFromDisk();
             Assert.Equal(0, data.GhostHighScore);
             Assert.Equal(0, data.GameStatistics.PotsFilled);
+            Assert.DoesNotContain(GPGSIds.leaderboard_ghost_high_scores, Output);
         }
 
         [Fact]

@@ -1,7 +1,10 @@
+using Assets.Scripts.Analytics;
 using Assets.Scripts.ArcadeUtils;
 using Assets.Scripts.Game;
 using Assets.Scripts.GameOverUtils;
+using Assets.Scripts.GoogleGameServices;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Example.Scenes
 {
@@ -53,7 +56,7 @@ namespace Example.Scenes
 
             GameplayPrefabs.OfferRow<ArcadeRateOfferRow>(panel.Rows, "RateRow", "Enjoying the game?", "Rate", 260f).GameManager = gameManager;
             GameplayPrefabs.OfferRow<GhostLeaderboardRow>(panel.Rows, "LeaderboardRow", "Ghost leaderboard", "Scores", 120f).GameManager = gameManager;
-            GameplayPrefabs.ArcadeShareRow(panel.Rows, gameManager, gameCamera, panel.Panel, gameUI, -20f);
+            var shareButton = GameplayPrefabs.ArcadeShareRow(panel.Rows, gameManager, gameCamera, panel.Panel, gameUI, -20f);
             GameplayPrefabs.OfferRow<AndroidLinkOfferRow>(panel.Rows, "AndroidLinkRow", "Get it on Android", "Store", -160f);
             GameplayPrefabs.OfferRow<AppleLinkOfferRow>(panel.Rows, "AppleLinkRow", "Get it on iPhone", "Store", -300f);
 
@@ -71,6 +74,11 @@ namespace Example.Scenes
             gameOverManager.GameCanvas = core.Canvas;
 
             core.AddAudioAndShake(gameManager);
+
+            // ---- reporters ----
+            var reporters = new GameObject("Reporters");
+            GameplayPrefabs.Child<ShareAnalytics>(reporters, "ShareAnalytics").ShareButton = shareButton.GetComponent<Button>();
+            GameplayPrefabs.Child<GoogleGSArcadeReporter>(reporters, "GoogleGSArcadeReporter").ArcadeGameManager = gameManager;
         }
     }
 }

@@ -26,6 +26,11 @@ namespace Assets.Scripts.GoogleGameServices
 
   private void OnGameOver(object sender, GameOverEventArgs args)
   {
+   // Results from games flagged for cheating are not reported.
+   if (!args.WasCheatingDetected)
+   {
+    GoogleGSHelper.ReportScore(ArcadeGameManager.GetResult().Score);
+   }
   }
  }
 }
