@@ -67,6 +67,8 @@ namespace Tests
             // Giving up a pot 20-70 % into the checkpoint offers a revive; with the video watched the
             // run goes on with the next pot.
             GiveUpPot(40f);
+            Assert.Equal("16 to go!", TextOf("ReviveInfo"));
+            Assert.Equal("CamouflagePreview", Find("SmallPopcornImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
             Click("ReviveButton");
             Wait(1f);
             Assert.Equal("Revived!", TextOf("ReviveText"));
@@ -85,6 +87,50 @@ namespace Tests
             Click("Play");
             EngineHost.Step();
             Assert.Equal("10", TextOf("Score"));
+        }
+
+        [Fact]
+        public void TheCheckpointsOfOneRunUnlockTheSkinsInSequenceAndGhostModeOnce()
+        {
+            Start();
+            Click("CheckpointBtn");
+            Wait(1f);
+            var ghostDialogs = 0;
+            foreach (var score in new[] { 10, 30, 60, 100 })
+            {
+                ScoreManager.Score = score;
+                Wait(1f);
+                while (Find("PackPlayBtn") != null || Find("GhostOkBtn") != null)
+                {
+                    ghostDialogs += Find("GhostOkBtn") != null ? 1 : 0;
+                    Click(Find("GhostOkBtn") != null ? "GhostOkBtn" : "PackPlayBtn");
+                    Wait(1f);
+                }
+            }
+
+            Assert.Equal(new[] { "Cat", "Camouflage", "Gold" }, PlayerManager.Instance.GetPlayerDataFromDisk().UnlockedSkins);
+            Assert.Equal(1, ghostDialogs);
+        }
+
+        [Fact]
+        public void ABankedReviveIsSpentOnTheFirstFailedFillOfTheNextRun()
+        {
+            Start();
+            Click("CheckpointBtn");
+            Object.FindObjectOfType<ReviveManager>().SetReviveAvailableForUse();
+            Click("Back");
+            Click("CheckpointBtn");
+            Wait(1f);
+            Assert.Equal("+1 revive", TextOf("ReviveIconText"));
+
+            Hold(0f, 2f, 0.2f);
+            Wait(8f);
+            Assert.Equal("Revived!", TextOf("ReviveText"));
+            Assert.Null(Find("ReviveIconText"));
+            Assert.Null(Find("GameOverPanel"));
+            Hold(10f, 2f, 0.2f);
+            Wait(8f);
+            Assert.NotNull(Find("GameOverPanel"));
         }
 
         [Fact]
@@ -126,6 +172,19 @@ namespace Tests
             GiveUpPot(0f);
             Assert.Equal(offered, Object.FindObjectOfType<CheckpointReviveScreen>() != null);
             Assert.Equal(!offered, Find("GameOverPanel") != null);
+        }
+
+        [Fact]
+        public void RetryOnTheReviveOfferEndsTheRunWithItsGainOnThePanel()
+        {
+            Start();
+            PlayerManager.Instance.SubmitCheckpointGameResult(10);
+            Click("CheckpointBtn");
+            Wait(1f);
+            ScoreManager.Score = 15;
+            GiveUpPot(0f);
+            Click("Retry");
+            Assert.Equal("5", TextOf("FinalScore"));
         }
 
         [Fact]

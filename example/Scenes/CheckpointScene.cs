@@ -112,6 +112,7 @@ namespace Example.Scenes
             gameManager.TouchDetector = core.TouchDetector;
             gameManager.ScoreManager = scoreManager;
             gameManager.CheckpointManager = checkpointManager;
+            gameManager.ReviveManager = reviveManager;
             gameManager.ReviveActivatedMsgPrefab = ReviveActivatedMessage();
             gameManager.ReviveScreenPrefab = ReviveScreen();
             gameManager.GameMessageManager = gameMessageManager;

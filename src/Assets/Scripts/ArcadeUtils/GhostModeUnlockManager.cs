@@ -44,6 +44,7 @@ namespace Assets.Scripts.ArcadeUtils
                 GameObject dialog = Instantiate(GhostModeUnlockedDialogPrefab);
                 GameDialogManager.ShowDialog(dialog.gameObject);
                 
+                CheckpointManager.NewCheckpointReached -= OnNewCheckpointReached;
                 gameObject.SetActive(false);
             }
         }

@@ -22,6 +22,7 @@ namespace Assets.Scripts.CheckpointUtils
         public TouchDetector TouchDetector;
         public ScoreManager ScoreManager;
         public CheckpointManager CheckpointManager;
+        public ReviveManager ReviveManager;
         public ReviveActivatedMessage ReviveActivatedMsgPrefab;
         public CheckpointReviveScreen ReviveScreenPrefab;
         public GameMessageManager GameMessageManager;
@@ -29,7 +30,8 @@ namespace Assets.Scripts.CheckpointUtils
         public GameObject GameUI;
 
         /// <summary>
-        /// Set once per run after a finished revive ad; while true no further revive is offered.
+        /// Set once per run after a finished revive ad or a spent banked revive; while true no
+        /// further revive is offered.
         /// </summary>
         public bool RevivedActivated { get; private set; }
         public int ReviveCheckpointIndex { get; private set; }
@@ -252,7 +254,13 @@ namespace Assets.Scripts.CheckpointUtils
                 // revive screen is open.
                 _gameManager.FillEvaluationManager.Stop();
 
-                if (CanOfferRevive())
+                // A revive banked from an earlier game over is spent on a failed fill, once a run,
+                // as if its video had just been watched.
+                if (_fillEvaluationResult != null && !_gameManager.RevivedActivated && _gameManager.ReviveManager.ActivateRevive())
+                {
+                    ReviveScreenOnOnClosed(this, new ReviveAdEventArgs(VideoWatchResult.Finished));
+                }
+                else if (CanOfferRevive())
                 {
                     var reviveScreen = Instantiate(_gameManager.ReviveScreenPrefab);
                     reviveScreen.OnClosed += ReviveScreenOnOnClosed;

@@ -71,7 +71,6 @@ namespace Assets.Scripts.CheckpointUtils
         /// </summary>
         public override void Appear(int score, bool isHighScore, FillEvaluationResultEventArgs lastFill)
         {
-            ScoreText.text = score.ToString();
             Appear(new CheckpointGameResult { Score = score, IsHighScore = isHighScore }, GetLossDescription(lastFill, "Overfill"));
         }
 
@@ -79,6 +78,7 @@ namespace Assets.Scripts.CheckpointUtils
         {
             GameUI.SetActive(false);
             gameObject.SetActive(true);
+            ScoreText.text = (gameResult.Score - gameResult.StartScore).ToString();
             // Starts invisible for the 0.3 s fade-in below.
             CanvasGroup canvasGroup = GetComponent<CanvasGroup>();
             canvasGroup.alpha = 0;

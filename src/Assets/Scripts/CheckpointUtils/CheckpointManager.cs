@@ -21,6 +21,12 @@ namespace Assets.Scripts.CheckpointUtils
 
         public int CurrentCheckpointIndex { get; private set; }
 
+        /// <summary>
+        /// The locked skins as numbered at the start of the run; a skin unlocked during the run is
+        /// saved at once, so numbering them again would shift the later ones back a checkpoint.
+        /// </summary>
+        public List<LockedCheckpointSkin> LockedCheckpointSkins { get; private set; }
+
         public event EventHandler<CheckpointReachedEventArgs> NewCheckpointReached;
 
         public void Awake()
@@ -30,6 +36,7 @@ namespace Assets.Scripts.CheckpointUtils
             int checkpointHighScore = PlayerManager.Instance.GetPlayerDataFromDisk().CheckpointHighScore;
             CurrentCheckpointIndex = GameHelper.ConvertScoreToCheckpointIndex(checkpointHighScore);
             ScoreManager.Score = GameHelper.ConvertCheckpointIndexToScore(CurrentCheckpointIndex);
+            LockedCheckpointSkins = GameHelper.GetLockedCheckpointSkins();
             ScoreManager.ScoreChanged += ScoreManagerOnScoreChanged;
         }
 
@@ -43,7 +50,7 @@ namespace Assets.Scripts.CheckpointUtils
             {
                 CurrentCheckpointIndex = newPackIndex;
 
-                List<LockedCheckpointSkin> lockedCheckpointSkins = GameHelper.GetLockedCheckpointSkins();
+                List<LockedCheckpointSkin> lockedCheckpointSkins = LockedCheckpointSkins;
                 bool isNewSkin = false;
                 // An explicitly locked skin for this checkpoint takes priority over the default
                 // sequence entry.
