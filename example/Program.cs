@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using Assets.Scripts.Data;
+using Assets.Scripts.Game;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -23,7 +25,7 @@ namespace Example
             "  tap:<x>,<y>               press and release at a world point\n" +
             "  click:<name>              tap the active button of that name\n" +
             "  key:escape                press the back button\n" +
-            "  show                      print the active texts and buttons\n" +
+            "  show                      print the active texts, buttons and popcorn\n" +
             "  prefs                     print the stored player data and settings\n" +
             "no commands: load:0 wait:1 show";
 
@@ -144,8 +146,8 @@ namespace Example
         }
 
         /// <summary>
-        /// The active texts and usable buttons, in the order they were made; a button's label is
-        /// shown beside it.
+        /// The active texts and usable buttons, in the order they were made (a button's label is
+        /// shown beside it), then the popcorn counted by name.
         /// </summary>
         private static void Show()
         {
@@ -163,6 +165,11 @@ namespace Example
                 {
                     Console.WriteLine("text  " + go.name + ": \"" + text.text + "\"");
                 }
+            }
+            // The popcorn in play, by prefab (a skin's prefabs carry its name).
+            foreach (var kind in EngineHost.ActiveObjects().Where(go => go.GetComponent<Popcorn>() != null).GroupBy(go => go.name))
+            {
+                Console.WriteLine("popcorn  " + kind.Key + " x" + kind.Count());
             }
         }
 

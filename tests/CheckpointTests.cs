@@ -4,6 +4,7 @@ using Assets.Scripts.CheckpointReviveUtils;
 using Assets.Scripts.CheckpointUtils;
 using Assets.Scripts.Data;
 using Assets.Scripts.Game;
+using Assets.Scripts.SkinUtils;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -87,6 +88,25 @@ namespace Tests
             Click("Play");
             EngineHost.Step();
             Assert.Equal("10", TextOf("Score"));
+            // It plays the skin made active.
+            Hold(0f, 2f, 0.5f);
+            Assert.NotNull(Find("CatPopcorn(Clone)"));
+        }
+
+        [Fact]
+        public void TheCamouflageSkinInPlayChangesItsPopcornWithTheScore()
+        {
+            Start();
+            PlayerManager.Instance.SetActiveSkin("Camouflage");
+            Click("PlayBtn");
+            var skin = Object.FindObjectOfType<SkinAssetsManager>().ActiveInstantiator.PopcornSpawner;
+            var names = new HashSet<string>();
+            for (var score = 1; score <= 6; score++)
+            {
+                ScoreManager.Score = score;
+                names.Add(skin.GetPopcornInstance().name);
+            }
+            Assert.Equal(new[] { "Camouflage1Popcorn(Clone)", "Camouflage2Popcorn(Clone)" }, names.OrderBy(n => n));
         }
 
         [Fact]

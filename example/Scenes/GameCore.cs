@@ -64,6 +64,7 @@ namespace Example.Scenes
 
             core.ActivePotManager = GameplayPrefabs.Child<ActivePotManager>(core.Game, "ActivePotManager");
             core.ScoreManager = GameplayPrefabs.Child<ScoreManager>(core.Game, "ScoreManager");
+            core.SkinAssetsManager.ScoreManager = core.ScoreManager;
             if (forGameManager)
             {
                 core.GameCleaner = GameplayPrefabs.Child<GameCleaner>(core.Game, "GameCleaner");
