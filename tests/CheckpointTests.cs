@@ -133,16 +133,24 @@ namespace Tests
         }
 
         [Fact]
-        public void ABankedReviveIsSpentOnTheFirstFailedFillOfTheNextRun()
+        public void AVideoWatchedAtGameOverBanksAReviveThatTheNextRunSpendsOnItsFirstFailedFill()
         {
             Start();
-            Click("CheckpointBtn");
-            Object.FindObjectOfType<ReviveManager>().SetReviveAvailableForUse();
-            Click("Back");
+            QuitRunWithGain(4);
+            QuitRunWithGain(4);
+            QuitRunWithGain(4);
             Click("CheckpointBtn");
             Wait(1f);
-            Assert.Equal("+1 revive", TextOf("ReviveIconText"));
+            ScoreManager.Score = 2;
+            Hold(0f, 2f, 0.2f);
+            Wait(10f);
+            Click("ReviveRowButton");
+            Assert.Equal("Revive ready for your next run", TextOf("ReviveReward"));
+            Assert.Null(Find("ReviveRowButton"));
 
+            Click("Play");
+            Wait(1f);
+            Assert.Equal("+1 revive", TextOf("ReviveIconText"));
             Hold(0f, 2f, 0.2f);
             Wait(8f);
             Assert.Equal("Revived!", TextOf("ReviveText"));

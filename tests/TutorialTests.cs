@@ -18,11 +18,14 @@ namespace Tests
         }
 
         [Fact]
-        public void AWellFilledPotEndsTheTutorialInTheMenuAndMarksItViewed()
+        public void AnOverfilledPotGivesItsHintAndAWellFilledOneEndsTheTutorialInTheMenuMarkedViewed()
         {
             Assert.False(GlobalSettings.ViewedTutorial);
             OpenTutorial();
-            Hold(0f, -0.5f, 1.6f);
+            Hold(0f, -0.5f, 2f);
+            Wait(8f);
+            Assert.Equal("Too much popcorn. Add fewer kernels", TextOf("AddKernelsTip"));
+            Hold(0f, -0.5f, 0.8f);
             Wait(8f);
             Click("SuccessOkBtn");
             Click("OutroOkBtn");
@@ -35,12 +38,12 @@ namespace Tests
         {
             OpenTutorial();
             Assert.Equal("Touch and hold the stove to add kernels", TextOf("AddKernelsTip"));
-            Hold(0f, -0.5f, 0.3f);
-            Wait(6f);
+            Hold(0f, -0.5f, 0.2f);
+            Wait(8f);
             Assert.Equal("Not enough popcorn. Add more kernels", TextOf("AddKernelsTip"));
             Assert.Null(Find("Examples"));
 
-            Hold(0f, -0.5f, 0.3f);
+            Hold(0f, -0.5f, 0.2f);
             Wait(6f);
             Assert.Null(Find("AddKernelsTip"));
             Click("ExamplesOkBtn");

@@ -296,7 +296,10 @@ namespace Example.Scenes
         {
             var row = GameplayPrefabs.OfferRow<ReviveOfferRow>(rows, "ReviveRow", "Watch a video to keep a revive", "Watch", y);
             row.gameObject.AddComponent<AudioSource>().clip = GameplayPrefabs.Clip("ReviveWon", 1f);
-            row.OfferObj = row.InfoText.gameObject;
+            // What the offer shows, its button included; the reward takes its place.
+            row.OfferObj = GameplayPrefabs.Ui("Offer", row.transform, Vector2.zero, Vector2.zero);
+            row.InfoText.transform.SetParent(row.OfferObj.transform, false);
+            row.OfferButton.transform.SetParent(row.OfferObj.transform, false);
             row.RewardObj = GameplayPrefabs.Label("ReviveReward", row.transform, "Revive ready for your next run", new Vector2(-160f, 0f), new Vector2(560f, 100f)).gameObject;
             row.RewardObj.SetActive(false);
             row.ReviveManager = reviveManager;

@@ -75,24 +75,14 @@ namespace Example.Scenes
         }
 
         /// <summary>
-        /// The tutorial pot: a resizable pot with one cover, 1 x 1 local units. The spawner scales it
-        /// by about 2.36 and makes it PotHeight (5) units tall, and the rim's parts keep their depth
-        /// under the rim. The kernels pour in 2.15 units under the rim (y 2.85), and the detectors
-        /// are a band from 0.3 to 2 units under the rim (y 3 to 4.7), over the pouring point, so
-        /// only popcorn that piles up reaches them: about 40 kernels (a 1.3 s press) fill the pot.
+        /// The tutorial pot: 1 x 1 local units with one cover, shaped like the arcade pots (the
+        /// spawner scales it by about 2.36), with its detectors from 0.7 of its height up to the rim:
+        /// a short press (0.2 s) leaves it underfilled, a press of about 0.5 to 1.2 s fills it, and a
+        /// press of about 2 s spills over the rim.
         /// </summary>
         private static Pot TutorialPot()
         {
-            const float spawnDepth = 0.91f;
-            const float bandTop = 0.127f;
-            const float bandBottom = 0.845f;
-            var pot = GameplayPrefabs.Pot("TutorialPot", 1f, 1f, 0.5f, 1, 3, true);
-            pot.SpawnPoint.localPosition = new Vector3(0f, -spawnDepth, 0f);
-            var generator = pot.PopcornDetectorGenerators[0];
-            generator.transform.localPosition = new Vector3(0f, -(bandTop + bandBottom) / 2, 0f);
-            var area = generator.DetectorPrefab.GetComponent<BoxCollider2D>();
-            area.size = new Vector2(area.size.x, bandBottom - bandTop);
-            return pot;
+            return GameplayPrefabs.Pot("TutorialPot", 1f, 1f, 0.7f, 1, 3);
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
-// Stands in for the video ads SDK (UnityEngine.Advertisements): a rewarded video is always ready, unless a
-// test sets NoFill, and showing it reports that it was watched to the end.
+// Stands in for the video ads SDK (UnityEngine.Advertisements): a rewarded video is ready while the
+// network is reachable, unless a test sets NoFill, and showing it reports that it was watched to the end.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -13,7 +13,7 @@ namespace UnityEngine.Advertisements
 
         public static bool IsReady()
         {
-            return !NoFill;
+            return !NoFill && Application.internetReachability != NetworkReachability.NotReachable;
         }
 
         public static void Show(ShowOptions options)

@@ -1,26 +1,36 @@
-// Stands in for the mobile ads SDK's banner (GoogleMobileAds.Api): a banner that prints when it is shown or hidden.
+// Stands in for the mobile ads SDK's banner (GoogleMobileAds.Api): a banner that prints when it is shown or hidden;
+// like an ad SDK, it has no fill when loaded without a network, and then shows nothing.
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
     public class BannerView
     {
+        private bool _loaded;
+
         public BannerView(string adUnitId, AdSize size, AdPosition position)
         {
         }
 
         public void LoadAd(AdRequest request)
         {
+            _loaded = Application.internetReachability != NetworkReachability.NotReachable;
         }
 
         public void Show()
         {
-            Debug.Log("[Ads] banner shown");
+            if (_loaded)
+            {
+                Debug.Log("[Ads] banner shown");
+            }
         }
 
         public void Hide()
         {
-            Debug.Log("[Ads] banner hidden");
+            if (_loaded)
+            {
+                Debug.Log("[Ads] banner hidden");
+            }
         }
     }
 
