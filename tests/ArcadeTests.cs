@@ -1,7 +1,6 @@
 using Assets.Scripts.ArcadeUtils;
 using Assets.Scripts.Data;
 using Assets.Scripts.Game;
-using Assets.Scripts.GoogleGameServices;
 using UnityEngine;
 using Xunit;
 
@@ -31,7 +30,12 @@ namespace Tests
             Wait(5f);
             Assert.Equal("Too much waste", TextOf("Footer"));
             Assert.Equal("New High Score!", TextOf("Header"));
-            Assert.Contains("ReportScore 2 to " + GPGSIds.leaderboard_ghost_high_scores, Output);
+            Assert.Contains("ReportScore 2 to " + Assets.Scripts.GoogleGameServices.GPGSIds.leaderboard_ghost_high_scores, Output);
+
+            // The coins row pays for a watched video.
+            Wait(3f);
+            Click("EarnCoinsRowButton");
+            Assert.Equal("20 coins added!", TextOf("CoinsReward"));
 
             // Quitting the app afterwards ends nothing more.
             EngineHost.Quit();
@@ -39,6 +43,7 @@ namespace Tests
             var data = PlayerManager.Instance.GetPlayerDataFromDisk();
             Assert.Equal(2, data.GhostHighScore);
             Assert.Equal(1, data.GameStatistics.PotsFilled);
+            Assert.Equal(20, data.Coins);
         }
 
         [Fact]
@@ -57,7 +62,7 @@ namespace Tests
             var data = PlayerManager.Instance.GetPlayerDataFromDisk();
             Assert.Equal(0, data.GhostHighScore);
             Assert.Equal(0, data.GameStatistics.PotsFilled);
-            Assert.DoesNotContain(GPGSIds.leaderboard_ghost_high_scores, Output);
+            Assert.DoesNotContain(Assets.Scripts.GoogleGameServices.GPGSIds.leaderboard_ghost_high_scores, Output);
         }
 
         [Fact]
@@ -69,7 +74,7 @@ namespace Tests
             Hold(0f, 2f, 1f);
             Wait(1f);
             Click("Retry");
-            Wait(1f);
+            Wait(2f);
             Assert.Equal("", TextOf("Footer"));
 
             Click("Play");

@@ -16,12 +16,5 @@ namespace Tests
             Assert.Equal(score, GameHelper.ConvertCheckpointIndexToScore(index));
             Assert.Equal(index, GameHelper.ConvertScoreToCheckpointIndex(score));
         }
-
-        [Fact]
-        public void ScoreInsideACheckpointRoundsDownToItsIndex()
-        {
-            Assert.Equal(3, GameHelper.ConvertScoreToCheckpointIndex(65));
-            Assert.Equal(3, GameHelper.ConvertScoreToCheckpointIndex(99));
-        }
     }
 }

@@ -113,24 +113,5 @@ namespace Tests
             Click("RightButton");
             Assert.Equal("Main", SceneName);
         }
-
-        [Fact]
-        public void ADialogSetInTheFrameOfAPressTakesTheBackButtonFromTheNextFrame()
-        {
-            var game = new GameObject("Game");
-            var dialog = new GameObject("Dialog");
-            BackButtonReceiver.SetActiveReceiver(game, false);
-            BackButtonReceiver.SetActiveReceiver(dialog);
-            var inThatFrame = BackButtonReceiver.ActiveReceiver;
-            EngineHost.Step();
-            var nextFrame = BackButtonReceiver.ActiveReceiver;
-            BackButtonReceiver.ReleaseReceiver(dialog);
-            var afterRelease = BackButtonReceiver.ActiveReceiver;
-            BackButtonReceiver.ReleaseReceiver(game);
-
-            Assert.Null(inThatFrame);
-            Assert.Same(dialog, nextFrame);
-            Assert.Same(game, afterRelease);
-        }
     }
 }

@@ -171,7 +171,7 @@ namespace Tests
         [Fact]
         public void TheGameOverPanelBringsInOnlyTheShownRowsOneAfterAnotherThenPlay()
         {
-            // On a desktop, after a failed first pot, only the store link rows are shown.
+            // On a desktop, after a failed first pot, only the store link rows and the coins row are shown.
             PlayArcade(RuntimePlatform.WindowsPlayer);
             FillEvaluationManager.BeginDetection(ActivePot);
             Wait(5.1f);
@@ -194,9 +194,13 @@ namespace Tests
             Assert.False(apple.OfferButton.Button.interactable);
             Assert.False(play.interactable);
 
-            Wait(1.2f);
+            Wait(0.4f);
             Assert.Equal(1f, apple.CanvasGroup.alpha);
             Assert.True(apple.OfferButton.Button.interactable);
+            Assert.False(play.interactable);
+
+            Wait(1.2f);
+            Assert.Equal(1f, Find("EarnCoinsRow").GetComponent<OfferRow>().CanvasGroup.alpha);
             Assert.True(play.interactable);
             Assert.Equal(1f, rows.PlayButton.alpha);
         }

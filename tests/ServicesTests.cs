@@ -25,7 +25,7 @@ namespace Tests
             PlayerManager.Instance.SubmitCheckpointGameResult(65);
             Restart();
             Assert.True(PlayGamesPlatform.Instance.IsAuthenticated());
-            Assert.Contains("ReportScore 65 to " + GPGSIds.leaderboard_checkpoint_high_scores, Output);
+            Assert.Contains("ReportScore 65 to " + Assets.Scripts.GoogleGameServices.GPGSIds.leaderboard_checkpoint_high_scores, Output);
         }
 
         [Fact]

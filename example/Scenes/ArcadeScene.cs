@@ -1,6 +1,7 @@
 using Assets.Scripts.Analytics;
 using Assets.Scripts.ArcadeUtils;
 using Assets.Scripts.Game;
+using Assets.Scripts.GameOverRowUtils;
 using Assets.Scripts.GameOverUtils;
 using Assets.Scripts.GoogleGameServices;
 using UnityEngine;
@@ -59,6 +60,10 @@ namespace Example.Scenes
             var shareButton = GameplayPrefabs.ArcadeShareRow(panel.Rows, gameManager, gameCamera, panel.Panel, gameUI, -20f);
             GameplayPrefabs.OfferRow<AndroidLinkOfferRow>(panel.Rows, "AndroidLinkRow", "Get it on Android", "Store", -160f);
             GameplayPrefabs.OfferRow<AppleLinkOfferRow>(panel.Rows, "AppleLinkRow", "Get it on iPhone", "Store", -300f);
+            var coinsRow = GameplayPrefabs.OfferRow<EarnCoinsOfferRow>(panel.Rows, "EarnCoinsRow", "Watch a video for coins", "Watch", -440f);
+            coinsRow.RewardText = GameplayPrefabs.Label("CoinsReward", coinsRow.transform, "", new Vector2(0f, 0f), new Vector2(800f, 100f));
+            coinsRow.CoinsAudioSource = coinsRow.gameObject.AddComponent<AudioSource>();
+            coinsRow.CoinsAudioSource.clip = GameplayPrefabs.Clip("CoinsWon", 1f);
 
             core.WireGameManager(gameManager, potSpawner);
             gameManager.RetryBtn = core.RetryButton;

@@ -43,11 +43,6 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public enum AdPosition
-    {
-        Bottom
-    }
-
     public class AdRequest
     {
         private AdRequest()

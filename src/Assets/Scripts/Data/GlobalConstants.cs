@@ -23,6 +23,11 @@ namespace Assets.Scripts.Data
         public const int MaxPopcorns = 100;
 
         /// <summary>
+        /// Coins the game-over coins row adds for a watched video.
+        /// </summary>
+        public const int VideoAdRewardCoins = 20;
+
+        /// <summary>
         /// Edge of the cube a popped popcorn is taken to fill, in world units.
         /// </summary>
         public const float PopcornSize = 0.5f;

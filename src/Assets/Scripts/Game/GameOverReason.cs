@@ -7,6 +7,11 @@ namespace Assets.Scripts.Game
     {
         Quit,
         Fail,
-        Retry
+        Retry,
+        // The older fill judge's reasons (LevelEvaluationManager, GameOverPanel); the current
+        // managers raise none of them.
+        Timeout,
+        PopcornOverflow,
+        InsuffiecentPopcorn
     }
 }

@@ -34,7 +34,7 @@ namespace Assets.Scripts.GameOverRowUtils
                     {
                         // Skipped or failed views leave the row and button unchanged, so the
                         // player can try again.
-                        if (result == VideoWatchResult.Completed)
+                        if (result == VideoWatchResult.Finished)
                         {
                             PlayerManager.Instance.AddCoins(GlobalConstants.VideoAdRewardCoins);
 
