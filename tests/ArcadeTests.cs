@@ -25,8 +25,8 @@ namespace Tests
             Assert.Equal("2", TextOf("Score"));
             Assert.Equal(10f, Camera.main.transform.position.x);
 
-            // Four seconds of kernels are far more than the pot holds.
-            Hold(10f, 2f, 4f);
+            // Five seconds of kernels (the cap of 100) are far more than the pot holds.
+            Hold(10f, 2f, 5f);
             Wait(5f);
             Assert.Equal("Too much waste", TextOf("Footer"));
             Assert.Equal("New High Score!", TextOf("Header"));

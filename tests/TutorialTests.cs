@@ -22,7 +22,7 @@ namespace Tests
         {
             Assert.False(GlobalSettings.ViewedTutorial);
             OpenTutorial();
-            Hold(0f, -0.5f, 2f);
+            Hold(0f, -0.5f, 3f);
             Wait(8f);
             Assert.Equal("Too much popcorn. Add fewer kernels", TextOf("AddKernelsTip"));
             Hold(0f, -0.5f, 0.8f);

@@ -1,7 +1,9 @@
 // Part of the UnityEngine stand-in (Unity's 2D physics engine, plain): each frame it moves the awake
 // Rigidbody2D bodies under gravity, pushes them out of solid colliders and out of each other (axis-
-// aligned boxes, shortest way out, the velocity into the contact is dropped), lets still bodies sleep,
-// and sends OnCollisionEnter2D and OnTriggerEnter2D/OnTriggerExit2D. No rotation, no friction,
+// aligned boxes, shortest way out, the velocity into the contact is dropped; out of a static collider
+// a body goes back to the side it was on at the start of the step), lets still bodies sleep,
+// and sends OnCollisionEnter2D and OnTriggerEnter2D/OnTriggerExit2D. No rotation (a body resting
+// on static colliders alone with its centre beyond their edge slides off it instead), no friction,
 // no bounce. A collider belongs to the Rigidbody2D on its object or nearest parent; one without is static.
 using System;
 using System.Collections.Generic;
@@ -22,6 +24,8 @@ namespace UnityEngine
         /// <summary>A body slower than this for TimeToSleep seconds falls asleep.</summary>
         private const float SleepSpeed = 0.01f;
         private const float TimeToSleep = 0.5f;
+        /// <summary>How fast a body tipping off an edge moves sideways.</summary>
+        private const float TipSpeed = 1f;
 
         private static HashSet<Pair> _contacts = new HashSet<Pair>();
         private static HashSet<Pair> _triggers = new HashSet<Pair>();
@@ -32,7 +36,13 @@ namespace UnityEngine
             public Rigidbody2D Body;
             public Vector2 Min;
             public Vector2 Max;
+            /// <summary>The box at the start of the step, before gravity moved the body.</summary>
+            public Vector2 StartMin;
+            public Vector2 StartMax;
         }
+
+        /// <summary>The ways out of a static collider: left, right, down, up.</summary>
+        private static readonly Vector2[] Sides = { new Vector2(-1f, 0f), new Vector2(1f, 0f), new Vector2(0f, -1f), new Vector2(0f, 1f) };
 
         /// <summary>An unordered pair of colliders, compared by reference.</summary>
         private struct Pair : IEquatable<Pair>
@@ -72,8 +82,10 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             var bodies = Object.FindObjectsOfType<Rigidbody2D>();
+            var startPosition = new Dictionary<Rigidbody2D, Vector3>(ReferenceEqualityComparer.Instance);
             foreach (var body in bodies)
             {
+                startPosition[body] = body.transform.position;
                 if (body._awake)
                 {
                     body.SetVelocity(body.velocity + new Vector2(0f, Gravity * body.gravityScale * dt));
@@ -89,6 +101,9 @@ namespace UnityEngine
                     continue;
                 var shape = new Shape { Collider = collider, Body = BodyOf(collider) };
                 collider.GetWorldBox(out shape.Min, out shape.Max);
+                var moved = shape.Body != null ? (Vector2)(shape.Body.transform.position - startPosition[shape.Body]) : Vector2.zero;
+                shape.StartMin = shape.Min - moved;
+                shape.StartMax = shape.Max - moved;
                 shapes.Add(shape);
                 if (shape.Body != null)
                 {
@@ -113,6 +128,18 @@ namespace UnityEngine
                 }
             }
 
+            // a body the pushes carried through a static collider goes back
+            foreach (var shape in shapes)
+            {
+                if (shape.Body == null || !shape.Body._awake || shape.Collider.isTrigger)
+                    continue;
+                foreach (var solid in shapes)
+                {
+                    if (solid.Body == null && !solid.Collider.isTrigger)
+                        PutBack(shape, solid, shapesOfBody);
+                }
+            }
+
             foreach (var body in bodies)
             {
                 if (!body._awake)
@@ -132,6 +159,10 @@ namespace UnityEngine
             var contacts = new HashSet<Pair>();
             var triggers = new HashSet<Pair>();
             var supported = new HashSet<Rigidbody2D>(ReferenceEqualityComparer.Instance);
+            // the x span of the static colliders each body rests on, and the bodies something beside holds on the left, right
+            var restSpan = new Dictionary<Rigidbody2D, Vector2>(ReferenceEqualityComparer.Instance);
+            var heldLeft = new HashSet<Rigidbody2D>(ReferenceEqualityComparer.Instance);
+            var heldRight = new HashSet<Rigidbody2D>(ReferenceEqualityComparer.Instance);
             SortByLeftEdge(shapes);
             for (var i = 0; i < shapes.Count; i++)
             {
@@ -156,10 +187,40 @@ namespace UnityEngine
                     {
                         // one rests on the other: the lower one holds the upper one up
                         var upper = a.Min.y + a.Max.y > b.Min.y + b.Max.y ? a : b;
-                        if (upper.Body != null)
+                        var lower = ReferenceEquals(upper, a) ? b : a;
+                        Vector2 span;
+                        if (upper.Body != null && lower.Body != null)
                             supported.Add(upper.Body);
+                        else if (upper.Body != null)
+                            restSpan[upper.Body] = restSpan.TryGetValue(upper.Body, out span)
+                                ? new Vector2(Math.Min(span.x, lower.Min.x), Math.Max(span.y, lower.Max.x))
+                                : new Vector2(lower.Min.x, lower.Max.x);
+                    }
+                    else
+                    {
+                        var left = a.Min.x + a.Max.x < b.Min.x + b.Max.x ? a : b;
+                        var right = ReferenceEquals(left, a) ? b : a;
+                        if (left.Body != null)
+                            heldRight.Add(left.Body);
+                        if (right.Body != null)
+                            heldLeft.Add(right.Body);
                     }
                 }
+            }
+
+            // a body resting on static colliders alone, its centre beyond them and nothing beside it on
+            // that side, tips off that edge
+            foreach (var rest in restSpan)
+            {
+                var body = rest.Key;
+                var centre = 0f;
+                foreach (var shape in shapesOfBody[body])
+                    centre += (shape.Min.x + shape.Max.x) / 2 / shapesOfBody[body].Count;
+                var side = centre < rest.Value.x ? -1f : (centre > rest.Value.y ? 1f : 0f);
+                if (side == 0f || supported.Contains(body) || (side < 0f ? heldLeft : heldRight).Contains(body))
+                    supported.Add(body);
+                else if (body._awake)
+                    Move(body, new Vector2(side * TipSpeed * dt, 0f), new Vector2(side, 0f), shapesOfBody);
             }
 
             foreach (var body in bodies)
@@ -210,8 +271,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Pushes two overlapping solid shapes apart along the axis of least overlap. Only awake bodies
-        /// move: two awake bodies share the push by mass, an awake body against a static collider or a
-        /// sleeping body takes all of it (and wakes the sleeper when it sinks in deep).
+        /// move: two awake bodies share the push by mass, an awake body against a sleeping body takes all
+        /// of it (and wakes the sleeper when it sinks in deep); out of a static collider see PutBack.
         /// </summary>
         private static void Separate(Shape a, Shape b, Dictionary<Rigidbody2D, List<Shape>> shapesOfBody)
         {
@@ -221,6 +282,11 @@ namespace UnityEngine
             var moveB = b.Body != null && b.Body._awake;
             if (!moveA && !moveB)
                 return;
+            if (a.Body == null || b.Body == null)
+            {
+                PutBack(moveA ? a : b, moveA ? b : a, shapesOfBody);
+                return;
+            }
 
             var overlapX = Math.Min(a.Max.x, b.Max.x) - Math.Max(a.Min.x, b.Min.x);
             var overlapY = Math.Min(a.Max.y, b.Max.y) - Math.Max(a.Min.y, b.Min.y);
@@ -254,6 +320,33 @@ namespace UnityEngine
                 Move(a.Body, normal * (depth * shareA), normal, shapesOfBody);
             if (moveB)
                 Move(b.Body, -normal * (depth * (1f - shareA)), -normal, shapesOfBody);
+        }
+
+        /// <summary>
+        /// Moves a body's shape out of a static collider to the side it was on at the start of the step
+        /// (the nearest of them now if it was clear on two), or, if it was in the collider already then,
+        /// to the side it was nearest. Does nothing while the shape is on that side.
+        /// </summary>
+        private static void PutBack(Shape shape, Shape solid, Dictionary<Rigidbody2D, List<Shape>> shapesOfBody)
+        {
+            var push = Pushes(shape.Min, shape.Max, solid);
+            var startPush = Pushes(shape.StartMin, shape.StartMax, solid);
+            var leastStartPush = Math.Min(Math.Min(startPush[0], startPush[1]), Math.Min(startPush[2], startPush[3]));
+            var side = -1;
+            for (var i = 0; i < Sides.Length; i++)
+            {
+                var wasThere = leastStartPush <= 0f ? startPush[i] <= 0f : startPush[i] == leastStartPush;
+                if (wasThere && (side < 0 || push[i] < push[side]))
+                    side = i;
+            }
+            if (push[side] > 0f)
+                Move(shape.Body, Sides[side] * push[side], Sides[side], shapesOfBody);
+        }
+
+        /// <summary>How far a box must move to each side (as Sides) to clear the solid; zero or less where it is clear.</summary>
+        private static float[] Pushes(Vector2 min, Vector2 max, Shape solid)
+        {
+            return new[] { max.x - solid.Min.x, solid.Max.x - min.x, max.y - solid.Min.y, solid.Max.y - min.y };
         }
 
         /// <summary>Moves the body and its shapes, and drops its velocity against the push direction.</summary>
