@@ -95,6 +95,7 @@ namespace UnityEngine
 
             var shapes = new List<Shape>();
             var shapesOfBody = new Dictionary<Rigidbody2D, List<Shape>>(ReferenceEqualityComparer.Instance);
+            var staticSolids = new List<Shape>();
             foreach (var collider in Object.FindObjectsOfType<Collider2D>())
             {
                 if (!collider.enabled)
@@ -105,6 +106,8 @@ namespace UnityEngine
                 shape.StartMin = shape.Min - moved;
                 shape.StartMax = shape.Max - moved;
                 shapes.Add(shape);
+                if (shape.Body == null && !collider.isTrigger)
+                    staticSolids.Add(shape);
                 if (shape.Body != null)
                 {
                     List<Shape> list;
@@ -133,11 +136,8 @@ namespace UnityEngine
             {
                 if (shape.Body == null || !shape.Body._awake || shape.Collider.isTrigger)
                     continue;
-                foreach (var solid in shapes)
-                {
-                    if (solid.Body == null && !solid.Collider.isTrigger)
-                        PutBack(shape, solid, shapesOfBody);
-                }
+                foreach (var solid in staticSolids)
+                    PutBack(shape, solid, shapesOfBody);
             }
 
             foreach (var body in bodies)
