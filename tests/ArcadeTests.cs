@@ -47,6 +47,23 @@ namespace Tests
         }
 
         [Fact]
+        public void WithoutARetryButtonAPassedPotStillScoresAndMovesOn()
+        {
+            EngineHost.RegisterScene(2, "Arcade", () =>
+            {
+                Example.Scenes.ArcadeScene.Build();
+                Object.FindObjectOfType<ArcadeGameManager>().RetryBtn = null;
+            });
+            Start();
+            Click("PlayBtn");
+            Wait(1f);
+            Hold(0f, 2f, 1f);
+            Wait(7.5f);
+            Assert.Equal("2", TextOf("Score"));
+            Assert.Equal(10f, Camera.main.transform.position.x);
+        }
+
+        [Fact]
         public void ACheatDetectedBeforeTheGameEndsSavesNeitherScoreNorStatistics()
         {
             Start();

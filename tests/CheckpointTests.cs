@@ -94,6 +94,23 @@ namespace Tests
         }
 
         [Fact]
+        public void WithoutARetryButtonAPassedPotStillScoresAndMovesOn()
+        {
+            EngineHost.RegisterScene(4, "Checkpoint", () =>
+            {
+                Example.Scenes.CheckpointScene.Build();
+                Object.FindObjectOfType<CheckpointGameManager>().RetryBtn = null;
+            });
+            Start();
+            Click("CheckpointBtn");
+            Wait(1f);
+            Hold(0f, 2f, 1f);
+            Wait(7.5f);
+            Assert.Equal("2", TextOf("Score"));
+            Assert.Equal(10f, Camera.main.transform.position.x);
+        }
+
+        [Fact]
         public void TheCamouflageSkinInPlayChangesItsPopcornWithTheScore()
         {
             Start();
@@ -257,6 +274,23 @@ namespace Tests
             EngineHost.Step();
             ScoreManager.Score = 11;
             Assert.False(Object.FindObjectOfType<ReviveManager>().CanOfferRevive());
+        }
+
+        [Fact]
+        public void AGainBeyondAFullHistoryTakesThePlaceOfTheClosestLowerGain()
+        {
+            Start();
+            PlayerManager.Instance.SubmitCheckpointGameResult(10);
+            foreach (var gain in new[] { 9, 9, 9, 9, 9, 1, 19 })
+            {
+                QuitRunWithGain(gain);
+            }
+
+            // 19 replaces a 9, not the 1: gains 9, 9, 9, 9, 1, 19 average under half the span (10).
+            Click("CheckpointBtn");
+            EngineHost.Step();
+            ScoreManager.Score = 11;
+            Assert.True(Object.FindObjectOfType<ReviveManager>().CanOfferRevive());
         }
 
         [Fact]

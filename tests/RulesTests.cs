@@ -58,6 +58,7 @@ namespace Tests
         {
             PlayArcade();
             var pot = ActivePot;
+            var progressBar = Object.FindObjectOfType<LevelProgressMeter>().ProgressBarImage;
             FillEvaluationResultEventArgs result = null;
             FillEvaluationManager.LevelFinished += (sender, args) => result = args;
             var kernels = pot.PopcornDetectors.Select(detector => HeldKernel(detector.transform.position)).ToList();
@@ -85,6 +86,8 @@ namespace Tests
             {
                 Assert.Equal(FillFailReason.Overfill, result.FillFailReason);
             }
+            // A passed pot shows the full bar while its success animation plays.
+            Assert.Equal(passes ? 1f : 0f, progressBar.fillAmount);
         }
 
         [Fact]

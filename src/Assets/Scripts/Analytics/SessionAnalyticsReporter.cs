@@ -75,7 +75,7 @@ namespace Assets.Scripts.Analytics
         {
             if (!Debug.isDebugBuild)
             {
-                Analytics.CustomEvent(
+                UnityEngine.Analytics.Analytics.CustomEvent(
                     "session",
                     new Dictionary<string, object>
                     {
@@ -97,7 +97,7 @@ namespace Assets.Scripts.Analytics
 
             if (!Debug.isDebugBuild)
             {
-                Analytics.CustomEvent(perfectStreakBinsEvent, new Dictionary<string, object>());
+                UnityEngine.Analytics.Analytics.CustomEvent(perfectStreakBinsEvent, new Dictionary<string, object>());
             }
 
             //report popcorn popped bins
@@ -109,7 +109,7 @@ namespace Assets.Scripts.Analytics
 
             if (!Debug.isDebugBuild)
             {
-                Analytics.CustomEvent(string.Format("popcorn popped {0}-{1}", popcornPoppedBinsCount, popcornPoppedBinsCount + popcornPoppedBinsStep), new Dictionary<string, object>());
+                UnityEngine.Analytics.Analytics.CustomEvent(string.Format("popcorn popped {0}-{1}", popcornPoppedBinsCount, popcornPoppedBinsCount + popcornPoppedBinsStep), new Dictionary<string, object>());
             }
 
             //report pots filled bins
@@ -120,7 +120,7 @@ namespace Assets.Scripts.Analytics
 
             if (!Debug.isDebugBuild)
             {
-                Analytics.CustomEvent(string.Format("pots filled {0}-{1}", potsFilledBinsCount, potsFilledBinsCount + potsFilledBinsStep), new Dictionary<string, object>());
+                UnityEngine.Analytics.Analytics.CustomEvent(string.Format("pots filled {0}-{1}", potsFilledBinsCount, potsFilledBinsCount + potsFilledBinsStep), new Dictionary<string, object>());
             }
 
             // Clearing the static lets the next loaded reporter become the instance and start a
@@ -136,9 +136,9 @@ namespace Assets.Scripts.Analytics
                 return;
             }
 
-            // Reports and destroys the reporter when focus returns, so each regain of focus ends
-            // the current session's tracking.
-            if (focus)
+            // Reports and destroys the reporter when focus is lost, so leaving the app ends the
+            // current session's tracking.
+            if (!focus)
             {
                 ReportSession();
             }

@@ -53,7 +53,7 @@ namespace Assets.Scripts.Analytics
             // Fires on every state change, so it sends only when the state reaches Exit.
             if (TutorialGameManager.State == TutorialState.Exit && !Debug.isDebugBuild)
             {
-                Analytics.CustomEvent(
+                UnityEngine.Analytics.Analytics.CustomEvent(
                     "firstTutorialFinished",
                     new Dictionary<string, object>
                     {
@@ -72,7 +72,7 @@ namespace Assets.Scripts.Analytics
                 return;
             }
 
-            Analytics.CustomEvent(
+            UnityEngine.Analytics.Analytics.CustomEvent(
                 "firstTutorialSkipped",
                 new Dictionary<string, object>
                 {

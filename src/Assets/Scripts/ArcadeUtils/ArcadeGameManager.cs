@@ -125,7 +125,8 @@ namespace Assets.Scripts.ArcadeUtils
             }
 
             // Hidden while the fill is scored. It reappears when the next pot finishes spawning.
-            RetryBtn.gameObject.SetActive(false);
+            if (RetryBtn != null)
+                RetryBtn.gameObject.SetActive(false);
             ScoreManager.EvaluateLevelScore(fillEvaluationResultEventArgs);
             GameStatsTracker.ProcessLevelFinished(fillEvaluationResultEventArgs);
             if (fillEvaluationResultEventArgs.DidPassEvaluation)

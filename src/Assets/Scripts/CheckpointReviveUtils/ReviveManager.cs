@@ -141,7 +141,7 @@ namespace Assets.Scripts.CheckpointReviveUtils
 
                     if (canRemove && deltaScore - bestLowerScore < deltaScore - _currentCheckpointHighScores[i])
                     {
-                        bestLowerScore = _currentCheckpointHighScores[i];
+                        continue;
                     }
                     else
                     {

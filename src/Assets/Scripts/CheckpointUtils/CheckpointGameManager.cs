@@ -187,7 +187,8 @@ namespace Assets.Scripts.CheckpointUtils
                 FillEvaluationResultEventArgs fillResult = obj as FillEvaluationResultEventArgs;
 
                 // Hidden while the result is handled so retry cannot fire during the transition.
-                _gameManager.RetryBtn.gameObject.SetActive(false);
+                if (_gameManager.RetryBtn != null)
+                    _gameManager.RetryBtn.gameObject.SetActive(false);
 
                 _gameManager.ScoreManager.EvaluateLevelScore(fillResult);
 

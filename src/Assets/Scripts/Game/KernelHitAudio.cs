@@ -26,8 +26,9 @@ namespace Assets.Scripts.Game
 
     public void OnCollisionEnter2D(Collision2D coll)
     {
-      // Collisions within StartDelay seconds of spawning make no sound.
-      if (Time.time - _startTime < StartDelay)
+      // Collisions within StartDelay seconds of spawning, or after the component is disabled, make
+      // no sound.
+      if (!enabled || Time.time - _startTime < StartDelay)
       {
         return;
       }
@@ -52,8 +53,8 @@ namespace Assets.Scripts.Game
             _lastPlayTime = Time.time;
             MetalHitAudioSource.clip = clip;
             MetalHitAudioSource.Play();
-            // After its first metal hit the component disables itself; later collisions are still
-            // delivered to it.
+            // After its first metal hit the component disables itself, so the kernel makes no
+            // more sound.
             enabled = false;
           }
           else if (!_playedSelfHit && coll.collider.gameObject.CompareTag("Kernel"))

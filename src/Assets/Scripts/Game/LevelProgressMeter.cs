@@ -76,8 +76,8 @@ namespace Assets.Scripts.Game
 
     public void Update()
     {
-      // Update overrides fillAmount every frame; outside the stability check it forces the bar to
-      // 0 and the background to its default while the success tween runs.
+      // Update overrides fillAmount every frame; outside the stability check it puts the bar back
+      // to 0 and the background to its default, unless the success tween runs.
       if (FillEvaluationManager.State == FillEvaluationManagerState.CheckingStability)
       {
         ProgressBarImage.fillAmount = Mathf.Clamp01(FillEvaluationManager.GetStabilityProgressNormalized());
@@ -89,7 +89,7 @@ namespace Assets.Scripts.Game
           AudioSource.Play();
         }
       }
-      else
+      else if (_scaleSequence == null || !_scaleSequence.IsActive())
       {
         ProgressBarImage.fillAmount = 0;
         BackgroundImage.color = _backgroundDefaultColor;

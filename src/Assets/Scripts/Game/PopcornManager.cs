@@ -253,6 +253,7 @@ namespace Assets.Scripts.Game
                     _giantMutatorsSpawnIndices.Add(Random.Range(0, 40));
                 }
             }
+            _giantMutatorsSpawnIndices.Sort();
         }
 
         public void SetTouchDetectionArea(Collider2D coll2D)

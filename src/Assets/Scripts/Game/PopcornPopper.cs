@@ -76,6 +76,7 @@ namespace Assets.Scripts.Game
             {
                 _poppingTween.Kill();
             }
+            StopCoroutine("PopRemainingPopcorns");
 
             foreach (var popcorn in popcorns)
             {

@@ -16,6 +16,7 @@ namespace Assets.Scripts.Game
         public Vector2 CameraShake = new Vector2(6E-2f, 3E-2f);
         public float CameraShakeDuration = 0.16f;
         private AudioSource _audioSource;
+        private Tween _cameraShakeTween;
 
         public void Awake()
         {
@@ -31,7 +32,12 @@ namespace Assets.Scripts.Game
                         new Vector2(Random.Range(0, 2) == 0 ? -1 : 1, Random.Range(0, 2) == 0 ? -1 : 1)), ForceMode2D.Impulse);
             }
 
-            Camera.main.DOShakePosition(CameraShakeDuration, CameraShake, 25, 90f).SetRelative();
+            // A shake still running is finished first, so the new one starts from the rest position.
+            if (_cameraShakeTween != null && _cameraShakeTween.IsActive())
+            {
+                _cameraShakeTween.Complete();
+            }
+            _cameraShakeTween = Camera.main.DOShakePosition(CameraShakeDuration, CameraShake, 25, 90f).SetRelative();
             _audioSource.Play();
         }
     }

@@ -132,6 +132,7 @@ namespace Assets.Scripts.GameOver
             }
 
             byte[] dataToSave = screenshot.EncodeToPNG();
+            Destroy(screenshot);
 
             // The format string holds no date specifiers, so every share writes over the same file
             // name.
@@ -147,8 +148,7 @@ namespace Assets.Scripts.GameOver
             AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), textToPost);
-            // The stream is PNG data even though the declared type says JPEG.
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

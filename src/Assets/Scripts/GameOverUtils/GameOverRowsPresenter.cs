@@ -36,11 +36,13 @@ namespace Assets.Scripts.GameOverUtils
 
 		private bool _wasCoroutineStopped;
 
+		private bool _wereRowsPresented;
+
 		public void OnEnable()
 		{
 			// Coroutines stop when the object is disabled; flashing restarts on re-enable only if
 			// it was stopped, and never before the rows are presented.
-			if (_wasCoroutineStopped)
+			if (_wasCoroutineStopped && _wereRowsPresented)
 			{
 				_wasCoroutineStopped = false;
 				StartCoroutine(FlashOfferButtons());
@@ -135,6 +137,7 @@ namespace Assets.Scripts.GameOverUtils
 				// OnEnable starts it later.
 				lastRowSequence.OnComplete(() =>
 				{
+					_wereRowsPresented = true;
 					if (gameObject.activeSelf && gameObject.activeInHierarchy)
 					{
 						StartCoroutine(FlashOfferButtons());

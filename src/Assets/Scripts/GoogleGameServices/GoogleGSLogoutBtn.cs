@@ -19,7 +19,7 @@ namespace Assets.Scripts.GoogleGameServices
   {
    if (Helper.IsOnAndroid())
    {
-    StartCoroutine(UpdateLogoutBtnVisibility());
+    StartCoroutine("UpdateLogoutBtnVisibility");
    }
   }
 
@@ -27,9 +27,9 @@ namespace Assets.Scripts.GoogleGameServices
   {
    if (Helper.IsOnAndroid())
    {
-    // StopCoroutine with a new iterator does not stop the running one; the coroutine ends when the
-    // object is disabled anyway.
-    StopCoroutine(UpdateLogoutBtnVisibility());
+    // A disabled component keeps its coroutines running, so the polling loop is stopped by the
+    // name it was started with.
+    StopCoroutine("UpdateLogoutBtnVisibility");
    }
   }
 

@@ -18,6 +18,7 @@ namespace Assets.Scripts.SkinPrizeUtils
 
         public Image GasImage;
 
+        // The grow-in until it completes, then the wobble.
         private Tween _flameWobbleTween;
 
         public void Awake()
@@ -29,10 +30,15 @@ namespace Assets.Scripts.SkinPrizeUtils
 
         public void TurnOn()
         {
+            if (_flameWobbleTween != null && _flameWobbleTween.IsActive())
+            {
+                _flameWobbleTween.Kill();
+            }
+
             GasImage.gameObject.SetActive(true);
             GasImage.color = new Color(1, 1, 1);
             GasImage.transform.localScale = new Vector3(1, 0f, 1);
-            GasImage.transform.DOScaleY(1, FlameTurnOnDuration).SetEase(Ease.OutElastic).OnComplete(() =>
+            _flameWobbleTween = GasImage.transform.DOScaleY(1, FlameTurnOnDuration).SetEase(Ease.OutElastic).OnComplete(() =>
             {
                 // Endless restart loop between full height and FlameWobbleMinScale, e.g. 1 to 0.9
                 // every 0.05 s; started only after the grow-in so the two tweens do not fight.

@@ -40,6 +40,8 @@ namespace Assets.Scripts.SkinPrizeUtils
 
         private Skin _selectedRandomSkin;
 
+        private EventHandler _prizeKernelPoppedHandler;
+
         public event EventHandler Closed;
 
         public void OnEnable()
@@ -145,9 +147,10 @@ namespace Assets.Scripts.SkinPrizeUtils
 
                     Flame.TurnOn();
 
-                    // A new handler is added on every entry and none is removed, so a later Retry
-                    // leaves earlier handlers still subscribed to Popped.
-                    PrizeKernel.Popped += (sender, args) =>
+                    // The handler of an earlier entry is removed, so after a Retry only the newest
+                    // one is subscribed to Popped.
+                    PrizeKernel.Popped -= _prizeKernelPoppedHandler;
+                    PrizeKernel.Popped += _prizeKernelPoppedHandler = (sender, args) =>
                         {
                             Flame.TurnOff();
                             WhiteFlash.Flash();

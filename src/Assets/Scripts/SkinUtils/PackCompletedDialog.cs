@@ -30,6 +30,7 @@ namespace Assets.Scripts.SkinUtils
     public Vector3 StartingScale = new Vector3(2,2,1);
 
     private Skin _unlockedSkin;
+    private bool _skinActivated;
 
     public void Awake()
     {
@@ -38,6 +39,7 @@ namespace Assets.Scripts.SkinUtils
         // A skin is only activated through Play; closing with Escape destroys the dialog without
         // activating it.
         if (_unlockedSkin != null) PlayerManager.Instance.SetActiveSkin(_unlockedSkin.ID);
+        _skinActivated = _unlockedSkin != null;
         Click.Instance.Play();
         Destroy(gameObject);
       });
@@ -57,10 +59,10 @@ namespace Assets.Scripts.SkinUtils
 
     public void OnDestroy()
     {
-      // Fires on every destruction, whether by Play or Escape, always reporting activated as true
-      // with the skin given to Initialize, which may be null if Initialize never ran.
+      // Fires on every destruction, whether by Play or Escape, reporting activated only when Play
+      // activated the skin given to Initialize, which may be null if Initialize never ran.
       if (Closed != null)
-        Closed(this, new SkinUnlockedDialogEventArgs(true, _unlockedSkin));
+        Closed(this, new SkinUnlockedDialogEventArgs(_skinActivated, _unlockedSkin));
     }
 
     public void Start()
