@@ -15,7 +15,6 @@ namespace Assets.Scripts.Analytics
             if (GameHelper.IsOnDesktopPlatform())
             {
                 gameObject.SetActive(false);
-                return;
             }
             else
             {
@@ -64,11 +63,11 @@ namespace Assets.Scripts.Analytics
             int potsScoredMax = Mathf.Min(1000, gameOverEventArgs.GameResult.Score); //* bin reports are limited to 1000 for optimization
             // Integer division floors to the bin start, e.g. score 437 gives 430 and event "scored
             // 430-440"; 1000 gives "scored 1000-1010".
-            int potScoredBinsCount = potsScoredMax / binsStep * binsStep; //* by limiting it to array bounds and multiplying by steps again
+            int scoreBinStart = potsScoredMax / binsStep * binsStep; //* by limiting it to array bounds and multiplying by steps again
 
             if (!Debug.isDebugBuild)
             {
-                Analytics.CustomEvent(string.Format("scored {0}-{1}", potScoredBinsCount, potScoredBinsCount + binsStep),
+                Analytics.CustomEvent(string.Format("scored {0}-{1}", scoreBinStart, scoreBinStart + binsStep),
                     new Dictionary<string, object>());
             }
             // Deactivates after one game so the events are sent at most once per activation of

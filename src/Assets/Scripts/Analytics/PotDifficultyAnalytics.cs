@@ -55,7 +55,7 @@ namespace Assets.Scripts.Analytics
                     {
                         // Every result other than Failed counts as a win. For example, 12
                         // non-failed out of 15 gives 0.8.
-                        float succeededFills = (float) potStatistics.FillResults.Count(result => result != PotFillResult.Failed);
+                        float succeededFills = potStatistics.FillResults.Count(result => result != PotFillResult.Failed);
                         float winRatio = succeededFills / potStatistics.FillResults.Count;
                         
                         // The ID is saved below, so a pot is never reported again on later

@@ -92,8 +92,8 @@ namespace Assets.Scripts.Analytics
             // Streaks above 100 share the last bin; e.g. a streak of 7 gives 6 and "perfectStreak
             // 6-9".
             int streakScoredMax = Mathf.Min(100, _longestPerfectStreak); //we limit our bins for the performance and so we won't create more bins than users per day
-            int streakScoredBinsCount = streakScoredMax / streakBinsStep * streakBinsStep; //to find which bin it belongs to we limit it to array bounds and multiply by steps again
-            string perfectStreakBinsEvent = string.Format("perfectStreak {0}-{1}", streakScoredBinsCount, streakScoredBinsCount + streakBinsStep);
+            int streakBinStart = streakScoredMax / streakBinsStep * streakBinsStep; //to find which bin it belongs to we limit it to array bounds and multiply by steps again
+            string perfectStreakBinsEvent = string.Format("perfectStreak {0}-{1}", streakBinStart, streakBinStart + streakBinsStep);
 
             if (!Debug.isDebugBuild)
             {
@@ -102,25 +102,23 @@ namespace Assets.Scripts.Analytics
 
             //report popcorn popped bins
             int popcornPoppedBinsStep = 1000;
-            int popcornsPoppedMax = _popcornsPopped;
             // Not capped, so bins grow without limit; e.g. 2345 popped gives "popcorn popped
             // 2000-3000".
-            int popcornPoppedBinsCount = popcornsPoppedMax / popcornPoppedBinsStep * popcornPoppedBinsStep;
+            int popcornPoppedBinStart = _popcornsPopped / popcornPoppedBinsStep * popcornPoppedBinsStep;
 
             if (!Debug.isDebugBuild)
             {
-                UnityEngine.Analytics.Analytics.CustomEvent(string.Format("popcorn popped {0}-{1}", popcornPoppedBinsCount, popcornPoppedBinsCount + popcornPoppedBinsStep), new Dictionary<string, object>());
+                UnityEngine.Analytics.Analytics.CustomEvent(string.Format("popcorn popped {0}-{1}", popcornPoppedBinStart, popcornPoppedBinStart + popcornPoppedBinsStep), new Dictionary<string, object>());
             }
 
             //report pots filled bins
             int potsFilledBinsStep = 10;
-            int potsFilledScoredMax = _potsFilled;
             // Uncapped as well; 23 pots gives "pots filled 20-30".
-            int potsFilledBinsCount = potsFilledScoredMax / potsFilledBinsStep * potsFilledBinsStep;
+            int potsFilledBinStart = _potsFilled / potsFilledBinsStep * potsFilledBinsStep;
 
             if (!Debug.isDebugBuild)
             {
-                UnityEngine.Analytics.Analytics.CustomEvent(string.Format("pots filled {0}-{1}", potsFilledBinsCount, potsFilledBinsCount + potsFilledBinsStep), new Dictionary<string, object>());
+                UnityEngine.Analytics.Analytics.CustomEvent(string.Format("pots filled {0}-{1}", potsFilledBinStart, potsFilledBinStart + potsFilledBinsStep), new Dictionary<string, object>());
             }
 
             // Clearing the static lets the next loaded reporter become the instance and start a

@@ -78,7 +78,7 @@ namespace Assets.Scripts.CheckpointUtils
                     // Matched ignoring case, while CheckpointPresenter matches the same ID
                     // case-sensitively.
                     Skin skin = SkinsDirectory.Instance.Skins.Entries.FirstOrDefault(
-                        skin1 => skin1.ID.Equals(unlockedSkinID, StringComparison.InvariantCultureIgnoreCase));
+                        entry => entry.ID.Equals(unlockedSkinID, StringComparison.InvariantCultureIgnoreCase));
 
                     if (skin != null)
                         SkinAssetsManager.ActivateSkin(skin.AssetsInstantiator);

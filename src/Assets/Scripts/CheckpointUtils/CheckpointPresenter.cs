@@ -36,7 +36,7 @@ namespace Assets.Scripts.CheckpointUtils
             if (!string.IsNullOrEmpty(args.CheckpointSkinID))
             {
                 skin = SkinsDirectory.Instance.Skins.Entries.FirstOrDefault(
-                    skin1 => skin1.ID.Equals(args.CheckpointSkinID, StringComparison.InvariantCulture));
+                    entry => entry.ID.Equals(args.CheckpointSkinID, StringComparison.InvariantCulture));
             }
 
             PackCompletedDialog dialog = Instantiate(PackCompletedDialogPrefab);

@@ -20,7 +20,7 @@ namespace Assets.Scripts.GameOverRowUtils
 
         public void Awake()
         {
-            this.RefreshOfferRows();
+            this.Refresh();
             PlayerManager.Instance.PlayerDataChanged += InstanceOnPlayerDataChanged;
         }
 
@@ -31,10 +31,10 @@ namespace Assets.Scripts.GameOverRowUtils
 
         private void InstanceOnPlayerDataChanged(object sender, EventArgs eventArgs)
         {
-            this.RefreshOfferRows();
+            this.Refresh();
         }
 
-        private void RefreshOfferRows()
+        private void Refresh()
         {
             var playerData = PlayerManager.Instance.CachedPlayerDataCopy;
             if (playerData.Coins < (int)GlobalConstants.SkinUnlockCost)

@@ -89,7 +89,7 @@ namespace Assets.Scripts.GameOverRowUtils
         {
             var sequence = DOTween.Sequence();
 
-            Sequence baseSequence = null;
+            Sequence lastRowSequence = null;
 
             for (var i = 0; i < GameOverRowsManager.transform.childCount; i++)
             {
@@ -124,13 +124,13 @@ namespace Assets.Scripts.GameOverRowUtils
 
                     // Ends up holding the last animated row, so flashing starts once every row has
                     // appeared.
-                    baseSequence = offerSequence;
+                    lastRowSequence = offerSequence;
                 }
             }
 
-            if (baseSequence != null)
+            if (lastRowSequence != null)
             {
-                baseSequence.OnComplete(() =>
+                lastRowSequence.OnComplete(() =>
                 {
                     // StartCoroutine fails on an inactive object; OnEnable restarts the loop
                     // instead.

@@ -20,10 +20,6 @@ namespace Assets.Scripts.GameOverRowUtils
 
         public SkinPrizeScreenManager SkinPrizeScreenManagerPrefab;
 
-        public WinPrizeOfferRow()
-        {
-        }
-
         public void Awake()
         {
             OfferButton.Button.onClick.AddListener(() =>

@@ -15,19 +15,18 @@ namespace Assets.Scripts.GameOverUtils
 			if (result != null)
 			{
 				var startCheckpointIndex = Game.GameHelper.ConvertScoreToCheckpointIndex(result.StartScore);
-				// Despite its name this holds a score: the score at which the next checkpoint
-				// begins.
-				var endCheckpointIndex = Game.GameHelper.ConvertCheckpointIndexToScore(startCheckpointIndex + 1);
+				// The score at which the next checkpoint begins.
+				var nextCheckpointScore = Game.GameHelper.ConvertCheckpointIndexToScore(startCheckpointIndex + 1);
 				// Shown only past the first checkpoint, and then for a high score, progress of at
 				// least 20% of the way to the next checkpoint, or a one in three chance. Example:
 				// start 100, next 200, shown from score 120.
-				if (startCheckpointIndex > 0 && (result.IsHighScore || result.Score - result.StartScore >= (endCheckpointIndex - result.StartScore) * 0.2f || Random.Range(0, 3) == 0))
+				if (startCheckpointIndex > 0 && (result.IsHighScore || result.Score - result.StartScore >= (nextCheckpointScore - result.StartScore) * 0.2f || Random.Range(0, 3) == 0))
 				{
 					// Hidden when not signed in to Play Games, because the button would do
 					// nothing.
 					if (PlayGamesPlatform.Instance.IsAuthenticated())
 					{
-						OfferButton.Button.onClick.AddListener(Call);
+						OfferButton.Button.onClick.AddListener(ShowLeaderboard);
 					}
 					else
 					{
@@ -45,7 +44,7 @@ namespace Assets.Scripts.GameOverUtils
 			}
 		}
 
-		private void Call()
+		private void ShowLeaderboard()
 		{
 			if (PlayGamesPlatform.Instance.IsAuthenticated())
 			{

@@ -25,7 +25,7 @@ namespace Assets.Scripts.GameOverUtils
 				// Hidden when not signed in to Play Games, because the button would do nothing.
 				if (PlayGamesPlatform.Instance.IsAuthenticated())
 				{
-					OfferButton.Button.onClick.AddListener(Call);
+					OfferButton.Button.onClick.AddListener(ShowLeaderboard);
 				}
 				else
 				{
@@ -34,7 +34,7 @@ namespace Assets.Scripts.GameOverUtils
 			}
 		}
 
-		private void Call()
+		private void ShowLeaderboard()
 		{
 			if (PlayGamesPlatform.Instance.IsAuthenticated())
 			{

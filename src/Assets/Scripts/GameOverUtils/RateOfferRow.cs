@@ -29,7 +29,7 @@ namespace Assets.Scripts.GameOverUtils
      // A high score of at least 5 always shows the offer; otherwise it appears with a one-in-three
      // chance.
      if (arcadeGameResult.IsHighScore && arcadeGameResult.Score >= 5
-      || UnityEngine.Random.Range(0, 3) == 0)
+      || Random.Range(0, 3) == 0)
      {
       gameObject.SetActive(true);
       OfferButton.Button.onClick.AddListener(LaunchRate);
@@ -40,7 +40,7 @@ namespace Assets.Scripts.GameOverUtils
      }
     }
     else
-     if (UnityEngine.Random.Range(0, 3) == 0)
+     if (Random.Range(0, 3) == 0)
     {
      gameObject.SetActive(true);
      OfferButton.Button.onClick.AddListener(LaunchRate);

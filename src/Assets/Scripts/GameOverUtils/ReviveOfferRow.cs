@@ -61,7 +61,7 @@ namespace Assets.Scripts.GameOverUtils
       // Flashes white and fades back over 0.5 s; SetUpdate(true) keeps the tween running while
       // time scale is zero.
       Background.color = Color.white;
-      var tween = Background.DOColor(origColor, 0.5f)
+      Background.DOColor(origColor, 0.5f)
        .SetEase(Ease.OutQuad).SetUpdate(true);
       _audioSource.Play();
      }

@@ -31,7 +31,7 @@ namespace Assets.Scripts.GameOverUtils
      string nextSkinID = CheckpointDirectory.Instance.CheckpointPacks.Packs[checkpointIndex + 1].SkinID;
      Skin skin
       = SkinsDirectory.Instance.Skins.Entries.FirstOrDefault(
-       skin1 => skin1.ID.Equals(nextSkinID, StringComparison.InvariantCulture));
+       entry => entry.ID.Equals(nextSkinID, StringComparison.InvariantCulture));
 
      if (skin != null)
      {
