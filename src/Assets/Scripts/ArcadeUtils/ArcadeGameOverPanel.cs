@@ -69,7 +69,7 @@ namespace Assets.Scripts.ArcadeUtils
                 {
                     Header.text = "Great Score!";
                 }
-                else if (gameResult.Score >= 10)
+                else
                 {
                     Header.text = "Good Score!";
                 }

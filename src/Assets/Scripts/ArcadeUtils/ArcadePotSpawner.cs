@@ -60,7 +60,7 @@ namespace Assets.Scripts.ArcadeUtils
                 if (index != _lastSpawnedPotIndex)
                 {
                     _lastSpawnedPotIndex = index;
-                    pot = Instantiate(potPrefab, new Vector3(xPos, 0, 0), Quaternion.identity) as Pot;
+                    pot = Instantiate(potPrefab, new Vector3(xPos, 0, 0), Quaternion.identity);
                     // The weight of the spawned pot drops back to 1, so a newly unlocked pot loses
                     // its starting weight once it has appeared.
                     _weights[potPrefab] = 1;
@@ -72,7 +72,7 @@ namespace Assets.Scripts.ArcadeUtils
             // repeat is allowed.
             if (pot == null)
             {
-                pot = Instantiate(WeightedRandomizer.From(_weights).TakeOne(), new Vector3(xPos, 0, 0), Quaternion.identity) as Pot;
+                pot = Instantiate(WeightedRandomizer.From(_weights).TakeOne(), new Vector3(xPos, 0, 0), Quaternion.identity);
             }
 
             GameHelper.SetupPotSizeAndPosition(pot, MaxPotHeight, 

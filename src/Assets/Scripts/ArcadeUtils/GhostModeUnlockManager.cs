@@ -42,7 +42,7 @@ namespace Assets.Scripts.ArcadeUtils
                 PlayerManager.Instance.UnlockGhostMode();
 
                 GameObject dialog = Instantiate(GhostModeUnlockedDialogPrefab);
-                GameDialogManager.ShowDialog(dialog.gameObject);
+                GameDialogManager.ShowDialog(dialog);
                 
                 CheckpointManager.NewCheckpointReached -= OnNewCheckpointReached;
                 gameObject.SetActive(false);

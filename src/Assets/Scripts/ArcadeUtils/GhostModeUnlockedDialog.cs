@@ -19,7 +19,7 @@ namespace Assets.Scripts.ArcadeUtils
         public void Awake()
         {
             _closeButton = GetComponentInChildren<Button>();
-            _closeButton.onClick.AddListener(Call);
+            _closeButton.onClick.AddListener(Close);
         }
 
         public void Start()
@@ -30,7 +30,7 @@ namespace Assets.Scripts.ArcadeUtils
             prizeBackground.transform.SetParent(transform, false);
         }
 
-        private void Call()
+        private void Close()
         {
             Click.Instance.Play();
             Destroy(gameObject);

@@ -1,5 +1,3 @@
-using DialogResult = Assets.Scripts.Common.DialogResult;
-
 namespace Assets.Scripts.Common
 {
     /// <summary>

@@ -15,7 +15,7 @@ namespace Assets.Scripts.Common
         public void Start()
         {
             // Scales the background to 110% of the screen area so its edges stay off screen.
-            Background.transform.localScale = Helper.GetScaleForSize((GlobalConstants.ScreenAreaInUnits.size * 1.1f), Background);
+            Background.transform.localScale = Helper.GetScaleForSize(GlobalConstants.ScreenAreaInUnits.size * 1.1f, Background);
             ParticleSystem.Play();
         }
     }

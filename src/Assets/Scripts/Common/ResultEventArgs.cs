@@ -20,14 +20,11 @@ namespace Assets.Scripts.Common
 		public ResultEventArgs(ResultStatus status)
 			: this(status, null)
 		{
-			Status = status;
-			Message = String.Empty;
 		}
 
 		public ResultEventArgs(bool success, object result)
 			: this(success ? ResultStatus.Success : ResultStatus.Failure, result)
 		{
-			Obj = result;
 		}
 
 		public ResultEventArgs(ResultStatus status, object result)

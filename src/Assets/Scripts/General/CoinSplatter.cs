@@ -48,33 +48,31 @@ namespace Assets.Scripts.General
      flashyCoin.gameObject.SetActive(true);
      // Starts just above the top edge, within 45% of screen width either side of centre.
      flashyCoin.RectTransform.position = new Vector3(
-      Screen.width / 2f + UnityEngine.Random.Range(-Screen.width * 0.45f, Screen.width * 0.45f),
+      Screen.width / 2f + Random.Range(-Screen.width * 0.45f, Screen.width * 0.45f),
       Screen.height + flashyCoin.RectTransform.sizeDelta.y / 2f,
       0);
 
-     // Local copy captured by the tween lambdas.
-     FlashyCoin flashyCoinCopy = flashyCoin;
      // All coins share one spread duration, with starts staggered by up to MaxSpreadDelay.
-     float delay = UnityEngine.Random.Range(0, MaxSpreadDelay);
-     DOTween.To(() => flashyCoinCopy.RectTransform.anchoredPosition,
+     float delay = Random.Range(0, MaxSpreadDelay);
+     DOTween.To(() => flashyCoin.RectTransform.anchoredPosition,
       value =>
-       flashyCoinCopy.RectTransform.anchoredPosition = value,
+       flashyCoin.RectTransform.anchoredPosition = value,
        new Vector2(
-       UnityEngine.Random.Range(
+       Random.Range(
         -RectTransform.rect.size.x * 0.45f, RectTransform.rect.size.x * 0.45f),
-       UnityEngine.Random.Range(
+       Random.Range(
         -RectTransform.rect.size.y * 0.45f, RectTransform.rect.size.y * 0.45f)),
        SpreadDuration)
       .SetEase(SpreadEase)
       .SetDelay(delay);
 
-     flashyCoinCopy.transform.DORotate(
-      new Vector3(0, 0, UnityEngine.Random.Range(0, 360)), SpreadDuration)
+     flashyCoin.transform.DORotate(
+      new Vector3(0, 0, Random.Range(0, 360)), SpreadDuration)
       .SetDelay(delay).SetEase(
        SpreadEase);
 
      flashyCoin.RectTransform.rotation
-      = Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 360));
+      = Quaternion.Euler(0, 0, Random.Range(0, 360));
     }
    }
   }

@@ -30,13 +30,9 @@ namespace Assets.Scripts.General
                 DontDestroyOnLoad(this);
                 // Baseline levels are read once, on the first instance only, so they must be
                 // captured before RefreshVolume can write -90 into the same exposed parameters.
-                MusicAudioMixer.GetFloat("MusicVolume", out var musicMixerVolume);
-                PopcornAudioMixer.GetFloat("PopcornSFXVolume", out var popcornMixerVolume);
-                GeneralSFXAudioMixer.GetFloat("GeneralSFXVolume", out var generalSFXMixerVolume);
-
-                _originalMusicVolume = musicMixerVolume;
-                _originalPopcornSFXVolume = popcornMixerVolume;
-                _originalGeneralSFXVolume = generalSFXMixerVolume;
+                MusicAudioMixer.GetFloat("MusicVolume", out _originalMusicVolume);
+                PopcornAudioMixer.GetFloat("PopcornSFXVolume", out _originalPopcornSFXVolume);
+                GeneralSFXAudioMixer.GetFloat("GeneralSFXVolume", out _originalGeneralSFXVolume);
 
                 // Any settings change refreshes all three mixers, not just the one that changed.
                 GlobalSettings.PropertyChanged += (sender, args) => {

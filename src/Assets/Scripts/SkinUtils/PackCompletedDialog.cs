@@ -68,7 +68,7 @@ namespace Assets.Scripts.SkinUtils
     public void Start()
     {
       // Scales the background to 110% of the screen area so its edges stay off screen.
-      Background.transform.localScale = Helper.GetScaleForSize((GlobalConstants.ScreenAreaInUnits.size * 1.1f), Background);
+      Background.transform.localScale = Helper.GetScaleForSize(GlobalConstants.ScreenAreaInUnits.size * 1.1f, Background);
     }
 
     public void Update()
@@ -121,7 +121,7 @@ namespace Assets.Scripts.SkinUtils
       // The preview starts at StartingScale, double size by default, and eases down to normal
       // size.
       SkinImage.transform.localScale = StartingScale;
-      SkinImage.transform.DOScale((Vector3.one), ScaleDuration).SetEase(ScaleDownEasing);
+      SkinImage.transform.DOScale(Vector3.one, ScaleDuration).SetEase(ScaleDownEasing);
     }
   }
 }

@@ -3,7 +3,7 @@ using System;
 namespace Assets.Scripts.SkinUtils
 {
   /// <summary>
-  /// Sent by SkinUnlockedDialog.Closed to report which skin the dialog showed.
+  /// Sent by PackCompletedDialog.Closed to report which skin the dialog showed.
   /// </summary>
   internal class SkinUnlockedDialogEventArgs : EventArgs
   {
