@@ -1,4 +1,4 @@
-using Assets.Scripts.Game;
+using Assets.Scripts.Common;
 using UnityEngine;
 
 namespace Assets.Scripts.Ads
@@ -10,7 +10,7 @@ namespace Assets.Scripts.Ads
     {
         public void OnEnable()
         {
-            if (Common.Helper.IsOnAndroid())
+            if (Helper.IsOnAndroid())
             {
                 AdmobBannerManager.Instance.Show();
             }
@@ -21,7 +21,7 @@ namespace Assets.Scripts.Ads
         /// </summary>
         public void OnDisable()
         {
-            if (Common.Helper.IsOnAndroid())
+            if (Helper.IsOnAndroid())
             {
                 AdmobBannerManager.Instance.Hide();
             }

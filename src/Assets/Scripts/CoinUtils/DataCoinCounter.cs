@@ -39,7 +39,7 @@ namespace Assets.Scripts.CoinUtils
         private void StartTrackingPlayerData()
         {
             // Unity cannot start a coroutine on an inactive object.
-            if (gameObject.activeSelf && gameObject.activeInHierarchy)
+            if (gameObject.activeInHierarchy)
             {
                 StartCoroutine("Refresh");
             }

@@ -23,7 +23,7 @@ namespace Assets.Scripts.GameCenterUtils
    {
     Debug.Log("Authenticated, checking achievements");
 
-    var playerData = PlayerManager.Instance.GetPlayerDataFromDisk();
+    PlayerManager.Instance.GetPlayerDataFromDisk();
 
     Social.LoadAchievements(ProcessLoadedAchievements);
    }

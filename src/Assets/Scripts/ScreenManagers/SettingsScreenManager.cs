@@ -59,7 +59,7 @@ namespace Assets.Scripts.ScreenManagers
       // panel from receiving callbacks.
       GlobalSettings.PropertyChanged += GlobalSettingsOnPropertyChanged;
 
-      SoundButton.GetComponent<Button>().onClick.AddListener(() =>
+      SoundButton.onClick.AddListener(() =>
       {
         Click.Instance.Play();
         // Each press flips the setting and rewrites the label at once, so the text always matches
@@ -68,7 +68,7 @@ namespace Assets.Scripts.ScreenManagers
         RefreshBtnTexts();
       });
 
-      MusicButton.GetComponent<Button>().onClick.AddListener(() =>
+      MusicButton.onClick.AddListener(() =>
       {
         Click.Instance.Play();
         GlobalSettings.MusicEnabled = !GlobalSettings.MusicEnabled;
