@@ -187,7 +187,7 @@ namespace Tests
             typeof(CheckpointPotSpawner).GetField("_lastSpawnedPotIndex", flags).SetValue(null, -1);
             typeof(KernelHitAudio).GetField("_lastPlayTime", flags).SetValue(null, 0f);
             typeof(PopcornPopAudio).GetField("_lastPlayTime", flags).SetValue(null, 0f);
-            ((List<int>)typeof(ReviveManager).GetField("_currentCheckpointHighScores", flags).GetValue(null)).Clear();
+            ((List<int>)typeof(ReviveManager).GetField("_currentCheckpointGains", flags).GetValue(null)).Clear();
             typeof(ReviveManager).GetField("_currentCheckpointIndex", flags).SetValue(null, 0);
         }
     }

@@ -32,8 +32,7 @@ namespace Assets.Scripts.CheckpointReviveUtils
             _gameManager = FindObjectOfType<CheckpointGameManager>();
             // On about half of the runs, when a skin unlocks at the next checkpoint, the screen
             // shows that skin and the points still needed.
-            var lockedCheckpointSkins = _gameManager.CheckpointManager.LockedCheckpointSkins;
-            var nextUnlock = lockedCheckpointSkins.FirstOrDefault(skin => skin.CheckpointIndex ==
+            var nextUnlock = _gameManager.CheckpointManager.LockedCheckpointSkins.FirstOrDefault(skin => skin.CheckpointIndex ==
                     _gameManager.CheckpointManager.CurrentCheckpointIndex + 1);
 
             if (_gameManager != null && nextUnlock != null && Random.Range(0, 2) == 0)

@@ -31,7 +31,7 @@ namespace Assets.Scripts.CheckpointReviveUtils
         /// <summary>
         /// Static so the history outlives scene reloads between retries of the same checkpoint.
         /// </summary>
-        private static List<int> _currentCheckpointHighScores = new List<int>(10);
+        private static List<int> _currentCheckpointGains = new List<int>(10);
 
         private static int _currentCheckpointIndex;
 
@@ -56,7 +56,7 @@ namespace Assets.Scripts.CheckpointReviveUtils
             // checkpoint.
             if (_currentCheckpointIndex != CheckpointManager.CurrentCheckpointIndex
                 || (ObscuredPrefs.HasKey(GlobalConstants.ReviveStorageKey) && ObscuredPrefs.GetBool(GlobalConstants.ReviveStorageKey)
-                    || _currentCheckpointHighScores.Count < _minScoresBeforeOffer
+                    || _currentCheckpointGains.Count < _minScoresBeforeOffer
                     || !VideoAdsManager.Instance.IsAdReady()
                     || ScoreManager.Score - currentIndexScore < (nextIndexScore - currentIndexScore) * 0.05f))
             {
@@ -73,8 +73,8 @@ namespace Assets.Scripts.CheckpointReviveUtils
 
             // Offered only to players whose average gain is at most half the checkpoint's span,
             // e.g. span 40 needs an average of 20 or less.
-            float k = (nextIndexScore - currentIndexScore) * 0.5f;
-            return _currentCheckpointHighScores.Average() <= k;
+            float maxAverageGain = (nextIndexScore - currentIndexScore) * 0.5f;
+            return _currentCheckpointGains.Average() <= maxAverageGain;
         }
 
 
@@ -118,13 +118,13 @@ namespace Assets.Scripts.CheckpointReviveUtils
             if (_currentCheckpointIndex != CheckpointManager.CurrentCheckpointIndex)
             {
                 _currentCheckpointIndex = CheckpointManager.CurrentCheckpointIndex;
-                _currentCheckpointHighScores.Clear();
+                _currentCheckpointGains.Clear();
             }
 
             // store history
-            if (_currentCheckpointHighScores.Count < _maxHistorySize)
+            if (_currentCheckpointGains.Count < _maxHistorySize)
             {
-                _currentCheckpointHighScores.Add(deltaScore);
+                _currentCheckpointGains.Add(deltaScore);
             }
             else
             {
@@ -132,29 +132,29 @@ namespace Assets.Scripts.CheckpointReviveUtils
                 // it; if it beats none, it is dropped.
                 bool canRemove = false;
                 int bestLowerScore = 0;
-                for (int i = 0; i < _currentCheckpointHighScores.Count; i++)
+                for (int i = 0; i < _currentCheckpointGains.Count; i++)
                 {
-                    if (deltaScore <= _currentCheckpointHighScores[i])
+                    if (deltaScore <= _currentCheckpointGains[i])
                     {
                         continue;
                     }
 
-                    if (canRemove && deltaScore - bestLowerScore < deltaScore - _currentCheckpointHighScores[i])
+                    if (canRemove && deltaScore - bestLowerScore < deltaScore - _currentCheckpointGains[i])
                     {
                         continue;
                     }
                     else
                     {
                         canRemove = true;
-                        bestLowerScore = _currentCheckpointHighScores[i];
+                        bestLowerScore = _currentCheckpointGains[i];
                     }
                 }
 
                 if (canRemove)
                 {
                     // Remove takes the first equal value, so only one duplicate is replaced.
-                    _currentCheckpointHighScores.Remove(bestLowerScore);
-                    _currentCheckpointHighScores.Add(deltaScore);
+                    _currentCheckpointGains.Remove(bestLowerScore);
+                    _currentCheckpointGains.Add(deltaScore);
                 }
             }
 
@@ -162,15 +162,15 @@ namespace Assets.Scripts.CheckpointReviveUtils
             {
                 Debug.Log("Delta score is " + deltaScore);
                 string history = String.Empty;
-                for (int i = 0; i < _currentCheckpointHighScores.Count; i++)
+                for (int i = 0; i < _currentCheckpointGains.Count; i++)
                 {
-                    history += _currentCheckpointHighScores[i] + "-";
+                    history += _currentCheckpointGains[i] + "-";
                 }
 
                 Debug.Log(history);
-                if (_currentCheckpointHighScores.Count > 0)
+                if (_currentCheckpointGains.Count > 0)
                 {
-                    Debug.Log("avg is " + _currentCheckpointHighScores.Average());
+                    Debug.Log("avg is " + _currentCheckpointGains.Average());
                 }
             }
         }

@@ -297,7 +297,7 @@ namespace Assets.Scripts.CheckpointUtils
             {
                 // At most one revive per run, and only on iOS or Android.
                 if (_gameManager.RevivedActivated ||
-                    (!Assets.Scripts.Common.Helper.IsOniOS() && !Assets.Scripts.Common.Helper.IsOnAndroid()))
+                    (!Helper.IsOniOS() && !Helper.IsOnAndroid()))
                         return false;
 
                 // check score
@@ -314,12 +314,12 @@ namespace Assets.Scripts.CheckpointUtils
 
                 // Chance rises linearly from 15 at checkpoint 20 or below to 80 at checkpoint 30
                 // or above; e.g. checkpoint 25 gives 47.5.
-                float chanceToShow = Mathf.Lerp(15f, 80f, Mathf.Clamp01((_gameManager.CheckpointManager.CurrentCheckpointIndex - 20) / 10f));
-                bool wasDisplayed = UnityEngine.Random.Range(0, 100) < chanceToShow;
+                float chanceToSkip = Mathf.Lerp(15f, 80f, Mathf.Clamp01((_gameManager.CheckpointManager.CurrentCheckpointIndex - 20) / 10f));
+                bool skipOffer = UnityEngine.Random.Range(0, 100) < chanceToSkip;
 
                 // A hit on that chance suppresses the offer, so higher checkpoints offer revive
                 // less often.
-                if (wasDisplayed)
+                if (skipOffer)
                     return false;
 
                 return true;

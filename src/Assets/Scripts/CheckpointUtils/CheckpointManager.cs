@@ -50,11 +50,10 @@ namespace Assets.Scripts.CheckpointUtils
             {
                 CurrentCheckpointIndex = newPackIndex;
 
-                List<LockedCheckpointSkin> lockedCheckpointSkins = LockedCheckpointSkins;
                 bool isNewSkin = false;
                 // An explicitly locked skin for this checkpoint takes priority over the default
                 // sequence entry.
-                LockedCheckpointSkin packSkin = lockedCheckpointSkins.FirstOrDefault(skin => skin.CheckpointIndex == newPackIndex);
+                LockedCheckpointSkin packSkin = LockedCheckpointSkins.FirstOrDefault(skin => skin.CheckpointIndex == newPackIndex);
                 string unlockedSkinID = string.Empty;
 
                 if (packSkin != null)

@@ -51,9 +51,8 @@ namespace Assets.Scripts.CheckpointUtils
             Pot spawnedPot;
             if (potToLoadNext != null)
             {
-                Pot pot = potToLoadNext;
-                _lastSpawnedPotIndex = _loadedPots.IndexOf(pot);
-                spawnedPot = Instantiate(pot, new Vector3(xPos, 0f, 0f), Quaternion.identity) as Pot;
+                _lastSpawnedPotIndex = _loadedPots.IndexOf(potToLoadNext);
+                spawnedPot = Instantiate(potToLoadNext, new Vector3(xPos, 0f, 0f), Quaternion.identity);
             }
             else
             {
@@ -69,7 +68,7 @@ namespace Assets.Scripts.CheckpointUtils
 
                 _lastSpawnedPotIndex = _loadedPots.IndexOf(pickedPot);
 
-                spawnedPot = Instantiate(pickedPot, new Vector3(xPos, 0f, 0f), Quaternion.identity) as Pot;
+                spawnedPot = Instantiate(pickedPot, new Vector3(xPos, 0f, 0f), Quaternion.identity);
             }
 
             // Height is random between the global minimum and MaxPotHeight, scale between the

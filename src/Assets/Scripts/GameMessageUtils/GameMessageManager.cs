@@ -28,11 +28,11 @@ namespace Assets.Scripts.GameMessageUtils
 			StopCoroutine("Refresh");
 		}
 
-		public void ShowMessage(GameMessageBase message, bool showImmediatly = false)
+		public void ShowMessage(GameMessageBase message, bool showImmediately = false)
 		{
-			// A new message waits only while another is still running; showImmediatly replaces the
+			// A new message waits only while another is still running; showImmediately replaces the
 			// running one at once.
-			if (ActiveMessage != null && !ActiveMessage.IsCompleted && !showImmediatly)
+			if (ActiveMessage != null && !ActiveMessage.IsCompleted && !showImmediately)
 			{
 				message.gameObject.SetActive(false);
 				_messagesToShow.Add(message);

@@ -5,7 +5,6 @@ using Assets.Scripts.Game;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 using Scene = Assets.Scripts.Game.Scene;
 
 namespace Assets.Scripts.Tutorial
@@ -211,7 +210,7 @@ namespace Assets.Scripts.Tutorial
         /// is assigned last, so StateChanged fires after the new UI is active. An unknown current
         /// state throws before any entry work.
         /// </summary>
-        void ActivateState(TutorialState tutorialState,  object obj = null)
+        void ActivateState(TutorialState tutorialState,  object lastFill = null)
         {
             switch (State)
             {
@@ -259,8 +258,8 @@ namespace Assets.Scripts.Tutorial
                     // condition in ProcessLevelFinished.
                     _addKernelsShowCounter++;
                     TouchDetector.gameObject.SetActive(true);
-                    // After the examples close, obj is null, because Closed passes no fill result.
-                    AddKernels.SetState(obj as FillEvaluationResultEventArgs);
+                    // After the examples close, lastFill is null, because Closed passes no fill result.
+                    AddKernels.SetState(lastFill as FillEvaluationResultEventArgs);
                     AddKernels.gameObject.SetActive(true);
                     PopcornManager.StartedSpawning += PopcornManagerOnStartedSpawning;
                     break;

@@ -17,8 +17,7 @@ namespace Assets.Scripts.Tutorial
         /// </summary>
         public Pot SpawnNewPot(float xPos)
         {
-            var pot = Instantiate(TutorialPot, new Vector3(xPos, 0), Quaternion.identity)
-                as Pot;
+            var pot = Instantiate(TutorialPot, new Vector3(xPos, 0), Quaternion.identity);
 
             GameHelper.SetupPotSizeAndPosition(pot, MaxPotHeight, PotHeight, PotScaler);
 
