@@ -37,7 +37,7 @@ namespace Assets.Scripts.Game
         public event EventHandler StabilityCheckTimeScaleChanged;
         public event EventHandler StateChanged;
         private bool _longStabilityCheckActivated;
-        private bool _staleMateDetected;
+        private bool _stalemateDetected;
         /// <summary>
         /// Hold time runs at this rate while a moved pot cover is still settling and nothing has
         /// spilled.
@@ -258,7 +258,7 @@ namespace Assets.Scripts.Game
 
             Invoke("ShowMissingPopcornDetectors", 0.5f);
             Invoke("EnableSpillDetectors", 0.5f);
-            _staleMateDetected = false;
+            _stalemateDetected = false;
             State = FillEvaluationManagerState.AwaitingDetection;
             // The stalemate coroutine runs only while in AwaitingDetection and ends by itself when
             // the state changes.
@@ -320,7 +320,7 @@ namespace Assets.Scripts.Game
                 return FillFailReason.Overfill;
             }
 
-            if (_staleMateDetected)
+            if (_stalemateDetected)
             {
                 return FillFailReason.Underfill;
             }
@@ -495,7 +495,7 @@ namespace Assets.Scripts.Game
                         }
                         if (anyDetectorsNotTurnedOn)
                         {
-                            _staleMateDetected = true;
+                            _stalemateDetected = true;
                             break;
                         }
                     }

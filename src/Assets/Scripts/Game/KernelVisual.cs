@@ -12,11 +12,11 @@ namespace Assets.Scripts.Game
     public void Start()
     {
       // The handler is added on every Start and never removed.
-      Popcorn.TypeChanged += (sender, args) => Refesh();
-      Refesh();
+      Popcorn.TypeChanged += (sender, args) => Refresh();
+      Refresh();
     }
 
-    private void Refesh()
+    private void Refresh()
     {
       switch (Popcorn.Type)
       {

@@ -29,16 +29,13 @@ namespace Assets.Scripts.Game
     private List<SpillDetector> _spillDetectors;
     private Pot _pot;
     private bool _longStabilityCheckActivated;
-    private bool _staleMateDetected = false;
+    private bool _stalemateDetected = false;
 
     public int SpilledPopcorns
     {
       get
       {
-        if (_spilledObjects.Count > 0)
-          return _spilledObjects.Count;
-
-        return 0;
+        return _spilledObjects.Count;
       }
     }
 
@@ -215,7 +212,7 @@ namespace Assets.Scripts.Game
 
       Invoke("ShowMissingPopcornDetectors", 0.5f);
       Invoke("EnableSpillDetectors", 0.5f);
-      _staleMateDetected = false;
+      _stalemateDetected = false;
       State = LevelStateManagerState.AwaitingDetection;
       // Stalemate polling only runs while AwaitingDetection and ends once State changes.
       StartCoroutine(CheckStalemate());
@@ -284,7 +281,7 @@ namespace Assets.Scripts.Game
       if (_spilledObjects.Count >= 3)
         return GameOverReason.PopcornOverflow;
 
-      if (_staleMateDetected)
+      if (_stalemateDetected)
         return GameOverReason.InsuffiecentPopcorn;
 
       return GameOverReason.Quit;
@@ -431,7 +428,7 @@ namespace Assets.Scripts.Game
 
             if (anyDetectorsNotTurnedOn)
             {
-              _staleMateDetected = true;
+              _stalemateDetected = true;
               break;
             }
           }

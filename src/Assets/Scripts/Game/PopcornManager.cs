@@ -25,7 +25,7 @@ namespace Assets.Scripts.Game
         /// Seconds between kernel spawns while the touch is held; the default is one sixtieth of a
         /// second, so at most one kernel per frame at 60 fps.
         /// </summary>
-        public float SpawnInterval = 16.666668E-3f;
+        public float SpawnInterval = 1f / 60f;
         [Range(0, 1)]
         public float GiantMutatorProbability = 0.2f;
         public float GiantMutatorPause = 0.3f;

@@ -20,7 +20,7 @@ namespace Assets.Scripts.Game
         public float SlowPopsRatio = 0.05f;
 
         private List<Popcorn> _popcornsToPop;
-        private float _poppedKernelsPercentage;
+        private float _targetPoppedRatio;
         private Sequence _poppingTween;
         private bool _isSetToPop;
         private int _totalPopcornsToPop;
@@ -42,9 +42,9 @@ namespace Assets.Scripts.Game
                 // The fraction already popped, compared with the tween target. Ceiling ensures at
                 // least one kernel pops whenever it lags.
                 var poppedPopcornRatio = (float)(_totalPopcornsToPop - _popcornsToPop.Count) / _totalPopcornsToPop;
-                if (poppedPopcornRatio < _poppedKernelsPercentage)
+                if (poppedPopcornRatio < _targetPoppedRatio)
                 {
-                    var popcornsToPopCount = (int)Math.Ceiling((_poppedKernelsPercentage - poppedPopcornRatio) * _totalPopcornsToPop);
+                    var popcornsToPopCount = (int)Math.Ceiling((_targetPoppedRatio - poppedPopcornRatio) * _totalPopcornsToPop);
                     for (int i = 0; i < popcornsToPopCount && _popcornsToPop.Count > 0; i++)
                     {
                         var popcorn = _popcornsToPop[0];
@@ -71,7 +71,7 @@ namespace Assets.Scripts.Game
 
             _isSetToPop = true;
             _popcornsToPop.Clear();
-            _poppedKernelsPercentage = 0;
+            _targetPoppedRatio = 0;
             if (_poppingTween != null && _poppingTween.IsActive())
             {
                 _poppingTween.Kill();
@@ -104,14 +104,14 @@ namespace Assets.Scripts.Game
             switch (Random.Range(0, 3))
             {
                 case 0:
-                    _poppingTween.Append(DOTween.To(() => _poppedKernelsPercentage, value => _poppedKernelsPercentage = value, 0.5f, poppingDuration * 0.3f).SetEase(Ease.InBounce));
-                    _poppingTween.Append(DOTween.To(() => _poppedKernelsPercentage, value => _poppedKernelsPercentage = value, 1 - SlowPopsRatio, poppingDuration * 0.7f).SetEase(Ease.OutExpo));
+                    _poppingTween.Append(DOTween.To(() => _targetPoppedRatio, value => _targetPoppedRatio = value, 0.5f, poppingDuration * 0.3f).SetEase(Ease.InBounce));
+                    _poppingTween.Append(DOTween.To(() => _targetPoppedRatio, value => _targetPoppedRatio = value, 1 - SlowPopsRatio, poppingDuration * 0.7f).SetEase(Ease.OutExpo));
                     break;
                 case 1:
-                    _poppingTween.Append(DOTween.To(() => _poppedKernelsPercentage, value => _poppedKernelsPercentage = value, 1 - SlowPopsRatio, poppingDuration).SetEase(Ease.InBounce));
+                    _poppingTween.Append(DOTween.To(() => _targetPoppedRatio, value => _targetPoppedRatio = value, 1 - SlowPopsRatio, poppingDuration).SetEase(Ease.InBounce));
                     break;
                 case 2:
-                    _poppingTween.Append(DOTween.To(() => _poppedKernelsPercentage, value => _poppedKernelsPercentage = value, 1 - SlowPopsRatio, poppingDuration).SetEase(Ease.OutExpo));
+                    _poppingTween.Append(DOTween.To(() => _targetPoppedRatio, value => _targetPoppedRatio = value, 1 - SlowPopsRatio, poppingDuration).SetEase(Ease.OutExpo));
                     break;
             }
             _poppingTween.OnComplete(() =>

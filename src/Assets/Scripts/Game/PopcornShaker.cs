@@ -13,7 +13,7 @@ namespace Assets.Scripts.Game
         public PopcornManager PopcornManager;
         public ActivePotManager ActivePotManager;
         public Vector2 ShakeForce = Vector2.one;
-        public Vector2 CameraShake = new Vector2(6E-2f, 3E-2f);
+        public Vector2 CameraShake = new Vector2(0.06f, 0.03f);
         public float CameraShakeDuration = 0.16f;
         private AudioSource _audioSource;
         private Tween _cameraShakeTween;

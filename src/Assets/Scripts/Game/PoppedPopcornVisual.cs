@@ -24,16 +24,16 @@ namespace Assets.Scripts.Game
         {
             Popcorn.TypeChanged += (sender, args) =>
             {
-                Refesh();
+                Refresh();
             };
-            Refesh();
+            Refresh();
         }
 
         /// <summary>
         /// Massive kernels use their own pack if it has sprites. Otherwise a sprite is chosen
         /// uniformly across all entries, which weights each entry by its number of sprites.
         /// </summary>
-        private void Refesh()
+        private void Refresh()
         {
             if (Popcorn.Type == PopcornType.Massive && SpritePack.MassiveSpritePack.sprites.Count > 0)
             {

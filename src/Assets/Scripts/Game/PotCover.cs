@@ -34,7 +34,7 @@ namespace Assets.Scripts.Game
             PolyCollider = GetComponent<PolygonCollider2D>();
             Rigidbody2D = GetComponent<Rigidbody2D>();
             _tableAudioHits = new List<AudioClip>() { Resources.Load<AudioClip>("CoverHit1"), Resources.Load<AudioClip>("CoverHit2"), Resources.Load<AudioClip>("CoverHit3") };
-            _potAudioHits = new List<AudioClip>() { Resources.Load<AudioClip>("LightCoverHit1"), Resources.Load<AudioClip>("LightCoverHit2"), Resources.Load<AudioClip>("LightCoverHit3") };;
+            _potAudioHits = new List<AudioClip>() { Resources.Load<AudioClip>("LightCoverHit1"), Resources.Load<AudioClip>("LightCoverHit2"), Resources.Load<AudioClip>("LightCoverHit3") };
         }
 
         public void OnCollisionEnter2D(Collision2D coll)

@@ -30,10 +30,10 @@ namespace Assets.Scripts.Game
         public void Awake()
         {
             PotCoversOriginalPosition = new List<PotCoverOriginalPosition>(3);
-            ActivePotManager.ActivePotChanged += PotSpawnerOnActivePotChanged;
+            ActivePotManager.ActivePotChanged += ActivePotManagerOnActivePotChanged;
         }
 
-        private void PotSpawnerOnActivePotChanged(object sender, EventArgs eventArgs)
+        private void ActivePotManagerOnActivePotChanged(object sender, EventArgs eventArgs)
         {
             // Only the current pot's covers are kept; entries from the previous pot are dropped.
             PotCoversOriginalPosition.Clear();

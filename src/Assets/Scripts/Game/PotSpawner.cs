@@ -59,7 +59,7 @@ namespace Assets.Scripts.Game
         if (index != _lastSpawnedPotIndex)
         {
           _lastSpawnedPotIndex = index;
-          newPot = Instantiate(potPrefab, new Vector3(xPos, 0, 0), Quaternion.identity) as Pot;
+          newPot = Instantiate(potPrefab, new Vector3(xPos, 0, 0), Quaternion.identity);
 
           //This pot has been spawned, set weight to 1
           _weights[potPrefab] = 1;
@@ -70,7 +70,7 @@ namespace Assets.Scripts.Game
       if (newPot == null)
       {
         newPot =
-          Instantiate(WeightedRandomizer.From(_weights).TakeOne(), new Vector3(xPos, 0, 0), Quaternion.identity) as Pot;
+          Instantiate(WeightedRandomizer.From(_weights).TakeOne(), new Vector3(xPos, 0, 0), Quaternion.identity);
       }
 
       Bounds maxPotBounds = new Bounds();
