@@ -47,7 +47,7 @@ namespace Assets.Scripts.ChallengeUtils
         /// and popcorn challenges only with statistics. Returns the skins unlocked by this call and
         /// raises SkinChallengeCompleted for each one.
         /// </summary>
-        public List<UnlockedSkinChallenge> Refresh(GameStatistics playegGameStatistics, GameResult gameResult = null)
+        public List<UnlockedSkinChallenge> Refresh(GameStatistics playerGameStatistics, GameResult gameResult = null)
         {
             PlayerData playerData = PlayerManager.Instance.GetPlayerDataFromDisk();
 
@@ -92,14 +92,14 @@ namespace Assets.Scripts.ChallengeUtils
 
                         break;
                     case ChallengeType.PotsFilled:
-                        if (playegGameStatistics != null && playegGameStatistics.PotsFilled >= challenge.Value)
+                        if (playerGameStatistics != null && playerGameStatistics.PotsFilled >= challenge.Value)
                         {
                             isChallengeCompleted = true;
                         }
 
                         break;
                     case ChallengeType.PopcornPopped:
-                        if (playegGameStatistics != null && playegGameStatistics.PopcornsPopped >= challenge.Value)
+                        if (playerGameStatistics != null && playerGameStatistics.PopcornsPopped >= challenge.Value)
                         {
                             isChallengeCompleted = true;
                         }
@@ -155,18 +155,18 @@ namespace Assets.Scripts.ChallengeUtils
 
             foreach (ChallengeSequence sequence in this._allChallengeData.ChallengeSequences.AllChallengeSequences)
             {
-                bool hadLockedChallenge = false;
+                bool foundOpenChallenge = false;
                 foreach (string challengeId in sequence.ChallengeIDs)
                 {
                     if (!playerData.CompletedChallenges.Contains(challengeId))
                     {
-                        if (hadLockedChallenge)
+                        if (foundOpenChallenge)
                         {
                             lockedChallengeIDs.Add(challengeId);
                         }
                         else
                         {
-                            hadLockedChallenge = true;
+                            foundOpenChallenge = true;
                         }
                     }
                 }

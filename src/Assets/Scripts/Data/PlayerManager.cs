@@ -72,7 +72,7 @@ namespace Assets.Scripts.Data
             foreach (PotStatistics potStatistics in gameStatistics.PotsStatistics)
             {
                 PotStatistics potTotals = totals.PotsStatistics.FirstOrDefault(
-                    result => string.Equals(result.PotID, potStatistics.PotID, StringComparison.InvariantCultureIgnoreCase));
+                    stats => string.Equals(stats.PotID, potStatistics.PotID, StringComparison.InvariantCultureIgnoreCase));
                 if (potTotals == null)
                 {
                     potTotals = new PotStatistics(potStatistics.PotID);

@@ -18,8 +18,7 @@ namespace Assets.Scripts.Data
         public static Rank GetRank(int rankIndex)
         {
             int rankStartXP = GetRankStartXP(rankIndex);
-            Rank rank = new Rank(rankIndex, rankStartXP, GetRankStartXP(rankIndex + 1) - rankStartXP);
-            return rank;
+            return new Rank(rankIndex, rankStartXP, GetRankStartXP(rankIndex + 1) - rankStartXP);
         }
 
         public static int GetRankStartXP(int rankIndex)

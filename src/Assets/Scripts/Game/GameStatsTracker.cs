@@ -51,7 +51,7 @@ namespace Assets.Scripts.Game
     {
       // Pot IDs match case-insensitively, so "PotA" and "pota" share one entry; the first result
       // for an ID creates that entry.
-      PotStatistics potStats = GameStatistics.PotsStatistics.FirstOrDefault(result => string.Equals(result.PotID, potID, StringComparison.InvariantCultureIgnoreCase));
+      PotStatistics potStats = GameStatistics.PotsStatistics.FirstOrDefault(stats => string.Equals(stats.PotID, potID, StringComparison.InvariantCultureIgnoreCase));
       if (potStats == null)
       {
         potStats = new PotStatistics(potID);

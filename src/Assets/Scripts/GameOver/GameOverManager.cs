@@ -134,8 +134,8 @@ namespace Assets.Scripts.GameOver
             byte[] dataToSave = screenshot.EncodeToPNG();
             Destroy(screenshot);
 
-            // The format string holds no date specifiers, so every share writes over the same file
-            // name.
+            // The format string's letters h, s, f and t are read as time specifiers, so the file name
+            // changes with the time of the share.
             var newFilename = DateTime.Now.ToString("PopcornChefScreenshot") + ".png";
             string destination = System.IO.Path.Combine(Application.persistentDataPath, newFilename);
             System.IO.File.WriteAllBytes(destination, dataToSave);

@@ -118,7 +118,7 @@ namespace Assets.Scripts.GameOver {
 				{
 					Header.text = "Great Score!";
 				}
-				else if (gameResult.Score >= 5)
+				else
 				{
 					Header.text = "Good Score!";
 				}

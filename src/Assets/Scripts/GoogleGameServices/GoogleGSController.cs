@@ -34,7 +34,7 @@ namespace Assets.Scripts.GoogleGameServices
   {
    // Activates Play Games once, on the first load of the Main scene.
    if (!_initialized
-    && GameHelper.GetSceneNameFromIndex(level) == Game.Scene.Main)
+    && GameHelper.GetSceneNameFromIndex(level) == Scene.Main)
    {
     _initialized = true;
 
