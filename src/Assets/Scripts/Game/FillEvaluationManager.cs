@@ -49,12 +49,7 @@ namespace Assets.Scripts.Game
         {
             get
             {
-                if (_spilledObjects.Count > 0)
-                {
-                    return _spilledObjects.Count;
-                }
-
-                return 0;
+                return _spilledObjects.Count;
             }
         }
 
@@ -133,16 +128,16 @@ namespace Assets.Scripts.Game
                     }
                     else
                     {
-                        var fillEvaluationManagerTimeout = CheckUniversalLoseConditions();
+                        var loseReason = CheckUniversalLoseConditions();
                         _passedDetectionTime += Time.deltaTime;
                         // A lose condition ends the level at once; otherwise running out of time
                         // reports Underfill.
-                        if (_passedDetectionTime > DetectionDuration || fillEvaluationManagerTimeout != null)
+                        if (_passedDetectionTime > DetectionDuration || loseReason != null)
                         {
                             State = FillEvaluationManagerState.Finished;
                             if (LevelFinished != null)
                             {
-                                LevelFinished(this, new FillEvaluationResultEventArgs(_pot.ID, false, false, _spilledObjects.Count, fillEvaluationManagerTimeout!=null ? fillEvaluationManagerTimeout.Value : FillFailReason.Underfill));
+                                LevelFinished(this, new FillEvaluationResultEventArgs(_pot.ID, false, false, _spilledObjects.Count, loseReason ?? FillFailReason.Underfill));
                             }
                         }
                     }
@@ -509,7 +504,7 @@ namespace Assets.Scripts.Game
             if (State == FillEvaluationManagerState.AwaitingDetection)
             {
                 // Counts down from 1 to 0 as detection time runs out.
-                return (1f - (_passedDetectionTime / DetectionDuration));
+                return 1f - _passedDetectionTime / DetectionDuration;
             }
             return 0f;
         }

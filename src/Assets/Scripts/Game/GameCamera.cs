@@ -4,7 +4,6 @@ using Assets.Scripts.SkinUtils;
 using DG.Tweening;
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
-using Camera = UnityEngine.Camera;
 
 namespace Assets.Scripts.Game
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.Data;
 using UnityEngine;
-using Camera = UnityEngine.Camera;
 
 namespace Assets.Scripts.Game
 {

@@ -21,7 +21,7 @@ namespace Assets.Scripts.Game
                 if (ActiveMessage == null)
                 {
                     ActiveMessage = _messagesToShow[0];
-                    ActiveMessage.gameObject.SetActive(true);
+                    ActiveMessage.SetActive(true);
                     _messagesToShow.RemoveAt(0);
                 }
             }
@@ -42,7 +42,7 @@ namespace Assets.Scripts.Game
             message.transform.SetParent(transform, false);
             if (ActiveMessage != null)
             {
-                message.gameObject.SetActive(false);
+                message.SetActive(false);
                 _messagesToShow.Add(message);
             }
             else

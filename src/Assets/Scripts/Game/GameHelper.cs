@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Common;
 using Assets.Scripts.Data;
-using Assets.Scripts.Game;
 using Assets.Scripts.SkinUtils;
 using UnityEngine;
 

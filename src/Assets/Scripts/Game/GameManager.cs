@@ -202,14 +202,14 @@ namespace Assets.Scripts.Game
 
             // On the first level the new pot is at x = 0; after that it sits one screen width
             // right of the camera. For example, camera at 10 with screen width 6 gives 16.
-            var levelWidth = ActivePot == null ?0f: Camera.main.transform.position.x + GlobalConstants.ScreenAreaInUnits.size.x;
+            var nextLevelX = ActivePot == null ?0f: Camera.main.transform.position.x + GlobalConstants.ScreenAreaInUnits.size.x;
 
             // The background must span from the left edge of the current view to the right edge of
             // the target view so both stay covered during the pan.
-            BackgroundManager.SetVisibilityRage(Camera.main.transform.position.x - GlobalConstants.ScreenAreaInUnits.size.x / 2,
-                levelWidth+ GlobalConstants.ScreenAreaInUnits.size.x / 2);
+            BackgroundManager.SetVisibilityRange(Camera.main.transform.position.x - GlobalConstants.ScreenAreaInUnits.size.x / 2,
+                nextLevelX+ GlobalConstants.ScreenAreaInUnits.size.x / 2);
 
-            _currentStove = StoveManager.AddNewStove(levelWidth);
+            _currentStove = StoveManager.AddNewStove(nextLevelX);
 
             if (ActivePot != null)
             {
@@ -217,7 +217,7 @@ namespace Assets.Scripts.Game
                 _prevPots.Add(ActivePot);
             }
 
-            ActivePot = PotSpawner.SpawnNewPot(levelWidth);
+            ActivePot = PotSpawner.SpawnNewPot(nextLevelX);
             // This must be copied before Reset, or the old popcorns would be lost without being
             // destroyed.
             _prevLevelPopcorns.AddRange(PopcornManager.Popcorns);
@@ -227,7 +227,7 @@ namespace Assets.Scripts.Game
             // already off-screen, and the second drops those the pan moved out of view.
             RemoveObjectsNotInSight();
 
-            Camera.main.transform.DOMoveX(levelWidth, CameraTransitionDuration).SetEase(Ease.InOutQuad)
+            Camera.main.transform.DOMoveX(nextLevelX, CameraTransitionDuration).SetEase(Ease.InOutQuad)
                 .OnComplete(() =>
                 {
                     RemoveObjectsNotInSight();

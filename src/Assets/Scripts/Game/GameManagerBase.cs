@@ -54,7 +54,7 @@ namespace Assets.Scripts.Game
       BackBtn.onClick.AddListener(
         () =>
         {
-          Common.Click.Instance.Play();
+          Click.Instance.Play();
           EndGame(GameOverReason.Quit, null);
           SceneManager.LoadScene(GameHelper.GetSceneIndexFromName(Scene.Main));
         });
@@ -79,7 +79,7 @@ namespace Assets.Scripts.Game
     {
       if (Common.Helper.IsBackButtonPressed(gameObject))
       {
-        Common.Click.Instance.Play();
+        Click.Instance.Play();
         HandleBackButton();
       }
     }
